@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base type for table rows. NexusDataTable restricts its rows to this type.
+/// </summary>
+public class NexusData
+{
+}

@@ -1,0 +1,11 @@
+namespace WhaleSelectorStates
+{
+	public enum WhaleStateID
+	{
+		/// <summary>
+		/// idle is 0, so an unset WhaleStateID reads as idle.
+		/// </summary>
+		idle,
+		patrol
+	}
+}
