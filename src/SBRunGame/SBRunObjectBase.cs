@@ -3,30 +3,6 @@ using System.Collections.Generic;
 
 namespace SBRunGame
 {
-	// Observer
-	public interface ISBRunObserver
-	{
-		/// <summary>
-		/// Initialize and Release bracket an observer's lifetime. Release is expected to unhook the
-		/// observer from its subjects.
-		/// </summary>
-		void Initialize(object obj);
-		void Release();
-		void OnSubjectNotify(Enum eventType, object val);
-	}
-	
-	// Subject
-	public interface ISBRunSubject
-	{
-		/// <summary>
-		/// Delivers the message to every registered observer.
-		/// </summary>
-		void Notify(Enum notMsg, object val);
-		
-		void RemoveObserver(ISBRunObserver observer);
-		void AddObserver(ISBRunObserver observer);
-	}
-	
 	// 기본 오브젝트
 	public class SBRunObjectBase : ISBRunObserver, ISBRunSubject
 	{

@@ -1,0 +1,72 @@
+// Prints the scene: each active GameObject by path, with the visible state of its components.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+static class Dump
+{
+    /// <summary>The members each component type shows, by type name (base types included).</summary>
+    static readonly Dictionary<string, string[]> Shown = new Dictionary<string, string[]>
+    {
+        { "Text", new[] { "text" } },
+    };
+
+    public static void Print()
+    {
+        Console.WriteLine("== scene at " + Time.time.ToString("F2") + " s ==");
+        foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects())
+            Print(root.transform, "");
+    }
+
+    static void Print(Transform t, string parentPath)
+    {
+        if (!t.gameObject.activeSelf)
+            return;
+        string path = parentPath + "/" + t.name;
+        var states = t.GetComponents<Component>().Select(State).Where(s => s != null).ToList();
+        Console.WriteLine(path + (states.Count > 0 ? "  " + string.Join("  ", states) : ""));
+        foreach (Transform child in t)
+            Print(child, path);
+    }
+
+    static string State(Component c)
+    {
+        var parts = new List<string>();
+        for (var type = c.GetType(); type != null; type = type.BaseType)
+        {
+            string[] members;
+            if (!Shown.TryGetValue(type.Name, out members))
+                continue;
+            foreach (var member in members)
+                parts.Add(member + "=" + Describe(Read(c, member)));
+        }
+        return parts.Count == 0 ? null : c.GetType().Name + "(" + string.Join(", ", parts) + ")";
+    }
+
+    static object Read(object o, string member)
+    {
+        const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+        var p = o.GetType().GetProperty(member, flags);
+        if (p != null)
+            return p.GetValue(o);
+        return o.GetType().GetField(member, flags)?.GetValue(o);
+    }
+
+    public static string Describe(object value)
+    {
+        if (value == null)
+            return "null";
+        if (value is string)
+            return "\"" + value + "\"";
+        if (value is UnityEngine.Object || value.GetType().IsPrimitive || value.GetType().IsEnum || value is ValueType)
+            return value.ToString();
+        if (value is IEnumerable)
+            return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Describe)) + "]";
+        var fields = value.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance);
+        return "{" + string.Join(", ", fields.Select(f => f.Name + "=" + Describe(f.GetValue(value)))) + "}";
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.Random.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random random = new System.Random();
+
+        /// <summary>Not a Unity API: a fixed seed makes runs repeatable.</summary>
+        public static void InitState(int seed)
+        {
+            random = new System.Random(seed);
+        }
+
+        /// <summary>The maximum is exclusive for integers.</summary>
+        public static int Range(int min, int max)
+        {
+            return max <= min ? min : random.Next(min, max);
+        }
+
+        /// <summary>The maximum is inclusive for floats.</summary>
+        public static float Range(float min, float max)
+        {
+            return min + (float)random.NextDouble() * (max - min);
+        }
+    }
+}
