@@ -13,6 +13,14 @@ static class Dump
     static readonly Dictionary<string, string[]> Shown = new Dictionary<string, string[]>
     {
         { "Text", new[] { "text" } },
+        { "UILabel", new[] { "text" } },
+        { "UISprite", new[] { "spriteName" } },
+        { "UIPanel", new[] { "depth" } },
+        { "Canvas", new[] { "sortingOrder" } },
+        { "Camera", new[] { "depth", "cullingMask" } },
+        { "Animator", new[] { "enabled", "state" } },
+        { "Dropdown", new[] { "options" } },
+        { "NexusWindow", new[] { "GroupType", "Layer" } },
     };
 
     public static void Print()
@@ -20,6 +28,8 @@ static class Dump
         Console.WriteLine("== scene at " + Time.time.ToString("F2") + " s ==");
         foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects())
             Print(root.transform, "");
+        foreach (var record in EngineLoop.Records)
+            Console.WriteLine("recorded: " + record);
     }
 
     static void Print(Transform t, string parentPath)

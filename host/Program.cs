@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Text.Json;
 using UnityEngine;
@@ -82,7 +83,7 @@ static class Program
             method = FindMethod(instance.GetType(), name);
         }
         var parameters = method.GetParameters();
-        var texts = parameters.Select(p => steps.Dequeue()).ToArray();
+        var texts = parameters.Select(p => typeof(Delegate).IsAssignableFrom(p.ParameterType) ? p.Name : steps.Dequeue()).ToArray();
         Console.WriteLine("> call " + target + " " + (instance is Component ? method.Name + " " : "") + string.Join(" ", texts));
         var values = parameters.Select((p, i) => Parse(texts[i], p.ParameterType)).ToArray();
         object result;
@@ -97,6 +98,11 @@ static class Program
         }
         if (method.ReturnType != typeof(void))
             Console.WriteLine("  returned " + Dump.Describe(result));
+    }
+
+    static void CallbackRan(string name, object[] args)
+    {
+        Console.WriteLine("  callback " + name + " ran" + (args.Length > 0 ? " with " + string.Join(", ", args.Select(Dump.Describe)) : ""));
     }
 
     static MethodInfo FindMethod(Type type, string name, bool required = true)
@@ -129,7 +135,7 @@ static class Program
 
     static GameObject FindObject(string name)
     {
-        var go = GameObject.Find(name) ?? Scenes.FindInactive(name);
+        var go = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)") ?? Scenes.FindInactive(name);
         if (go == null)
             throw new ArgumentException("no object named " + name);
         return go;
@@ -152,8 +158,16 @@ static class Program
         }
     }
 
+    /// <summary>A delegate argument is a callback that says when it runs (the step names none).</summary>
     static object Parse(string text, Type type)
     {
+        if (typeof(Delegate).IsAssignableFrom(type))
+        {
+            var parameters = type.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType, p.Name)).ToArray();
+            var args = Expression.NewArrayInit(typeof(object), parameters.Select(p => Expression.Convert(p, typeof(object))));
+            var body = Expression.Call(typeof(Program).GetMethod(nameof(CallbackRan), BindingFlags.NonPublic | BindingFlags.Static), Expression.Constant(text), args);
+            return Expression.Lambda(type, body, parameters).Compile();
+        }
         if (type == typeof(string))
             return text;
         if (type.IsEnum)

@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-static partial class Scenes
+public static partial class Scenes
 {
     public static IEnumerable<string> Names()
     {

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -20,5 +21,8 @@ public class AnimationTestSceneController : NexusMonoBehaviour {
     void Start()
     {
         dropdown.ClearOptions();
+        // The window animations are the states of the manager's animator without their NGUI/UGUI suffix.
+        dropdown.AddOptions(NexusSingleton<NexusWindowManager>.Instance.animator.runtimeAnimatorController.animationClips
+            .Select(clip => clip.name.Replace("NGUI", "").Replace("UGUI", "")).Distinct().ToList());
     }
 }

@@ -77,8 +77,14 @@ public class NexusMonoBehaviour : MonoBehaviour
         DestroyGameObject(gameObject);
     }
 
+    /// <summary>
+    /// A pooled object goes back to its pool; any other is destroyed.
+    /// </summary>
     public static void DestroyGameObject(GameObject go)
     {
-        Destroy(go);
+        if (!NexusGameObjectPool.Release(go))
+        {
+            Destroy(go);
+        }
     }
 }

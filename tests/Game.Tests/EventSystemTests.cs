@@ -5,48 +5,30 @@ using Xunit;
 
 public class EventSystemTests : SceneTest
 {
-    Text[] BuildScene(out EventSystemTestSceneController controller, out GameObject[] handlers)
+    static Text[] Texts()
     {
-        var types = new[] { typeof(EventSystemTestHandler1), typeof(EventSystemTestHandler2), typeof(EventSystemTestHandler3) };
-        var texts = new Text[3];
-        handlers = new GameObject[3];
-        for (int i = 0; i < 3; ++i)
-        {
-            handlers[i] = Make("Handler" + i, typeof(Text), types[i]);
-            texts[i] = handlers[i].GetComponent<Text>();
-            Set(handlers[i].GetComponent(types[i]), "textUI", texts[i]);
-            handlers[i].SetActive(true);
-        }
-        var go = Make("Controller", typeof(EventSystemTestSceneController));
-        controller = go.GetComponent<EventSystemTestSceneController>();
-        Set(controller, "commentTexts", texts);
-        go.SetActive(true);
-        Frames(1);
-        return texts;
+        return Array.ConvertAll(new[] { "Handler1", "Handler2", "Handler3" }, name => GameObject.Find(name).GetComponent<Text>());
     }
 
     [Fact]
     public void FooReachesItsSubscribersThenBarClearsAndReachesItsOwn()
     {
-        GameObject[] handlers;
-        EventSystemTestSceneController controller;
-        var texts = BuildScene(out controller, out handlers);
+        var controller = Load<EventSystemTestSceneController>("EventSystemTest");
 
         controller.OnFooButtonClicked();
-        Assert.Equal(new[] { "Foo received", "", "Foo received" }, Array.ConvertAll(texts, t => t.text));
+        Assert.Equal(new[] { "Foo received", "", "Foo received" }, Array.ConvertAll(Texts(), t => t.text));
 
         controller.OnBarButtonClicked();
-        Assert.Equal(new[] { "", "Bar received", "Bar received" }, Array.ConvertAll(texts, t => t.text));
+        Assert.Equal(new[] { "", "Bar received", "Bar received" }, Array.ConvertAll(Texts(), t => t.text));
     }
 
     [Fact]
     public void ADestroyedHandlerStopsReceiving()
     {
-        GameObject[] handlers;
-        EventSystemTestSceneController controller;
-        var texts = BuildScene(out controller, out handlers);
+        Load<EventSystemTestSceneController>("EventSystemTest");
+        var texts = Texts();
 
-        UnityEngine.Object.Destroy(handlers[2]);
+        UnityEngine.Object.Destroy(GameObject.Find("Handler3"));
         Frames(1);
         NexusMonoBehaviour.SendEvent(EventSystemTestType.Foo, 1);
 

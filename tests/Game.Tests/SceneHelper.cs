@@ -31,10 +31,30 @@ public abstract class SceneTest : IDisposable
         throw new ArgumentException(field);
     }
 
+    /// <summary>Loads a host scene, runs its first frame and returns the component on "Controller".</summary>
+    protected static T Load<T>(string scene) where T : Component
+    {
+        Assert.True(Scenes.Load(scene));
+        Frames(1);
+        var controller = GameObject.Find("Controller");
+        return controller == null ? null : controller.GetComponent<T>();
+    }
+
+    /// <summary>What a button does: calls the named method.</summary>
+    protected static void Call(object target, string method)
+    {
+        target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance).Invoke(target, null);
+    }
+
     protected static void Frames(int count)
     {
         for (int i = 0; i < count; ++i)
             EngineLoop.Frame(1f / 30f);
+    }
+
+    protected static void Seconds(float seconds)
+    {
+        Frames((int)Math.Ceiling(seconds * 30f));
     }
 
     public void Dispose()

@@ -1,5 +1,6 @@
-// Stand-ins for packages whose namespaces the scripts import without using any of their
-// members yet: each namespace holds the package's main type, empty, so the imports resolve.
+// Stand-ins for packages whose namespaces the scripts import: each namespace holds the
+// package's main type, with only the members the scripts call (none for most), so the imports
+// resolve.
 namespace UnityEngine.Analytics
 {
     public static class Analytics
@@ -9,14 +10,29 @@ namespace UnityEngine.Analytics
 
 namespace UnityEngine.Advertisements
 {
+    /// <summary>The ads service's banner: hiding it is recorded.</summary>
     public static class Advertisement
     {
+        public static class Banner
+        {
+            public static void Hide()
+            {
+                EngineLoop.Record("ads: banner hidden");
+            }
+        }
     }
 }
 
 namespace DarkTonic.MasterAudio
 {
     public class MasterAudio
+    {
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public class UnityEvent
     {
     }
 }

@@ -31,6 +31,9 @@ namespace UnityEngine
             internal float time;
         }
 
+        /// <summary>What the stand-ins recorded (sounds played, requests sent, ...), for the host to print.</summary>
+        public static readonly List<string> Records = new List<string>();
+
         static readonly List<GameObject> gameObjects = new List<GameObject>();
         static readonly List<PendingDestroy> pendingDestroys = new List<PendingDestroy>();
         static readonly Dictionary<Tuple<Type, string>, MethodInfo> messages = new Dictionary<Tuple<Type, string>, MethodInfo>();
@@ -78,6 +81,11 @@ namespace UnityEngine
             foreach (var go in Roots())
                 DestroyNow(go);
             pendingDestroys.Clear();
+        }
+
+        internal static void Record(string text)
+        {
+            Records.Add(text);
         }
 
         internal static void AddGameObject(GameObject go)

@@ -86,21 +86,16 @@ namespace UnityEngine
             return component;
         }
 
-        internal Component AddComponentWithoutMessages(Type type)
+        internal Component AddComponentWithoutMessages(Type type, bool addRequired = true)
         {
             if (type == typeof(Transform))
                 return transform;
-            var component = (Component)Activator.CreateInstance(type, true);
-            AttachComponent(component);
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (var required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                {
-                    if (required != null && GetComponent(required) == null)
-                        AddComponentWithoutMessages(required);
-                }
+                if (addRequired && GetComponent(require.m_Type0) == null)
+                    AddComponentWithoutMessages(require.m_Type0);
             }
-            return component;
+            return AttachComponent((Component)Activator.CreateInstance(type, true));
         }
 
         public Component AddComponent(Type type)
@@ -109,8 +104,7 @@ namespace UnityEngine
             var component = AddComponentWithoutMessages(type);
             if (activeInHierarchy)
             {
-                // Required components come first, as Unity adds them before the requester.
-                foreach (var added in components.Skip(first).OrderBy(c => c == component ? 1 : 0).ToList())
+                foreach (var added in components.Skip(first).ToList())
                     EngineLoop.AwakeAndEnable(added);
             }
             return component;

@@ -176,13 +176,13 @@ namespace UnityEngine
             go.SetActiveWithoutMessages(source.activeSelf);
             map[source] = go;
             if (source.transform.GetType() != typeof(Transform))
-                go.AddComponentWithoutMessages(source.transform.GetType());
+                go.AddComponentWithoutMessages(source.transform.GetType(), false);
             go.transform.CopyLocal(source.transform);
             map[source.transform] = go.transform;
             foreach (var c in source.components)
             {
                 if (!(c is Transform))
-                    map[c] = go.AddComponentWithoutMessages(c.GetType());
+                    map[c] = go.AddComponentWithoutMessages(c.GetType(), false);
             }
             foreach (Transform child in source.transform)
                 CloneHierarchy(child.gameObject, map).transform.SetParent(go.transform, false);
@@ -211,7 +211,7 @@ namespace UnityEngine
 
         static bool IsSerialized(FieldInfo field)
         {
-            if (field.IsInitOnly || field.IsNotSerialized || field.IsLiteral)
+            if (field.IsInitOnly || field.IsLiteral || field.IsDefined(typeof(NonSerializedAttribute), false))
                 return false;
             return field.IsPublic || field.IsDefined(typeof(SerializeField), true);
         }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class NexusUtility
+{
+    public static LayerMask LayerToLayerMask(int layer)
+    {
+        return 1 << layer;
+    }
+}

@@ -1,0 +1,126 @@
+// Stand-in for the NGUI package (global namespace): the widgets keep their values (text,
+// sprite name, depth, alpha, size), UIGrid lays out its children, NGUITools builds a UI root.
+// Nothing is drawn.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+    public int depth;
+    public float alpha = 1f;
+    public int width = 100;
+    public int height = 100;
+
+    /// <summary>Local corners (left, bottom, right, top) of the widget, centred on its pivot.</summary>
+    public Vector4 drawingDimensions
+    {
+        get { return new Vector4(-width / 2f, -height / 2f, width / 2f, height / 2f); }
+    }
+}
+
+public class UILabel : UIWidget
+{
+    [SerializeField]
+    string mText = string.Empty;
+
+    public string text
+    {
+        get { return mText; }
+        set { mText = value; }
+    }
+}
+
+public class UISprite : UIWidget
+{
+    public string spriteName;
+}
+
+public class UIPanel : MonoBehaviour
+{
+    public int depth;
+    public float alpha = 1f;
+}
+
+public class UIButton : MonoBehaviour
+{
+}
+
+/// <summary>Lays the active children out in sibling order, one cell apart along x.</summary>
+public class UIGrid : MonoBehaviour
+{
+    public float cellWidth = 200f;
+
+    public void Reposition()
+    {
+        int index = 0;
+        foreach (Transform child in transform)
+        {
+            if (child.gameObject.activeSelf)
+                child.localPosition = new Vector3(index++ * cellWidth, 0f, 0f);
+        }
+    }
+}
+
+public class UIRoot : MonoBehaviour
+{
+    public static List<UIRoot> list = new List<UIRoot>();
+
+    public int manualWidth = 1280;
+    public int manualHeight = 720;
+
+    void OnEnable()
+    {
+        list.Add(this);
+    }
+
+    void OnDisable()
+    {
+        list.Remove(this);
+    }
+}
+
+public class UICamera : MonoBehaviour
+{
+    static List<UICamera> list = new List<UICamera>();
+
+    public LayerMask eventReceiverMask = -1;
+
+    public static UICamera first
+    {
+        get { return list.Count > 0 ? list[0] : null; }
+    }
+
+    public Camera cachedCamera
+    {
+        get { return GetComponent<Camera>(); }
+    }
+
+    void OnEnable()
+    {
+        list.Add(this);
+    }
+
+    void OnDisable()
+    {
+        list.Remove(this);
+    }
+}
+
+public static class NGUITools
+{
+    /// <summary>A new UI root with its camera and a panel; returns the panel.</summary>
+    public static UIPanel CreateUI(bool advanced3D)
+    {
+        var root = new GameObject("UI Root", typeof(UIRoot), typeof(UIPanel));
+        var camera = new GameObject("Camera", typeof(Camera), typeof(UICamera));
+        camera.GetComponent<Camera>().orthographic = true;
+        camera.transform.SetParent(root.transform, false);
+        return root.GetComponent<UIPanel>();
+    }
+
+    public static void PlaySound(AudioClip clip)
+    {
+        if (clip != null)
+            EngineLoop.Record("sound " + clip.name);
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-ins for UnityEngine.UI.Button and Dropdown: they keep their values; nothing is drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine.UI
+{
+    public class Button : MonoBehaviour
+    {
+    }
+
+    public class Dropdown : MonoBehaviour
+    {
+        public class OptionData
+        {
+            public string text;
+
+            public override string ToString()
+            {
+                return text;
+            }
+        }
+
+        public List<OptionData> options = new List<OptionData>();
+
+        public void ClearOptions()
+        {
+            options.Clear();
+        }
+
+        public void AddOptions(List<string> options)
+        {
+            foreach (var text in options)
+                this.options.Add(new OptionData { text = text });
+        }
+    }
+}

@@ -1,0 +1,69 @@
+// Stand-in for UnityEngine.Animator: a controller's states are its clips, each with a length in
+// seconds. Play starts a state; while enabled the animator advances it every frame.
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class AnimationClip : Object
+    {
+        public float length;
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips = new AnimationClip[0];
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string name;
+        internal float time;
+        internal float stateLength;
+
+        public float length { get { return stateLength; } }
+        public float normalizedTime { get { return stateLength > 0f ? time / stateLength : (name != null ? 1f : 0f); } }
+
+        public bool IsName(string name)
+        {
+            return this.name == name;
+        }
+
+        public override string ToString()
+        {
+            return name == null ? "none" : string.Format("{0} {1:F2}", name, Math.Min(normalizedTime, 1f));
+        }
+    }
+
+    public class Animator : MonoBehaviour
+    {
+        public RuntimeAnimatorController runtimeAnimatorController;
+        AnimatorStateInfo state;
+
+        public void Play(string stateName)
+        {
+            var clip = runtimeAnimatorController == null ? null : runtimeAnimatorController.animationClips.FirstOrDefault(c => c.name == stateName);
+            if (clip == null)
+            {
+                Debug.LogWarning("Animator.Play: state could not be found: " + stateName);
+                return;
+            }
+            state = new AnimatorStateInfo { name = stateName, stateLength = clip.length };
+        }
+
+        public void Update(float deltaTime)
+        {
+            state.time += deltaTime;
+        }
+
+        void Update()
+        {
+            Update(Time.deltaTime);
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return state;
+        }
+    }
+}
