@@ -72,11 +72,15 @@ static class Dump
             return "null";
         if (value is string)
             return "\"" + value + "\"";
-        if (value is UnityEngine.Object || value.GetType().IsPrimitive || value.GetType().IsEnum || value is ValueType)
+        if (value is UnityEngine.Object)
+            return value + " #" + ((UnityEngine.Object)value).GetInstanceID();
+        if (value.GetType().IsPrimitive || value.GetType().IsEnum || value is ValueType)
             return value.ToString();
         if (value is IEnumerable)
             return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Describe)) + "]";
-        var fields = value.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance);
-        return "{" + string.Join(", ", fields.Select(f => f.Name + "=" + Describe(f.GetValue(value)))) + "}";
+        var fields = value.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => f.Name + "=" + Describe(f.GetValue(value)));
+        var properties = value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+            .Where(p => p.GetIndexParameters().Length == 0).Select(p => p.Name + "=" + Describe(p.GetValue(value)));
+        return "{" + string.Join(", ", fields.Concat(properties)) + "}";
     }
 }

@@ -64,28 +64,57 @@ static class Program
     {
         string target = steps.Dequeue();
         object instance;
-        MethodInfo method;
+        IEnumerable<MethodInfo> methods;
         if (target.Contains("."))
         {
-            int dot = target.LastIndexOf('.');
-            instance = ResolveTarget(target.Substring(0, dot));
-            method = FindMethod(instance as Type ?? instance.GetType(), target.Substring(dot + 1));
+            // "Class.Method<Type>" calls a generic method with that type argument.
+            string name = target.Split('<')[0];
+            int dot = name.LastIndexOf('.');
+            instance = ResolveTarget(name.Substring(0, dot));
+            methods = FindMethods(instance as Type ?? instance.GetType(), name.Substring(dot + 1))
+                .Select(m => m.IsGenericMethodDefinition ? m.MakeGenericMethod(target.Substring(name.Length + 1).TrimEnd('>').Split(',').Select(FindType).ToArray()) : m);
             if (instance is Type)
                 instance = null;
         }
         else
         {
             string name = steps.Dequeue();
-            var go = FindObject(target);
-            instance = go.GetComponents<MonoBehaviour>().FirstOrDefault(c => FindMethod(c.GetType(), name, false) != null);
+            instance = FindObject(target).GetComponents<MonoBehaviour>().FirstOrDefault(c => FindMethods(c.GetType(), name).Any());
             if (instance == null)
                 throw new ArgumentException("no component of " + target + " has " + name);
-            method = FindMethod(instance.GetType(), name);
+            methods = FindMethods(instance.GetType(), name);
+            target += " " + name;
         }
-        var parameters = method.GetParameters();
-        var texts = parameters.Select(p => typeof(Delegate).IsAssignableFrom(p.ParameterType) ? p.Name : steps.Dequeue()).ToArray();
-        Console.WriteLine("> call " + target + " " + (instance is Component ? method.Name + " " : "") + string.Join(" ", texts));
-        var values = parameters.Select((p, i) => Parse(texts[i], p.ParameterType)).ToArray();
+
+        // Of overloads, the first whose arguments parse from the next steps.
+        MethodInfo method = null;
+        string[] texts = null;
+        object[] values = null;
+        foreach (var candidate in methods.OrderBy(m => m.GetParameters().Length))
+        {
+            var parameters = candidate.GetParameters();
+            var next = steps.ToArray();
+            if (parameters.Count(p => !typeof(Delegate).IsAssignableFrom(p.ParameterType)) > next.Length)
+                continue;
+            int used = 0;
+            texts = parameters.Select(p => typeof(Delegate).IsAssignableFrom(p.ParameterType) ? p.Name : next[used++]).ToArray();
+            try
+            {
+                values = parameters.Select((p, i) => Parse(texts[i], p.ParameterType)).ToArray();
+            }
+            catch (Exception e) when (e is FormatException || e is JsonException || e is ArgumentException || e is InvalidCastException)
+            {
+                continue;
+            }
+            method = candidate;
+            for (int i = 0; i < used; ++i)
+                steps.Dequeue();
+            break;
+        }
+        if (method == null)
+            throw new ArgumentException("no " + target + " takes these arguments");
+        Console.WriteLine("> call " + target + " " + string.Join(" ", texts));
+
         object result;
         try
         {
@@ -98,6 +127,8 @@ static class Program
         }
         if (method.ReturnType != typeof(void))
             Console.WriteLine("  returned " + Dump.Describe(result));
+        else if (instance != null && !(instance is Component))
+            Console.WriteLine("  " + instance.GetType().Name + " now " + Dump.Describe(instance));
     }
 
     static void CallbackRan(string name, object[] args)
@@ -105,13 +136,10 @@ static class Program
         Console.WriteLine("  callback " + name + " ran" + (args.Length > 0 ? " with " + string.Join(", ", args.Select(Dump.Describe)) : ""));
     }
 
-    static MethodInfo FindMethod(Type type, string name, bool required = true)
+    static IEnumerable<MethodInfo> FindMethods(Type type, string name)
     {
         const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
-        var method = type.GetMethods(flags).FirstOrDefault(m => m.Name == name);
-        if (method == null && required)
-            throw new ArgumentException(type.Name + " has no method " + name);
-        return method;
+        return type.GetMethods(flags).Where(m => m.Name == name).ToList();
     }
 
     /// <summary>"Class" gives the type, "Class.Instance" the singleton, a plain name a scene object.</summary>
@@ -128,8 +156,7 @@ static class Program
 
     public static Type FindType(string name)
     {
-        return AppDomain.CurrentDomain.GetAssemblies()
-            .Where(a => a.GetName().Name == "Game" || a.GetName().Name == "UnityEngine")
+        return new[] { typeof(NexusMonoBehaviour).Assembly, typeof(GameObject).Assembly }
             .SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name || t.FullName == name);
     }
 
@@ -174,6 +201,8 @@ static class Program
             return Enum.Parse(type, text);
         if (type.IsPrimitive || type == typeof(decimal))
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
-        return JsonSerializer.Deserialize(text, type, new JsonSerializerOptions { IncludeFields = true });
+        var options = new JsonSerializerOptions { IncludeFields = true };
+        options.Converters.Add(new System.Text.Json.Serialization.JsonStringEnumConverter());
+        return JsonSerializer.Deserialize(text, type, options);
     }
 }

@@ -69,6 +69,11 @@ public static partial class Scenes
             go.SetActive(true);
     }
 
+    /// <summary>Nothing but what the steps call.</summary>
+    public static void Empty()
+    {
+    }
+
     public static void EventSystemTest()
     {
         var canvas = Make("Canvas");

@@ -197,3 +197,36 @@ namespace NexusResPacket
 
     }
 }
+
+namespace NexusResPacket
+{
+    [Serializable]
+    public class CurrentTime : CommonInfo.ResCommonInfo
+    {
+        public long server_utc_time;
+    }
+
+    [Serializable]
+    public class GetHomeInfo : CommonInfo.ResCommonInfo
+    {
+        public NexusInfo.GameInfo game_info;
+    }
+}
+
+namespace PopResPacket
+{
+    [Serializable]
+    public class SyncSinglePlay : CommonInfo.ResCommonInfo
+    {
+        public PopInfo.Game game_info;
+    }
+}
+
+namespace RunResPacket
+{
+    [Serializable]
+    public class SyncSinglePlay : CommonInfo.ResCommonInfo
+    {
+        public RunInfo.Game game_info;
+    }
+}

@@ -124,3 +124,17 @@ public static class NGUITools
             EngineLoop.Record("sound " + clip.name);
     }
 }
+
+/// <summary>Draws a Unity sprite; nothing is drawn, so its panel entry is nothing either.</summary>
+public class UI2DSprite : UIWidget
+{
+    public Sprite sprite2D;
+
+    public void RemoveFromPanel()
+    {
+    }
+
+    public void CreatePanel()
+    {
+    }
+}

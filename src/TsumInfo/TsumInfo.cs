@@ -1,0 +1,8 @@
+using System;
+
+namespace TsumInfo {
+    [Serializable]
+    public class BlockInfo
+    {
+    }
+}
