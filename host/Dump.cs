@@ -21,6 +21,7 @@ static class Dump
         { "Animator", new[] { "enabled", "state" } },
         { "Dropdown", new[] { "options" } },
         { "NexusWindow", new[] { "GroupType", "Layer" } },
+        { "NexusHomeServer", new[] { "CurrentServerAlias", "isProcessing", "LookupResponseData", "LoginResponseData" } },
     };
 
     public static void Print()
@@ -30,6 +31,11 @@ static class Dump
             Print(root.transform, "");
         foreach (var record in EngineLoop.Records)
             Console.WriteLine("recorded: " + record);
+        if (Scenes.HomeServer != null)
+        {
+            foreach (var request in Scenes.HomeServer.Received)
+                Console.WriteLine("server received: " + request);
+        }
     }
 
     static void Print(Transform t, string parentPath)

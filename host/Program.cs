@@ -54,10 +54,18 @@ static class Program
         return 0;
     }
 
+    /// <summary>Frames keep to the real clock, as on a device, so network answers have time to come.</summary>
     static void Wait(float seconds)
     {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        int frames = 0;
         for (float t = 0f; t < seconds - 1e-4f; t += FrameTime)
+        {
             EngineLoop.Frame(FrameTime);
+            int ahead = (int)(++frames * FrameTime * 1000 - clock.ElapsedMilliseconds);
+            if (ahead > 0)
+                System.Threading.Thread.Sleep(ahead);
+        }
     }
 
     static void Call(Queue<string> steps)
@@ -156,7 +164,7 @@ static class Program
 
     public static Type FindType(string name)
     {
-        return new[] { typeof(NexusMonoBehaviour).Assembly, typeof(GameObject).Assembly }
+        return new[] { typeof(NexusMonoBehaviour).Assembly, typeof(GameObject).Assembly, typeof(Program).Assembly }
             .SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name || t.FullName == name);
     }
 

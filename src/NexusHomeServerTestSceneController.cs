@@ -7,10 +7,10 @@ public class NexusHomeServerTestSceneController : NexusMonoBehaviour {
 
     public void OnLookupServerButtonClick()
     {
-        // Only a Success result is singled out; any other result is passed over.
+        // Only an Ok result is singled out; any other result is passed over.
         NexusHomeServer.Instance.RequestLookupInfo((result =>
             {
-                if(result == NexusWebResult.Success)
+                if(result == NexusWebResult.Ok)
                 {
                     
                 }
@@ -36,7 +36,7 @@ public class NexusHomeServerTestSceneController : NexusMonoBehaviour {
             true,
             (response, result) =>
                 {
-                    if(result == NexusWebResult.Success)
+                    if(result == NexusWebResult.Ok)
                     {
                         
                     }

@@ -216,6 +216,12 @@ namespace NexusResPacket
 namespace PopResPacket
 {
     [Serializable]
+    public class GetGameInfo : CommonInfo.ResCommonInfo
+    {
+        public PopInfo.Game game_info;
+    }
+
+    [Serializable]
     public class SyncSinglePlay : CommonInfo.ResCommonInfo
     {
         public PopInfo.Game game_info;
@@ -224,6 +230,12 @@ namespace PopResPacket
 
 namespace RunResPacket
 {
+    [Serializable]
+    public class GetRun : CommonInfo.ResCommonInfo
+    {
+        public RunInfo.Game game_info;
+    }
+
     [Serializable]
     public class SyncSinglePlay : CommonInfo.ResCommonInfo
     {

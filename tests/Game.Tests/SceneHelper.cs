@@ -57,7 +57,7 @@ public abstract class SceneTest : IDisposable
         Frames((int)Math.Ceiling(seconds * 30f));
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         EngineLoop.Quit();
     }

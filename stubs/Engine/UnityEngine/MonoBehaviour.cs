@@ -103,6 +103,7 @@ namespace UnityEngine
         float resumeTime;
         int resumeFrame;
         Coroutine waitingFor;
+        AsyncOperation operation;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -124,7 +125,7 @@ namespace UnityEngine
 
         internal bool Ready
         {
-            get { return !done && Time.frameCount >= resumeFrame && Time.time >= resumeTime && (waitingFor == null || waitingFor.done); }
+            get { return !done && Time.frameCount >= resumeFrame && Time.time >= resumeTime && (waitingFor == null || waitingFor.done) && (operation == null || operation.isDone); }
         }
 
         /// <summary>Runs the coroutine up to its next yield.</summary>
@@ -163,6 +164,7 @@ namespace UnityEngine
                 resumeFrame = Time.frameCount + 1;
                 resumeTime = wait != null ? Time.time + wait.seconds : 0f;
                 waitingFor = current as Coroutine;
+                operation = current as AsyncOperation;
                 return;
             }
         }

@@ -1,0 +1,243 @@
+// Stand-in for the game's server: an HTTP server on 127.0.0.1 that answers the actions the
+// client POSTs (<address>/<action>, the JSON of a request packet) with the JSON of the response
+// packet. It keeps its accounts in memory while it runs: one per guest device id, each with its
+// token, user, home and puzzle and runner game states. Requests after login must carry the
+// account's token and a packet sequence number above the last one, as the real server checks.
+// Error codes are those of CommonType.ERROR_CODE.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+
+public sealed class HomeServer : IDisposable
+{
+    const int Ok = 0, NotFindAccount = 3, InvalidParam = 99, InvalidPacketSequenceNumber = 102;
+
+    sealed class Account
+    {
+        public string userUuid;
+        public string deviceId;
+        public string accessToken;
+        public long createTime;
+        public long lastSequenceNumber;
+        public string pushToken;
+        public string nickname;
+        public long coin = 1000;
+        public long freeDiamond = 10;
+        public JsonObject popGame;
+        public JsonObject runGame;
+    }
+
+    readonly HttpListener listener = new HttpListener();
+    readonly Dictionary<string, Account> accountsByDevice = new Dictionary<string, Account>();
+    readonly Dictionary<string, Account> accountsByToken = new Dictionary<string, Account>();
+    readonly List<string> received = new List<string>();
+    readonly object gate = new object();
+
+    public int Port { get; private set; }
+
+    public string Address
+    {
+        get { return "http://127.0.0.1:" + Port; }
+    }
+
+    /// <summary>What the server was sent, one "action json" line a request.</summary>
+    public IList<string> Received
+    {
+        get { lock (gate) return received.ToArray(); }
+    }
+
+    public HomeServer(int port)
+    {
+        Port = port;
+        listener.Prefixes.Add(Address + "/");
+        listener.Start();
+        new Thread(Serve) { IsBackground = true, Name = "HomeServer" }.Start();
+    }
+
+    public void Dispose()
+    {
+        listener.Close();
+    }
+
+    void Serve()
+    {
+        while (listener.IsListening)
+        {
+            HttpListenerContext context;
+            try
+            {
+                context = listener.GetContext();
+            }
+            catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException)
+            {
+                return;
+            }
+            string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+            string action = context.Request.Url.AbsolutePath.Trim('/');
+            JsonObject response;
+            lock (gate)
+            {
+                received.Add(action + " " + body);
+                response = Answer(action, JsonNode.Parse(body) as JsonObject ?? new JsonObject());
+            }
+            byte[] bytes = Encoding.UTF8.GetBytes(response == null ? "" : response.ToJsonString());
+            context.Response.StatusCode = response == null ? 404 : 200;
+            context.Response.ContentType = "application/json";
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+        }
+    }
+
+    static long Now()
+    {
+        return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+    }
+
+    static JsonObject Error(int code)
+    {
+        return new JsonObject { ["error_code"] = code };
+    }
+
+    JsonObject Answer(string action, JsonObject request)
+    {
+        switch (action)
+        {
+            case "lookup":
+                return new JsonObject { ["error_code"] = Ok, ["is_inspect"] = false, ["should_update"] = false, ["address"] = Address, ["inspect_comment"] = "" };
+            case "login":
+                return Login(request);
+        }
+
+        Account account;
+        if (!accountsByToken.TryGetValue((string)request["access_token"] ?? "", out account))
+            return Error(NotFindAccount);
+        long sequenceNumber = (long?)request["packet_sequence_number"] ?? 0;
+        if (sequenceNumber <= account.lastSequenceNumber)
+            return Error(InvalidPacketSequenceNumber);
+        account.lastSequenceNumber = sequenceNumber;
+
+        JsonObject response;
+        switch (action)
+        {
+            case "update_device":
+                account.pushToken = (string)request["device"]?["push_token"];
+                response = new JsonObject();
+                break;
+            case "current_time":
+                response = new JsonObject { ["server_utc_time"] = Now() };
+                break;
+            case "get_home_info":
+                response = new JsonObject { ["game_info"] = new JsonObject { ["home_property"] = new JsonObject { ["key"] = 0, ["last_access_time"] = Now() } } };
+                break;
+            case "get_user":
+                response = new JsonObject
+                {
+                    ["account"] = AccountInfo(account),
+                    ["user_property"] = new JsonObject { ["mcc"] = "", ["last_login_time"] = Now() },
+                    ["user_game_property"] = new JsonObject { ["nickname"] = account.nickname, ["coin"] = account.coin, ["free_diamond"] = account.freeDiamond, ["cash_diamond"] = 0 },
+                    ["created_game"] = new JsonObject { ["is_create_pop"] = true, ["is_create_run"] = true },
+                };
+                break;
+            case "common_store_shop_data":
+                response = new JsonObject
+                {
+                    ["new_shop"] = new JsonArray(new JsonObject
+                    {
+                        ["id"] = "starter_pack", ["package_name"] = "Starter pack", ["iap_product_id"] = "starter_pack", ["buy_count"] = 1, ["discount_rate"] = 50,
+                        ["is_bonus_position_1"] = 1, ["is_bonus_position_2"] = 0,
+                        ["reward_type"] = new JsonArray("coin", "free_diamond", "none"), ["reward_id"] = new JsonArray("coin", "diamond", ""), ["reward_value"] = new JsonArray(5000, 50, 0),
+                    }),
+                    ["append_shop"] = new JsonArray(new JsonObject
+                    {
+                        ["id"] = "coin_pack", ["group"] = "coin", ["format"] = "normal", ["icon"] = "coin_pack",
+                        ["price_type"] = new JsonArray("free_diamond"), ["price_value"] = new JsonArray(30), ["buy_count"] = 0,
+                    }),
+                };
+                break;
+            case "pop_sync_single_play":
+                Apply(request["sync_info"] as JsonObject, (JsonObject)account.popGame["property"], "heart", "coin", "last_heart_recharge_time");
+                response = new JsonObject { ["game_info"] = account.popGame.DeepClone() };
+                break;
+            case "run_sync_single_play":
+                Apply(request["sync_info"] as JsonObject, (JsonObject)account.runGame["property"], "heart", "hamburger", "last_heart_recharge_time");
+                response = new JsonObject { ["game_info"] = account.runGame.DeepClone() };
+                break;
+            case "pop_get_game_info":
+                response = new JsonObject { ["game_info"] = account.popGame.DeepClone() };
+                break;
+            case "run_get_run":
+                response = new JsonObject { ["game_info"] = account.runGame.DeepClone() };
+                break;
+            default:
+                return null;
+        }
+        response["error_code"] = Ok;
+        response["packet_sequence_number"] = sequenceNumber;
+        return response;
+    }
+
+    JsonObject Login(JsonObject request)
+    {
+        string deviceId = (string)request["guest_login_info"]?["device_id"];
+        if (string.IsNullOrEmpty(deviceId))
+            return Error(InvalidParam);
+
+        Account account;
+        bool created = !accountsByDevice.TryGetValue(deviceId, out account);
+        if (created)
+        {
+            account = new Account
+            {
+                userUuid = Guid.NewGuid().ToString(),
+                deviceId = deviceId,
+                createTime = Now(),
+                nickname = "Guest" + (accountsByDevice.Count + 1),
+                popGame = new JsonObject { ["property"] = new JsonObject { ["heart"] = 5, ["coin"] = 1000, ["last_heart_recharge_time"] = 0 } },
+                runGame = new JsonObject
+                {
+                    ["property"] = new JsonObject { ["heart"] = 5, ["hamburger"] = 0, ["last_heart_recharge_time"] = 0 },
+                    ["scenario_mode"] = new JsonObject { ["open_stage"] = 1 },
+                },
+            };
+            accountsByDevice.Add(deviceId, account);
+        }
+        if (account.accessToken != null)
+            accountsByToken.Remove(account.accessToken);
+        account.accessToken = Guid.NewGuid().ToString("N");
+        account.lastSequenceNumber = 0;
+        accountsByToken.Add(account.accessToken, account);
+
+        return new JsonObject
+        {
+            ["error_code"] = Ok,
+            ["result_info"] = new JsonObject
+            {
+                ["should_create_user"] = created,
+                ["access_token"] = account.accessToken,
+                ["refresh_token"] = Guid.NewGuid().ToString("N"),
+                ["user_uuid"] = account.userUuid,
+                ["account"] = AccountInfo(account),
+            },
+        };
+    }
+
+    static JsonObject AccountInfo(Account account)
+    {
+        return new JsonObject { ["device_uuid"] = account.deviceId, ["create_time"] = account.createTime, ["platform_bit_flag"] = 1 };
+    }
+
+    static void Apply(JsonObject values, JsonObject target, params string[] names)
+    {
+        if (values == null)
+            return;
+        foreach (var name in names)
+        {
+            if (values[name] != null)
+                target[name] = values[name].DeepClone();
+        }
+    }
+}

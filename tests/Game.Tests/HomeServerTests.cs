@@ -1,0 +1,133 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+public class HomeServerTests : SceneTest
+{
+    readonly NexusHomeServerTestSceneController controller;
+
+    public HomeServerTests()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        var settings = ScriptableObject.CreateInstance<NexusHomeServerSettings>();
+        settings.lookupAddress = "http://127.0.0.1:" + port;
+        Resources.Register("NexusHomeServerSettings", settings);
+        controller = Load<NexusHomeServerTestSceneController>("NexusHomeServerTest");
+    }
+
+    public override void Dispose()
+    {
+        Scenes.StopHomeServer();
+        base.Dispose();
+    }
+
+    static NexusHomeServer Client
+    {
+        get { return NexusHomeServer.Instance; }
+    }
+
+    /// <summary>Runs frames in real time until the condition holds.</summary>
+    static void FramesUntil(Func<bool> condition)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!condition())
+        {
+            Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
+            Frames(1);
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    [Fact]
+    public void LookupGetsTheServersAddressAndNoInspection()
+    {
+        controller.OnLookupServerButtonClick();
+        FramesUntil(() => Client.LookupResponseData != null);
+
+        Assert.Equal(Scenes.HomeServer.Address, Client.LookupResponseData.address);
+        Assert.False(Client.LookupResponseData.is_inspect);
+    }
+
+    [Fact]
+    public void ADeviceLogsInToTheSameAccountEachTime()
+    {
+        controller.OnLoginButtonClick();
+        FramesUntil(() => Client.LoginResponseData != null);
+        var first = Client.LoginResponseData.result_info;
+        Assert.True(first.should_create_user);
+
+        controller.OnLoginButtonClick();
+        FramesUntil(() => Client.LoginResponseData.result_info != first);
+        Assert.Equal(first.user_uuid, Client.LoginResponseData.result_info.user_uuid);
+        Assert.False(Client.LoginResponseData.result_info.should_create_user);
+        Assert.Equal(SystemInfo.deviceUniqueIdentifier, Client.LoginResponseData.result_info.account.device_uuid);
+    }
+
+    [Fact]
+    public void WithoutTheServerARequestFailsAndTheSceneGoesOn()
+    {
+        Scenes.StopHomeServer();
+        NexusWebResult? result = null;
+        bool failed = false;
+        Client.RequestLookupInfo(r => result = r, () => failed = true);
+        FramesUntil(() => failed);
+
+        Assert.Equal(NexusWebResult.Unknown, result);
+        Assert.False(Client.isProcessing);
+        Frames(2);
+    }
+
+    [Fact]
+    public void ErrorCodesBecomeWebResults()
+    {
+        NexusWebResult? login = null, user = null;
+        Client.RequestAction<NexusReqPacket.Login, NexusResPacket.Login>("login", new NexusReqPacket.Login(), true, (response, result) => login = result);
+        Client.RequestGetUser((response, result) => user = result, null);
+        FramesUntil(() => login != null && user != null);
+
+        Assert.Equal(NexusWebResult.InvalidParameters, login);
+        Assert.Equal(NexusWebResult.Unknown, user);
+    }
+
+    [Fact]
+    public void RequestsCarryTheTokenAndAnAdvancingSequenceNumber()
+    {
+        bool loggedIn = false;
+        Client.RequestLoginForGuest("guest-1", result => loggedIn = result == NexusWebResult.Ok);
+        FramesUntil(() => loggedIn);
+
+        NexusWebResult? first = null, second = null;
+        Client.RequestCurrentTime((response, result) => first = result, null);
+        Client.RequestGetHomeInfo((response, result) => second = result, null);
+        FramesUntil(() => first != null && second != null);
+
+        Assert.Equal(NexusWebResult.Ok, first);
+        Assert.Equal(NexusWebResult.Ok, second);
+        var sent = Scenes.HomeServer.Received.Where(r => !r.StartsWith("login")).ToArray();
+        Assert.Contains("\"packet_sequence_number\":1", sent[0]);
+        Assert.Contains("\"packet_sequence_number\":2", sent[1]);
+        Assert.All(sent, r => Assert.Contains(Client.LoginResponseData.result_info.access_token, r));
+    }
+
+    [Fact]
+    public void OnlyABlockingRequestInFlightMeansProcessing()
+    {
+        bool timeAnswered = false;
+        Client.RequestCurrentTime((response, result) => timeAnswered = true, () => timeAnswered = true);
+        Assert.False(Client.isProcessing);
+        FramesUntil(() => timeAnswered);
+
+        bool lookedUp = false;
+        Client.RequestLookupInfo(result => lookedUp = true);
+        Assert.True(Client.isProcessing);
+        FramesUntil(() => lookedUp);
+        Assert.False(Client.isProcessing);
+    }
+}
