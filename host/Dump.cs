@@ -21,6 +21,13 @@ static class Dump
         { "Animator", new[] { "enabled", "state" } },
         { "Dropdown", new[] { "options" } },
         { "NexusWindow", new[] { "GroupType", "Layer" } },
+        { "Toggle", new[] { "isOn" } },
+        { "RawImage", new[] { "texture" } },
+        { "InputField", new[] { "text" } },
+        { "NexusFacebook", new[] { "IsConnected", "UserInfo" } },
+        { "NexusGameService", new[] { "IsConnecting", "IsConnected" } },
+        { "NexusIAPManager", new[] { "IsReady" } },
+        { "NexusPushNotification", new[] { "IsReady", "Token" } },
         { "NexusHomeServer", new[] { "CurrentServerAlias", "isProcessing", "LookupResponseData", "LoginResponseData" } },
     };
 

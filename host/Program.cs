@@ -168,9 +168,17 @@ static class Program
             .SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name || t.FullName == name);
     }
 
+    /// <summary>By name (a copy's "(Clone)" may be left off); "name#2" is the second of that name.</summary>
     static GameObject FindObject(string name)
     {
-        var go = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)") ?? Scenes.FindInactive(name);
+        int index = 1;
+        int hash = name.LastIndexOf('#');
+        if (hash > 0)
+        {
+            index = int.Parse(name.Substring(hash + 1));
+            name = name.Substring(0, hash);
+        }
+        var go = Scenes.FindAll(name).Concat(Scenes.FindAll(name + "(Clone)")).OrderBy(o => o.activeInHierarchy ? 0 : 1).Skip(index - 1).FirstOrDefault();
         if (go == null)
             throw new ArgumentException("no object named " + name);
         return go;

@@ -27,9 +27,15 @@ public static partial class Scenes
 
     public static GameObject FindInactive(string name)
     {
+        return FindAll(name).FirstOrDefault();
+    }
+
+    /// <summary>The objects of that name, active ones first, in scene order.</summary>
+    public static IEnumerable<GameObject> FindAll(string name)
+    {
         return SceneManager.GetActiveScene().GetRootGameObjects()
             .SelectMany(root => root.GetComponentsInChildren<Transform>(true))
-            .Select(t => t.gameObject).FirstOrDefault(go => go.name == name);
+            .Select(t => t.gameObject).Where(go => go.name == name).OrderBy(go => go.activeInHierarchy ? 0 : 1).ToList();
     }
 
     /// <summary>A scene object, inactive until Activate, so its fields are set before Awake as Unity does.</summary>

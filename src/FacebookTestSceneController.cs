@@ -14,7 +14,7 @@ public class FacebookTestSceneController : NexusMonoBehaviour {
     {
         NexusSingleton<NexusFacebook>.Instance.Connect((result) =>
             {
-                if (result == NexusFacebook.Result.Succeeded)
+                if (result == NexusFacebook.Result.Success)
                 {
                     
                 }

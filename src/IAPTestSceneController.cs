@@ -42,7 +42,7 @@ public class IAPTestSceneController : NexusMonoBehaviour, INexusIAPListener {
             // product type and separate Google and Apple store ids.
             NexusSingleton<NexusIAPManager>.Instance.AddProduct(
                 iapItemData.index,
-                iapItemData.consumable ? NexusIAPProductType.Consumable : NexusIAPProductType.Nonconsumable,
+                iapItemData.consumable ? NexusIAPProductType.Consumable : NexusIAPProductType.NonConsumable,
                 iapItemData.product_id_google,
                 iapItemData.product_id_apple);
         }
@@ -55,7 +55,7 @@ public class IAPTestSceneController : NexusMonoBehaviour, INexusIAPListener {
         // Guest login uses the device's unique identifier as the guest id.
         NexusHomeServer.Instance.RequestLoginForGuest(SystemInfo.deviceUniqueIdentifier, (result) =>
             {
-                if(result == NexusWebResult.Success)
+                if(result == NexusWebResult.Ok)
                 {
 
                 }

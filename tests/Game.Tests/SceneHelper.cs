@@ -8,6 +8,11 @@ using Xunit;
 /// <summary>Builds scene objects as the host does and clears the scene after each test.</summary>
 public abstract class SceneTest : IDisposable
 {
+    protected SceneTest()
+    {
+        EngineLoop.Records.Clear();
+    }
+
     protected static GameObject Make(string name, params Type[] components)
     {
         var go = new GameObject(name);

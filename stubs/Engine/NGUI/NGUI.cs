@@ -118,6 +118,16 @@ public static class NGUITools
         return root.GetComponent<UIPanel>();
     }
 
+    /// <summary>Each child leaves the hierarchy at once and is destroyed at the end of the frame.</summary>
+    public static void DestroyChildren(Transform t)
+    {
+        foreach (Transform child in t)
+        {
+            child.parent = null;
+            Object.Destroy(child.gameObject);
+        }
+    }
+
     public static void PlaySound(AudioClip clip)
     {
         if (clip != null)

@@ -3,8 +3,16 @@
 // resolve.
 namespace UnityEngine.Analytics
 {
+    /// <summary>The analytics service: custom events are recorded.</summary>
     public static class Analytics
     {
+        public static void CustomEvent(string customEventName, System.Collections.Generic.IDictionary<string, object> eventData)
+        {
+            var data = new System.Collections.Generic.List<string>();
+            foreach (var pair in eventData)
+                data.Add(pair.Key + "=" + pair.Value);
+            EngineLoop.Record("analytics: " + customEventName + (data.Count > 0 ? " {" + string.Join(", ", data) + "}" : ""));
+        }
     }
 }
 

@@ -33,3 +33,25 @@ namespace UnityEngine.UI
         }
     }
 }
+
+namespace UnityEngine.UI
+{
+    public class Toggle : MonoBehaviour
+    {
+        public bool isOn;
+    }
+
+    public class InputField : MonoBehaviour
+    {
+        public string text = string.Empty;
+    }
+
+    public class RawImage : MonoBehaviour
+    {
+        public Texture2D texture;
+    }
+
+    public class LayoutGroup : MonoBehaviour
+    {
+    }
+}

@@ -36,6 +36,7 @@ namespace UnityEngine
 
         static readonly List<GameObject> gameObjects = new List<GameObject>();
         static readonly List<PendingDestroy> pendingDestroys = new List<PendingDestroy>();
+        static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>>();
         static readonly Dictionary<Tuple<Type, string>, MethodInfo> messages = new Dictionary<Tuple<Type, string>, MethodInfo>();
 
         /// <summary>Runs one frame of the given length in seconds.</summary>
@@ -43,6 +44,11 @@ namespace UnityEngine
         {
             Time.Advance(deltaTime);
             Input.NextFrame();
+            foreach (var due in later.Where(l => l.Key <= Time.time).ToList())
+            {
+                later.Remove(due);
+                due.Value();
+            }
 
             foreach (var b in LiveBehaviours())
                 StartIfNeeded(b);
@@ -81,6 +87,15 @@ namespace UnityEngine
             foreach (var go in Roots())
                 DestroyNow(go);
             pendingDestroys.Clear();
+            later.Clear();
+        }
+
+        /// <summary>For the SDK stand-ins: runs an answer at the start of a frame, after the delay.</summary>
+        internal static Action Later(Action action, float delay = 0f)
+        {
+            var entry = new KeyValuePair<float, Action>(Time.time + delay, action);
+            later.Add(entry);
+            return () => later.Remove(entry);
         }
 
         internal static void Record(string text)

@@ -1,0 +1,20 @@
+// Stand-in for UnityEngine.Texture2D: a blank placeholder of a size.
+namespace UnityEngine
+{
+    public class Texture2D : Object
+    {
+        public int width;
+        public int height;
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("Texture2D {0}x{1} {2}", width, height, name);
+        }
+    }
+}
