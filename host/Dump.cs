@@ -28,6 +28,9 @@ static class Dump
         { "NexusGameService", new[] { "IsConnecting", "IsConnected" } },
         { "NexusIAPManager", new[] { "IsReady" } },
         { "NexusPushNotification", new[] { "IsReady", "Token" } },
+        { "NexusSinglePlay", new[] { "IsSinglePlayMode", "_syncRetryCnt", "_popDataCount", "_runDataCount" } },
+        { "SBPGameDataDefine", new[] { "PopGameInfo" } },
+        { "SBRunSystem", new[] { "game" } },
         { "NexusHomeServer", new[] { "CurrentServerAlias", "isProcessing", "LookupResponseData", "LoginResponseData" } },
     };
 

@@ -16,6 +16,8 @@ static class Program
 {
     public const float FrameTime = 1f / 30f;
 
+    static readonly string[] StepNames = { "call", "set", "key", "wait", "print" };
+
     static int Main(string[] args)
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
@@ -33,7 +35,7 @@ static class Program
         EngineLoop.Frame(FrameTime);
 
         var steps = new Queue<string>(args.Skip(1));
-        while (steps.Count > 0)
+        while (steps.Count > 0 && !EngineLoop.Records.Contains("application quit"))
         {
             string step = steps.Dequeue();
             if (step != "call")
@@ -94,14 +96,15 @@ static class Program
             target += " " + name;
         }
 
-        // Of overloads, the first whose arguments parse from the next steps.
+        // Of overloads, the one taking the most arguments that parse from the next words, up to
+        // the next step.
         MethodInfo method = null;
         string[] texts = null;
         object[] values = null;
-        foreach (var candidate in methods.OrderBy(m => m.GetParameters().Length))
+        var next = steps.TakeWhile(word => !StepNames.Contains(word)).ToArray();
+        foreach (var candidate in methods.OrderByDescending(m => m.GetParameters().Length))
         {
             var parameters = candidate.GetParameters();
-            var next = steps.ToArray();
             if (parameters.Count(p => !typeof(Delegate).IsAssignableFrom(p.ParameterType)) > next.Length)
                 continue;
             int used = 0;

@@ -116,8 +116,13 @@ public class NexusHomeServer : NexusSingleton<NexusHomeServer>
 
         var response = JsonUtility.FromJson<TRes>(webRequest.downloadHandler.text);
         var result = MakeWebResult(response);
-        // Every later request carries the token of the last login that succeeded.
-        if (result == NexusWebResult.Ok && response is NexusResPacket.Login) LoginResponseData = response as NexusResPacket.Login;
+        // Every later request carries the token of the last login that succeeded, and offline play
+        // keeps it to log in again from.
+        if (result == NexusWebResult.Ok && response is NexusResPacket.Login)
+        {
+            LoginResponseData = response as NexusResPacket.Login;
+            NexusSingleton<NexusSinglePlay>.Instance.SetData(NexusSinglePlay.DataKey.LoginInfo, LoginResponseData.XMLSerialize_ToString());
+        }
         if (callback != null) callback(response, result);
         if (result != NexusWebResult.Ok && onFail != null) onFail();
     }

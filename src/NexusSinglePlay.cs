@@ -706,7 +706,7 @@ public class NexusSinglePlay : NexusSingleton<NexusSinglePlay>
 			{
 				NexusSingleton<NexusWindowManager>.Instance.PushAlertMessageBox(result.ToString(), null, NexusWindowGroupType.Base);
 			}
-			else if( response.error_code == CommonResPacket.CommonStoreShopData.ERROR_CODE.ok )
+			else if( response.error_code == CommonType.ERROR_CODE.ok )
 			{
 				User.Instance.SetSpecialOfferShopData( response );
 				_waitComplete = false;

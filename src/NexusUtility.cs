@@ -6,4 +6,9 @@ public static class NexusUtility
     {
         return 1 << layer;
     }
+
+    public static void Quit()
+    {
+        Application.Quit();
+    }
 }

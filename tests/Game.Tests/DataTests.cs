@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,22 +6,8 @@ public class DataTests : SceneTest
 {
     public DataTests()
     {
-        UseDataFolder(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid()));
+        UseFreshDataFolder();
         User.DestroyInstance();
-    }
-
-    /// <summary>PlayerPrefs reads its file again when the data folder changes, as a new process would.</summary>
-    static void UseDataFolder(string path)
-    {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", path);
-    }
-
-    static void Restart()
-    {
-        string folder = Application.persistentDataPath;
-        UseDataFolder(folder + "-elsewhere");
-        PlayerPrefs.HasKey("any");
-        UseDataFolder(folder);
     }
 
     [Fact]

@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -12,37 +9,14 @@ public class HomeServerTests : SceneTest
 
     public HomeServerTests()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        var settings = ScriptableObject.CreateInstance<NexusHomeServerSettings>();
-        settings.lookupAddress = "http://127.0.0.1:" + port;
-        Resources.Register("NexusHomeServerSettings", settings);
+        UseFreshDataFolder();
+        UseFreeServerPort();
         controller = Load<NexusHomeServerTestSceneController>("NexusHomeServerTest");
-    }
-
-    public override void Dispose()
-    {
-        Scenes.StopHomeServer();
-        base.Dispose();
     }
 
     static NexusHomeServer Client
     {
         get { return NexusHomeServer.Instance; }
-    }
-
-    /// <summary>Runs frames in real time until the condition holds.</summary>
-    static void FramesUntil(Func<bool> condition)
-    {
-        var clock = Stopwatch.StartNew();
-        while (!condition())
-        {
-            Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
-            Frames(1);
-            System.Threading.Thread.Sleep(5);
-        }
     }
 
     [Fact]

@@ -44,3 +44,10 @@ namespace UnityEngine.Events
     {
     }
 }
+
+namespace Kakao
+{
+    public static class KakaoSDK
+    {
+    }
+}

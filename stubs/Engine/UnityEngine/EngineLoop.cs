@@ -31,6 +31,8 @@ namespace UnityEngine
             internal float time;
         }
 
+        internal static bool quitRequested;
+
         /// <summary>What the stand-ins recorded (sounds played, requests sent, ...), for the host to print.</summary>
         public static readonly List<string> Records = new List<string>();
 
@@ -77,11 +79,14 @@ namespace UnityEngine
                 pendingDestroys.Remove(pending);
                 DestroyNow(pending.target);
             }
+            if (quitRequested)
+                Quit();
         }
 
         /// <summary>Sends OnApplicationQuit to every active behaviour, then destroys the scene.</summary>
         public static void Quit()
         {
+            quitRequested = false;
             foreach (var b in AllBehaviours().Where(b => b.gameObject.activeInHierarchy))
                 Send(b, "OnApplicationQuit");
             foreach (var go in Roots())

@@ -1,0 +1,7 @@
+/// <summary>
+/// Rules of the puzzle game: a heart comes back after heartCoolTime seconds.
+/// </summary>
+public class PxData : NexusSingleton<PxData>
+{
+    public long heartCoolTime = 300;
+}

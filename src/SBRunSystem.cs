@@ -1,0 +1,19 @@
+using SBRunGame;
+
+/// <summary>
+/// The runner game's system: holds the runner's game state in play.
+/// </summary>
+public class SBRunSystem : SBRunSystemBase<SBRunSystem>
+{
+    RunInfo.Game game = new RunInfo.Game();
+
+    public void ConvertGameData(RunInfo.Game game)
+    {
+        this.game = game;
+    }
+
+    public RunInfo.Game ConvertGameData()
+    {
+        return game;
+    }
+}
