@@ -31,6 +31,7 @@ static class Dump
         { "NexusSinglePlay", new[] { "IsSinglePlayMode", "_syncRetryCnt", "_popDataCount", "_runDataCount" } },
         { "SBPGameDataDefine", new[] { "PopGameInfo" } },
         { "SBRunSystem", new[] { "game" } },
+        { "NexusAssetBundleManager", new[] { "CurrentContext", "willDownloadDataList", "loadedDownloadDataList" } },
         { "NexusHomeServer", new[] { "CurrentServerAlias", "isProcessing", "LookupResponseData", "LoginResponseData" } },
     };
 
@@ -82,21 +83,26 @@ static class Dump
         return o.GetType().GetField(member, flags)?.GetValue(o);
     }
 
-    public static string Describe(object value)
+    /// <summary>The value's public fields and properties, three levels deep.</summary>
+    public static string Describe(object value, int depth = 3)
     {
         if (value == null)
             return "null";
+        if (value is Delegate)
+            return "(callback)";
         if (value is string)
             return "\"" + value + "\"";
         if (value is UnityEngine.Object)
             return value + " #" + ((UnityEngine.Object)value).GetInstanceID();
         if (value.GetType().IsPrimitive || value.GetType().IsEnum || value is ValueType)
             return value.ToString();
+        if (depth == 0)
+            return "{...}";
         if (value is IEnumerable)
-            return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Describe)) + "]";
-        var fields = value.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => f.Name + "=" + Describe(f.GetValue(value)));
+            return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(item => Describe(item, depth - 1))) + "]";
+        var fields = value.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => f.Name + "=" + Describe(f.GetValue(value), depth - 1));
         var properties = value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-            .Where(p => p.GetIndexParameters().Length == 0).Select(p => p.Name + "=" + Describe(p.GetValue(value)));
+            .Where(p => p.GetIndexParameters().Length == 0).Select(p => p.Name + "=" + Describe(p.GetValue(value), depth - 1));
         return "{" + string.Join(", ", fields.Concat(properties)) + "}";
     }
 }

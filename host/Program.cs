@@ -32,11 +32,17 @@ static class Program
             Console.WriteLine("unknown scene " + args[0] + "; scenes: " + string.Join(", ", Scenes.Names()));
             return 2;
         }
-        EngineLoop.Frame(FrameTime);
-
-        var steps = new Queue<string>(args.Skip(1));
+        // "{bundles}" stands for the root URL of the asset bundles the host builds.
+        var steps = new Queue<string>(args.Skip(1).Select(arg => arg.Replace("{bundles}", Scenes.BundleRoot)));
+        bool started = false;
         while (steps.Count > 0 && !EngineLoop.Records.Contains("application quit"))
         {
+            // Leading set steps act as the scene file's values, before the first frame starts the scripts.
+            if (!started && steps.Peek() != "set")
+            {
+                EngineLoop.Frame(FrameTime);
+                started = true;
+            }
             string step = steps.Dequeue();
             if (step != "call")
                 Console.WriteLine("> " + step + (step == "print" ? "" : " " + string.Join(" ", steps.Take(step == "set" ? 3 : 1))));
@@ -50,6 +56,8 @@ static class Program
                 default: throw new ArgumentException("unknown step " + step);
             }
         }
+        if (!started)
+            EngineLoop.Frame(FrameTime);
         Wait(3 * FrameTime);
         Dump.Print();
         EngineLoop.Quit();
@@ -82,6 +90,7 @@ static class Program
             int dot = name.LastIndexOf('.');
             instance = ResolveTarget(name.Substring(0, dot));
             methods = FindMethods(instance as Type ?? instance.GetType(), name.Substring(dot + 1))
+                .Where(m => m.IsGenericMethodDefinition == (name != target))
                 .Select(m => m.IsGenericMethodDefinition ? m.MakeGenericMethod(target.Substring(name.Length + 1).TrimEnd('>').Split(',').Select(FindType).ToArray()) : m);
             if (instance is Type)
                 instance = null;
@@ -144,7 +153,7 @@ static class Program
 
     static void CallbackRan(string name, object[] args)
     {
-        Console.WriteLine("  callback " + name + " ran" + (args.Length > 0 ? " with " + string.Join(", ", args.Select(Dump.Describe)) : ""));
+        Console.WriteLine("  callback " + name + " ran" + (args.Length > 0 ? " with " + string.Join(", ", args.Select(arg => Dump.Describe(arg, 1))) : ""));
     }
 
     static IEnumerable<MethodInfo> FindMethods(Type type, string name)

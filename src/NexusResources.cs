@@ -1,17 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// Loads the game's assets by their Resources path.
+/// Loads the game's assets by their Resources path: from the loaded asset bundles first, else
+/// from Resources.
 /// </summary>
 public static class NexusResources
 {
     public static Object Load(string path)
     {
-        return Resources.Load(path);
+        var asset = NexusSingleton<NexusAssetBundleManager>.HasInstance ? NexusSingleton<NexusAssetBundleManager>.Instance.LoadAsset(path) : null;
+        return asset != null ? asset : Resources.Load(path);
     }
 
     public static T Load<T>(string path) where T : Object
     {
-        return Resources.Load<T>(path);
+        var asset = NexusSingleton<NexusAssetBundleManager>.HasInstance ? NexusSingleton<NexusAssetBundleManager>.Instance.LoadAsset<T>(path) : null;
+        return asset != null ? asset : Resources.Load<T>(path);
     }
 }

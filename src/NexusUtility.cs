@@ -7,6 +7,12 @@ public static class NexusUtility
         return 1 << layer;
     }
 
+    public static Hash128 GetRandomHash128()
+    {
+        return new Hash128((uint)Random.Range(int.MinValue, int.MaxValue), (uint)Random.Range(int.MinValue, int.MaxValue),
+            (uint)Random.Range(int.MinValue, int.MaxValue), (uint)Random.Range(int.MinValue, int.MaxValue));
+    }
+
     public static void Quit()
     {
         Application.Quit();

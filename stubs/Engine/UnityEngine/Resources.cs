@@ -47,17 +47,23 @@ namespace UnityEngine
                 return null;
             asset.name = Path.GetFileName(path);
             assets[path] = asset;
-            (asset as ScriptableObject)?.SendOnEnable();
             return type.IsInstanceOfType(asset) ? asset : null;
         }
 
         static Object LoadDataFile(string file)
         {
-            var json = JsonNode.Parse(File.ReadAllText(file)).AsObject();
+            return LoadDataAsset(File.ReadAllText(file));
+        }
+
+        internal static Object LoadDataAsset(string text)
+        {
+            var json = JsonNode.Parse(text).AsObject();
             string typeName = (string)json["m_Script"];
             var type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == typeName);
             json.Remove("m_Script");
-            return (Object)json.Deserialize(type, new JsonSerializerOptions { IncludeFields = true });
+            var asset = (Object)json.Deserialize(type, new JsonSerializerOptions { IncludeFields = true });
+            (asset as ScriptableObject)?.SendOnEnable();
+            return asset;
         }
     }
 }
