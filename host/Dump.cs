@@ -17,7 +17,14 @@ static class Dump
         { "UISprite", new[] { "spriteName" } },
         { "UIPanel", new[] { "depth" } },
         { "Canvas", new[] { "sortingOrder" } },
-        { "Camera", new[] { "depth", "cullingMask" } },
+        { "Camera", new[] { "depth", "cullingMask", "orthographicSize" } },
+        { "CameraController", new[] { "transform.position", "isLock", "prevPinch" } },
+        { "SlotSelector", new[] { "transform.position" } },
+        { "GarySelector", new[] { "transform.position" } },
+        { "SpriteRenderer", new[] { "color" } },
+        { "AudioSource", new[] { "volume" } },
+        { "ParticleSystem", new[] { "loop", "duration" } },
+        { "SepiaTone", new[] { "enabled" } },
         { "Animator", new[] { "enabled", "state" } },
         { "Dropdown", new[] { "options" } },
         { "NexusWindow", new[] { "GroupType", "Layer" } },
@@ -74,9 +81,13 @@ static class Dump
         return parts.Count == 0 ? null : c.GetType().Name + "(" + string.Join(", ", parts) + ")";
     }
 
+    /// <summary>A field or property, or a path of them ("transform.position").</summary>
     static object Read(object o, string member)
     {
         const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+        int dot = member.IndexOf('.');
+        if (dot > 0)
+            return Read(Read(o, member.Substring(0, dot)), member.Substring(dot + 1));
         var p = o.GetType().GetProperty(member, flags);
         if (p != null)
             return p.GetValue(o);

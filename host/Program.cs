@@ -113,20 +113,35 @@ static class Program
         var next = steps.TakeWhile(word => !StepNames.Contains(word)).ToArray();
         foreach (var candidate in methods.OrderByDescending(m => m.GetParameters().Length))
         {
+            // Optional parameters past the given words keep their defaults.
             var parameters = candidate.GetParameters();
-            if (parameters.Count(p => !typeof(Delegate).IsAssignableFrom(p.ParameterType)) > next.Length)
-                continue;
+            bool[] isCallback = parameters.Select(p => typeof(Delegate).IsAssignableFrom(p.ParameterType)).ToArray();
             int used = 0;
-            texts = parameters.Select(p => typeof(Delegate).IsAssignableFrom(p.ParameterType) ? p.Name : next[used++]).ToArray();
+            var given = new List<string>();
+            var parsed = new List<object>();
             try
             {
-                values = parameters.Select((p, i) => Parse(texts[i], p.ParameterType)).ToArray();
+                for (int i = 0; i < parameters.Length; ++i)
+                {
+                    if (!isCallback[i] && used == next.Length)
+                    {
+                        if (!parameters[i].IsOptional)
+                            throw new ArgumentException("too few words");
+                        parsed.Add(parameters[i].DefaultValue);
+                        continue;
+                    }
+                    string text = isCallback[i] ? parameters[i].Name : next[used++];
+                    given.Add(text);
+                    parsed.Add(Parse(text, parameters[i].ParameterType));
+                }
             }
             catch (Exception e) when (e is FormatException || e is JsonException || e is ArgumentException || e is InvalidCastException)
             {
                 continue;
             }
             method = candidate;
+            texts = given.ToArray();
+            values = parsed.ToArray();
             for (int i = 0; i < used; ++i)
                 steps.Dequeue();
             break;
@@ -145,7 +160,10 @@ static class Program
             Console.WriteLine("  threw " + e.InnerException);
             return;
         }
-        if (method.ReturnType != typeof(void))
+        // A coroutine method runs as its callers run it, through StartCoroutine.
+        if (result is System.Collections.IEnumerator && instance is MonoBehaviour)
+            ((MonoBehaviour)instance).StartCoroutine((System.Collections.IEnumerator)result);
+        else if (method.ReturnType != typeof(void))
             Console.WriteLine("  returned " + Dump.Describe(result));
         else if (instance != null && !(instance is Component))
             Console.WriteLine("  " + instance.GetType().Name + " now " + Dump.Describe(instance));

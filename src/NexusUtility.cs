@@ -13,6 +13,14 @@ public static class NexusUtility
             (uint)Random.Range(int.MinValue, int.MaxValue), (uint)Random.Range(int.MinValue, int.MaxValue));
     }
 
+    public static void SetLayerRecusively(GameObject go, int layer)
+    {
+        foreach (var child in go.GetComponentsInChildren<Transform>(true))
+        {
+            child.gameObject.layer = layer;
+        }
+    }
+
     public static void Quit()
     {
         Application.Quit();

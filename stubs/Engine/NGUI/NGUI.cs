@@ -148,3 +148,54 @@ public class UI2DSprite : UIWidget
     {
     }
 }
+
+/// <summary>Plays a tween of its value from start to end over the duration, a factor per frame.</summary>
+public abstract class UITweener : MonoBehaviour
+{
+    public float duration = 1f;
+    float factor;
+
+    public void ResetToBeginning()
+    {
+        factor = 0f;
+        OnUpdate(0f);
+    }
+
+    public void PlayForward()
+    {
+        enabled = true;
+    }
+
+    void Update()
+    {
+        factor = duration <= 0f ? 1f : Mathf.Clamp01(factor + Time.deltaTime / duration);
+        OnUpdate(factor);
+        if (factor >= 1f)
+            enabled = false;
+    }
+
+    protected abstract void OnUpdate(float factor);
+}
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    protected override void OnUpdate(float factor)
+    {
+        transform.localPosition = from + (to - from) * factor;
+    }
+
+    /// <summary>Tweens the object from where it is to pos over the duration.</summary>
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    {
+        var tween = go.GetComponent<TweenPosition>() ?? go.AddComponent<TweenPosition>();
+        tween.from = go.transform.localPosition;
+        tween.to = pos;
+        tween.duration = duration;
+        tween.ResetToBeginning();
+        tween.PlayForward();
+        return tween;
+    }
+}

@@ -5,6 +5,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public enum Space
+    {
+        World,
+        Self,
+    }
+
     public class Transform : Component, IEnumerable
     {
         Transform m_parent;
@@ -185,6 +191,11 @@ namespace UnityEngine
         public Vector3 lossyScale
         {
             get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
+        }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.World ? translation : rotation * translation;
         }
 
         public Vector3 TransformPoint(Vector3 point)

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's layers by name.
+/// </summary>
+public static class NexusLayerMask
+{
+    public static int NameToIndex(string layerName)
+    {
+        return LayerMask.NameToLayer(layerName);
+    }
+}
