@@ -247,8 +247,37 @@ static class Program
             return Enum.Parse(type, text);
         if (type.IsPrimitive || type == typeof(decimal))
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        // For an object parameter the text names its class: "WinInitParameter:{...}".
+        int colon = text.IndexOf(':');
+        if (type == typeof(object) && colon > 0 && FindType(text.Substring(0, colon)) != null)
+        {
+            type = FindType(text.Substring(0, colon));
+            text = text.Substring(colon + 1);
+        }
         var options = new JsonSerializerOptions { IncludeFields = true };
         options.Converters.Add(new System.Text.Json.Serialization.JsonStringEnumConverter());
+        options.Converters.Add(new PlainValueConverter());
         return JsonSerializer.Deserialize(text, type, options);
+    }
+}
+
+/// <summary>Reads a JSON value held as object as the plain value it is: text, number, true or false.</summary>
+sealed class PlainValueConverter : System.Text.Json.Serialization.JsonConverter<object>
+{
+    public override object Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
+    {
+        switch (reader.TokenType)
+        {
+            case JsonTokenType.String: return reader.GetString();
+            case JsonTokenType.Number: return reader.TryGetInt32(out int i) ? i : (object)reader.GetDouble();
+            case JsonTokenType.True: return true;
+            case JsonTokenType.False: return false;
+            default: return JsonDocument.ParseValue(ref reader).RootElement.Clone();
+        }
+    }
+
+    public override void Write(Utf8JsonWriter writer, object value, JsonSerializerOptions options)
+    {
+        JsonSerializer.Serialize(writer, value, value.GetType(), options);
     }
 }

@@ -9,4 +9,9 @@ public static class NexusLayerMask
     {
         return LayerMask.NameToLayer(layerName);
     }
+
+    public static int GetMask(params string[] layerNames)
+    {
+        return LayerMask.GetMask(layerNames);
+    }
 }

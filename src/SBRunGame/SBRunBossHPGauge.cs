@@ -109,7 +109,7 @@ namespace SBRunGame {
                 }
             }
 
-            currentBossIdleIconSprite = iconSprite;
+            currentBossActionIconSprite = iconSprite;
 
             // アイコンを止めてactionアイコンに差し替え
             if(currentBossIdleIconSprite != null) {
@@ -129,8 +129,8 @@ namespace SBRunGame {
                 currentBossIdleIconSprite.gameObject.SetActive(true);
             }
 
-            if (currentBossIdleIconSprite != null) {
-                currentBossIdleIconSprite.gameObject.SetActive(false);
+            if (currentBossActionIconSprite != null) {
+                currentBossActionIconSprite.gameObject.SetActive(false);
             }
         }
     }

@@ -83,7 +83,7 @@ public class SinglePlayTests : SceneTest
     {
         Assert.True(SinglePlay.StartSingleMode(CommonType.GAME_NAME.none));
         Seconds(5.1f);
-        FramesUntil(() => !SinglePlay.IsSinglePlayMode);
+        FramesUntil(() => !SinglePlay.IsSinglePlayMode && Received().Contains("run_get_run"));
     }
 
     [Fact]
@@ -208,10 +208,11 @@ public class SinglePlayTests : SceneTest
         QueueEvents();
         Scenes.StopHomeServer();
         Assert.True(SinglePlay.StartSingleMode(CommonType.GAME_NAME.none));
-        Seconds(40f);
-        FramesUntil(() => SinglePlay.CheckNetworkNow());
+        var retries = typeof(NexusSinglePlay).GetField("_syncRetryCnt", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        FramesUntil(() => (int)retries.GetValue(SinglePlay) == 5 && SinglePlay.CheckNetworkNow());
+        Seconds(30f);
 
-        Assert.Equal(5, (int)typeof(NexusSinglePlay).GetField("_syncRetryCnt", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(SinglePlay));
+        Assert.Equal(5, (int)retries.GetValue(SinglePlay));
         int calls = 0;
         SinglePlay.MainSync(() => calls++);
         Assert.Equal(1, calls);

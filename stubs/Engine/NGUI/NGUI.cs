@@ -33,6 +33,7 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
     public string spriteName;
+    public float fillAmount = 1f;
 }
 
 public class UIPanel : MonoBehaviour
@@ -198,4 +199,9 @@ public class TweenPosition : UITweener
         tween.PlayForward();
         return tween;
     }
+}
+
+public class UITexture : UIWidget
+{
+    public Texture2D mainTexture;
 }

@@ -33,8 +33,13 @@ namespace UnityEngine.Advertisements
 
 namespace DarkTonic.MasterAudio
 {
+    /// <summary>The audio manager: a played sound group is recorded.</summary>
     public class MasterAudio
     {
+        public static void PlaySound(string sType)
+        {
+            UnityEngine.EngineLoop.Record("sound " + sType);
+        }
     }
 }
 

@@ -35,10 +35,26 @@ namespace UnityEngine
         }
     }
 
+    public struct AnimatorClipInfo
+    {
+    }
+
     public class Animator : MonoBehaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
+        public float speed = 1f;
         AnimatorStateInfo state;
+
+        /// <summary>A trigger starts the state of that name, as the game's controllers wire them.</summary>
+        public void SetTrigger(string name)
+        {
+            Play(name);
+        }
+
+        public void CrossFade(string stateName, float normalizedTransitionDuration)
+        {
+            Play(stateName);
+        }
 
         public void Play(string stateName)
         {
@@ -58,7 +74,7 @@ namespace UnityEngine
 
         void Update()
         {
-            Update(Time.deltaTime);
+            Update(Time.deltaTime * speed);
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

@@ -12,6 +12,8 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
+        public float farClipPlane = 1000f;
+        public RenderTexture targetTexture;
 
         public float aspect
         {
@@ -58,6 +60,17 @@ namespace UnityEngine
             Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
             Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
             return new Ray(near, far - near);
+        }
+    }
+
+    /// <summary>A render target; nothing is rendered into it.</summary>
+    public class RenderTexture : Object
+    {
+        public bool IsCreated { get; private set; }
+
+        public void Release()
+        {
+            IsCreated = false;
         }
     }
 

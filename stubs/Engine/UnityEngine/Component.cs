@@ -29,6 +29,11 @@ namespace UnityEngine
             set { m_gameObject.tag = value; }
         }
 
+        public bool CompareTag(string tag)
+        {
+            return m_gameObject.tag == tag;
+        }
+
         public Component GetComponent(Type type)
         {
             return m_gameObject.GetComponent(type);

@@ -56,6 +56,8 @@ namespace UnityEngine
                 StartIfNeeded(b);
             foreach (var b in LiveBehaviours())
                 Send(b, "FixedUpdate");
+            foreach (Rigidbody body in FindObjectsOfType(typeof(Rigidbody)))
+                body.Step(deltaTime);
             foreach (var b in LiveBehaviours())
             {
                 StartIfNeeded(b);
@@ -252,10 +254,11 @@ namespace UnityEngine
             var go = obj as GameObject;
             if (go != null)
             {
-                foreach (Transform child in go.transform)
-                    DestroyNow(child.gameObject);
+                // A parent's components hear OnDestroy before its children's, which are still there.
                 foreach (var c in go.components.ToArray())
                     DestroyComponent(c);
+                foreach (Transform child in go.transform)
+                    DestroyNow(child.gameObject);
                 go.destroyed = true;
                 if (go.transform.parent != null && !go.transform.parent.destroyed)
                     go.transform.SetParentWithoutMessages(null);

@@ -19,6 +19,10 @@ namespace UnityEngine
         }
     }
 
+    public class SkinnedMeshRenderer : Renderer
+    {
+    }
+
     public class SpriteRenderer : Renderer
     {
         public Color color = Color.white;

@@ -108,6 +108,21 @@ namespace UnityEngine
             return b == 0f ? a : a / b;
         }
 
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
+
+        public void LookAt(Vector3 worldPosition)
+        {
+            rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up);
+        }
+
+        /// <summary>The older name of Find.</summary>
+        public Transform FindChild(string name)
+        {
+            return Find(name);
+        }
+
         public Transform Find(string name)
         {
             Transform current = this;
