@@ -8,4 +8,14 @@ public static class NexusStringExtensions
         int.TryParse(str, out value);
         return string.Format("{0:n0}", value);
     }
+
+    public static bool isNullOrEmpty(this string str)
+    {
+        return string.IsNullOrEmpty(str);
+    }
+
+    public static bool isNOTNullOrEmpty(this string str)
+    {
+        return !string.IsNullOrEmpty(str);
+    }
 }

@@ -7,6 +7,11 @@ public class SBRunSystem : SBRunSystemBase<SBRunSystem>
 {
     RunInfo.Game game = new RunInfo.Game();
 
+    public SBRunCharacters characters
+    {
+        get { return new SBRunCharacters(game); }
+    }
+
     public void ConvertGameData(RunInfo.Game game)
     {
         this.game = game;

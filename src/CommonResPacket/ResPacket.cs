@@ -236,6 +236,31 @@ namespace RunResPacket
         public RunInfo.Game game_info;
     }
 
+    /// <summary>
+    /// The runner's game and the user's currencies after the level-up.
+    /// </summary>
+    [Serializable]
+    public class UpgradeCharacter : CommonInfo.ResCommonInfo
+    {
+        public RunInfo.Game game_info;
+        public NexusInfo.UserGamePropertyInfo user_game_property;
+    }
+
+    [Serializable]
+    public class UpgradePet : UpgradeCharacter
+    {
+    }
+
+    [Serializable]
+    public class BuyCharacter : UpgradeCharacter
+    {
+    }
+
+    [Serializable]
+    public class BuyPet : UpgradeCharacter
+    {
+    }
+
     [Serializable]
     public class SyncSinglePlay : CommonInfo.ResCommonInfo
     {

@@ -6,6 +6,21 @@ namespace RunInfo {
     {
         public Property property;
         public ScenarioMode scenario_mode;
+        public Unit[] character_list;
+        public Unit[] pet_list;
+    }
+
+    /// <summary>
+    /// A runner or pet the player has: equip is the CharacterEquip slot (0 for none).
+    /// </summary>
+    [Serializable]
+    public class Unit
+    {
+        public string id;
+        public long level;
+        public long card;
+        public long buy_count;
+        public long equip;
     }
 
     [Serializable]

@@ -16,6 +16,28 @@ namespace SBRunGame
             return null;
         }
 
+        /// <summary>
+        /// An id counts as set unless it is empty or "0".
+        /// </summary>
+        public static bool IsSettedID(string id)
+        {
+            return !string.IsNullOrEmpty(id) && id != "0";
+        }
+
+        /// <summary>
+        /// NONE for a price type that is not a goods type.
+        /// </summary>
+        public static GOODS_TYPE GetGoodsType(string priceType)
+        {
+            GOODS_TYPE type;
+            return System.Enum.TryParse(priceType, true, out type) ? type : GOODS_TYPE.NONE;
+        }
+
+        public static string GetGoodsIcon(GOODS_TYPE type)
+        {
+            return "icon_goods_" + type.ToString().ToLowerInvariant();
+        }
+
         public static T FindGameObject<T>(GameObject root, string name, bool includeInactive) where T : Component
         {
             var go = FindGameObject(root, name, includeInactive);

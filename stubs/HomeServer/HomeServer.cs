@@ -1,12 +1,14 @@
 // Stand-in for the game's server: an HTTP server on 127.0.0.1 that answers the actions the
 // client POSTs (<address>/<action>, the JSON of a request packet) with the JSON of the response
 // packet. It keeps its accounts in memory while it runs: one per guest device id, each with its
-// token, user, home and puzzle and runner game states. Requests after login must carry the
+// token, user, home and puzzle and runner game states (its runners and pets, levelled up and
+// bought by the runner's rules below). Requests after login must carry the
 // account's token and a packet sequence number above the last one, as the real server checks.
 // Error codes are those of CommonType.ERROR_CODE.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -14,7 +16,11 @@ using System.Threading;
 
 public sealed class HomeServer : IDisposable
 {
-    const int Ok = 0, NotFindAccount = 3, InvalidParam = 99, InvalidPacketSequenceNumber = 102;
+    const int Ok = 0, NotFindAccount = 3, NotFindCharacterCard = 21, NotEnoughDiamond = 74, NotEnoughCoin = 75, InvalidParam = 99, InvalidPacketSequenceNumber = 102;
+
+    // The runner's rules: a level-up from level n costs n*100 coins and n*5 cards, up to level
+    // 5; a card costs 10 diamonds, and 3 of each runner or pet are for sale.
+    const int MaxLevel = 5, CardPrice = 10, CardsForSale = 3;
 
     sealed class Account
     {
@@ -26,7 +32,7 @@ public sealed class HomeServer : IDisposable
         public string pushToken;
         public string nickname;
         public long coin = 1000;
-        public long freeDiamond = 10;
+        public long freeDiamond = 30;
         public JsonObject popGame;
         public JsonObject runGame;
     }
@@ -172,6 +178,20 @@ public sealed class HomeServer : IDisposable
             case "run_get_run":
                 response = new JsonObject { ["game_info"] = account.runGame.DeepClone() };
                 break;
+            case "run_upgrade_character":
+            case "run_upgrade_pet":
+            case "run_buy_character":
+            case "run_buy_pet":
+                var list = (JsonArray)account.runGame[action.EndsWith("pet") ? "pet_list" : "character_list"];
+                int error = action.StartsWith("run_buy") ? Buy(account, list, (string)request["id"], (long?)request["count"] ?? 1) : Upgrade(account, list, (string)request["id"]);
+                if (error != Ok)
+                    return Error(error);
+                response = new JsonObject
+                {
+                    ["game_info"] = account.runGame.DeepClone(),
+                    ["user_game_property"] = new JsonObject { ["nickname"] = account.nickname, ["coin"] = account.coin, ["free_diamond"] = account.freeDiamond, ["cash_diamond"] = 0 },
+                };
+                break;
             default:
                 return null;
         }
@@ -201,6 +221,8 @@ public sealed class HomeServer : IDisposable
                 {
                     ["property"] = new JsonObject { ["heart"] = 5, ["hamburger"] = 0, ["last_heart_recharge_time"] = 0 },
                     ["scenario_mode"] = new JsonObject { ["open_stage"] = 1 },
+                    ["character_list"] = new JsonArray(Unit("spongebob", 1, 5, 1), Unit("patrick", 2, 3, 2)),
+                    ["pet_list"] = new JsonArray(Unit("pet_gary", 1, 5, 3)),
                 },
             };
             accountsByDevice.Add(deviceId, account);
@@ -223,6 +245,47 @@ public sealed class HomeServer : IDisposable
                 ["account"] = AccountInfo(account),
             },
         };
+    }
+
+    static JsonObject Unit(string id, long level, long card, long equip)
+    {
+        return new JsonObject { ["id"] = id, ["level"] = level, ["card"] = card, ["buy_count"] = 0L, ["equip"] = equip };
+    }
+
+    static JsonObject Find(JsonArray list, string id)
+    {
+        return list.OfType<JsonObject>().FirstOrDefault(unit => (string)unit["id"] == id);
+    }
+
+    static int Upgrade(Account account, JsonArray list, string id)
+    {
+        var unit = Find(list, id);
+        if (unit == null)
+            return NotFindCharacterCard;
+        long level = (long)unit["level"], card = (long)unit["card"];
+        if (level >= MaxLevel || card < level * 5)
+            return InvalidParam;
+        if (account.coin < level * 100)
+            return NotEnoughCoin;
+        account.coin -= level * 100;
+        unit["card"] = card - level * 5;
+        unit["level"] = level + 1;
+        return Ok;
+    }
+
+    static int Buy(Account account, JsonArray list, string id, long count)
+    {
+        var unit = Find(list, id);
+        if (unit == null)
+            list.Add(unit = Unit(id, 1, 0, 0));
+        if ((long)unit["buy_count"] + count > CardsForSale)
+            return InvalidParam;
+        if (account.freeDiamond < count * CardPrice)
+            return NotEnoughDiamond;
+        account.freeDiamond -= count * CardPrice;
+        unit["card"] = (long)unit["card"] + count;
+        unit["buy_count"] = (long)unit["buy_count"] + count;
+        return Ok;
     }
 
     static JsonObject AccountInfo(Account account)

@@ -52,7 +52,7 @@ public abstract class SceneTest : IDisposable
     /// <summary>What a button does: calls the named method.</summary>
     protected static void Call(object target, string method)
     {
-        target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance).Invoke(target, null);
+        target.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, null);
     }
 
     protected static void Frames(int count)

@@ -42,14 +42,98 @@ public class UIPanel : MonoBehaviour
     public float alpha = 1f;
 }
 
+/// <summary>A click (the host calls OnClick, as NGUI's camera sends it) runs onClick while enabled.</summary>
 public class UIButton : MonoBehaviour
 {
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+    public bool isEnabled = true;
+
+    void OnClick()
+    {
+        if (isEnabled)
+            EventDelegate.Execute(onClick);
+    }
+}
+
+/// <summary>A call of a target's method by name (its parameters set through parameters), or of a callback.</summary>
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    public class Parameter
+    {
+        public object value;
+    }
+
+    readonly Callback callback;
+    readonly MonoBehaviour target;
+    readonly System.Reflection.MethodInfo method;
+
+    public Parameter[] parameters { get; private set; }
+
+    public EventDelegate(Callback call)
+    {
+        callback = call;
+        parameters = new Parameter[0];
+    }
+
+    public EventDelegate(MonoBehaviour target, string methodName)
+    {
+        this.target = target;
+        method = target.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        parameters = System.Array.ConvertAll(method.GetParameters(), p => new Parameter());
+    }
+
+    public bool Execute()
+    {
+        if (callback != null)
+            callback();
+        else if (target != null)
+            method.Invoke(target, System.Array.ConvertAll(parameters, p => p.value));
+        else
+            return false;
+        return true;
+    }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        foreach (var del in list.ToArray())
+            del.Execute();
+    }
+
+    /// <summary>Replaces the list's delegates with the callback.</summary>
+    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+    {
+        list.Clear();
+        var del = new EventDelegate(callback);
+        list.Add(del);
+        return del;
+    }
+}
+
+public class UISlider : MonoBehaviour
+{
+    public float value;
+
+    public void Set(float value, bool notify)
+    {
+        this.value = Mathf.Clamp01(value);
+    }
 }
 
 /// <summary>Lays the active children out in sibling order, one cell apart along x.</summary>
 public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
+    public bool repositionNow;
+
+    void Update()
+    {
+        if (!repositionNow)
+            return;
+        repositionNow = false;
+        Reposition();
+    }
 
     public void Reposition()
     {
@@ -203,5 +287,5 @@ public class TweenPosition : UITweener
 
 public class UITexture : UIWidget
 {
-    public Texture2D mainTexture;
+    public Texture mainTexture;
 }

@@ -64,7 +64,7 @@ namespace UnityEngine
     }
 
     /// <summary>A render target; nothing is rendered into it.</summary>
-    public class RenderTexture : Object
+    public class RenderTexture : Texture
     {
         public bool IsCreated { get; private set; }
 

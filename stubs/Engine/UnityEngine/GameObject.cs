@@ -177,18 +177,22 @@ namespace UnityEngine
             return default(T);
         }
 
-        /// <summary>Finds an active object by name, or by a path of names from a root ("A/B").</summary>
+        /// <summary>
+        /// Finds an active object by name, or by a path of names ("A/B": a B under an A; "/A/B":
+        /// from the root A).
+        /// </summary>
         public static GameObject Find(string name)
         {
             if (name.Contains("/"))
             {
+                bool fromRoot = name.StartsWith("/");
                 var path = name.TrimStart('/');
                 int slash = path.IndexOf('/');
-                foreach (var root in EngineLoop.Roots())
+                foreach (var go in fromRoot ? EngineLoop.Roots() : EngineLoop.AllGameObjects())
                 {
-                    if (root.name != path.Substring(0, slash) || !root.activeInHierarchy)
+                    if (go.name != path.Substring(0, slash) || !go.activeInHierarchy)
                         continue;
-                    var found = root.transform.Find(path.Substring(slash + 1));
+                    var found = go.transform.Find(path.Substring(slash + 1));
                     if (found != null && found.gameObject.activeInHierarchy)
                         return found.gameObject;
                 }

@@ -1,7 +1,11 @@
-// Stand-in for UnityEngine.Texture2D: a blank placeholder of a size.
+// Stand-in for UnityEngine.Texture and Texture2D: a blank placeholder of a size.
 namespace UnityEngine
 {
-    public class Texture2D : Object
+    public class Texture : Object
+    {
+    }
+
+    public class Texture2D : Texture
     {
         public int width;
         public int height;

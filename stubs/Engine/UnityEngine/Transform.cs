@@ -157,6 +157,12 @@ namespace UnityEngine
             m_parent.children.Insert(Mathf.Clamp(index, 0, m_parent.children.Count), this);
         }
 
+        public void DetachChildren()
+        {
+            foreach (var child in children.ToArray())
+                child.SetParent(null, true);
+        }
+
         public void SetAsFirstSibling()
         {
             SetSiblingIndex(0);
@@ -183,6 +189,12 @@ namespace UnityEngine
         {
             get { return m_localScale; }
             set { m_localScale = value; }
+        }
+
+        public Vector3 localEulerAngles
+        {
+            get { return m_localRotation.eulerAngles; }
+            set { m_localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 position
