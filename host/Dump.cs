@@ -14,7 +14,11 @@ static class Dump
     {
         { "Text", new[] { "text" } },
         { "UILabel", new[] { "text" } },
+        { "UIWidget", new[] { "alpha", "transform.localPosition" } },
         { "UISprite", new[] { "spriteName", "fillAmount" } },
+        { "SBPGamePuzzleBoomBlockEffectCtrl", new[] { "blockType" } },
+        { "SBPGamePuzzleEffectBaseCtrl", new[] { "transform.localPosition" } },
+        { "SBPGameSpecialPangMissileEffectCtrl", new[] { "transform.localPosition" } },
         { "UIPanel", new[] { "depth" } },
         { "Canvas", new[] { "sortingOrder" } },
         { "Camera", new[] { "depth", "cullingMask", "orthographicSize" } },

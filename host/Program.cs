@@ -27,13 +27,14 @@ static class Program
             Console.WriteLine("usage: host <Scene> [step ...]; scenes: " + string.Join(", ", Scenes.Names()));
             return 2;
         }
-        if (!Scenes.Load(args[0]))
+        int sceneArguments = Scenes.ArgumentCount(args[0]);
+        if (!Scenes.Load(args[0], args.Skip(1).Take(sceneArguments).ToArray()))
         {
             Console.WriteLine("unknown scene " + args[0] + "; scenes: " + string.Join(", ", Scenes.Names()));
             return 2;
         }
         // "{bundles}" stands for the root URL of the asset bundles the host builds.
-        var steps = new Queue<string>(args.Skip(1).Select(arg => arg.Replace("{bundles}", Scenes.BundleRoot)));
+        var steps = new Queue<string>(args.Skip(1 + sceneArguments).Select(arg => arg.Replace("{bundles}", Scenes.BundleRoot)));
         bool started = false;
         while (steps.Count > 0 && !EngineLoop.Records.Contains("application quit"))
         {

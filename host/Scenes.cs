@@ -10,19 +10,30 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
+    static readonly string[] Steps = { "StartHomeServer", "StopHomeServer", "Spawn" };
+
     public static IEnumerable<string> Names()
     {
         return typeof(Scenes).GetMethods(BindingFlags.Public | BindingFlags.Static)
-            .Where(m => m.ReturnType == typeof(void) && m.GetParameters().Length == 0).Select(m => m.Name);
+            .Where(m => m.ReturnType == typeof(void) && !Steps.Contains(m.Name)).Select(m => m.Name + string.Concat(m.GetParameters().Select(p => " <" + p.Name + ">")));
     }
 
-    public static bool Load(string name)
+    /// <summary>Loads the scene; a scene with parameters takes them from the arguments that follow its name.</summary>
+    public static bool Load(string name, params string[] arguments)
     {
-        var method = typeof(Scenes).GetMethod(name, BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
-        if (method == null || method.ReturnType != typeof(void))
+        var method = typeof(Scenes).GetMethods(BindingFlags.Public | BindingFlags.Static)
+            .FirstOrDefault(m => m.Name == name && m.ReturnType == typeof(void) && !Steps.Contains(m.Name));
+        if (method == null)
             return false;
-        method.Invoke(null, null);
+        var parameters = method.GetParameters();
+        method.Invoke(null, parameters.Select((p, i) => Convert.ChangeType(arguments[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray());
         return true;
+    }
+
+    public static int ArgumentCount(string name)
+    {
+        var method = typeof(Scenes).GetMethods(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(m => m.Name == name);
+        return method == null ? 0 : method.GetParameters().Length;
     }
 
     public static GameObject FindInactive(string name)

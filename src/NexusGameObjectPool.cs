@@ -45,6 +45,22 @@ public class NexusGameObjectPool : NexusMonoBehaviour
         return created;
     }
 
+    public GameObject InstantiateAtPool(GameObject sourceGameObject, Vector3 position)
+    {
+        var pooled = InstantiateAtPool(sourceGameObject);
+        pooled.transform.position = position;
+        return pooled;
+    }
+
+    /// <summary>
+    /// Puts the copy back, inactive; under the pool when reparent is set.
+    /// </summary>
+    public void DestroyAtPool(GameObject pooled, bool reparent)
+    {
+        pooled.SetActive(false);
+        if (reparent) pooled.transform.SetParent(transform, false);
+    }
+
     /// <summary>
     /// Returns false for an object that no live pool made.
     /// </summary>

@@ -113,8 +113,8 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
     private GameObject AddEffectObject(Vector3 _Pos, Vector3 _Rotation, PuzzlePlayEffectType _EffectType, GameObject _Parent = null)
     {
         if (((_EffectType != PuzzlePlayEffectType.BlockGoldPangAura) 
-            || (_EffectType != PuzzlePlayEffectType.BlockBombPieWarning)
-            || (_EffectType != PuzzlePlayEffectType.BlockBombFire))
+            && (_EffectType != PuzzlePlayEffectType.BlockBombPieWarning)
+            && (_EffectType != PuzzlePlayEffectType.BlockBombFire))
         )
         {
             // The z of -800 carries into the local position set at the end of this method. It

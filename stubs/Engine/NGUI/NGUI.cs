@@ -8,6 +8,7 @@ public class UIWidget : MonoBehaviour
 {
     public int depth;
     public float alpha = 1f;
+    public Color color = Color.white;
     public int width = 100;
     public int height = 100;
 
@@ -203,6 +204,14 @@ public static class NGUITools
         return root.GetComponent<UIPanel>();
     }
 
+    /// <summary>A copy of the prefab under the parent, on the parent's layer.</summary>
+    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    {
+        var go = Object.Instantiate(prefab, parent.transform, false);
+        go.layer = parent.layer;
+        return go;
+    }
+
     /// <summary>Each child leaves the hierarchy at once and is destroyed at the end of the frame.</summary>
     public static void DestroyChildren(Transform t)
     {
@@ -238,11 +247,14 @@ public class UI2DSprite : UIWidget
 public abstract class UITweener : MonoBehaviour
 {
     public float duration = 1f;
+    public float delay;
     float factor;
+    float startTime;
 
     public void ResetToBeginning()
     {
         factor = 0f;
+        startTime = Time.time + delay;
         OnUpdate(0f);
     }
 
@@ -251,8 +263,25 @@ public abstract class UITweener : MonoBehaviour
         enabled = true;
     }
 
+    /// <summary>The tween of that type on the object (added when missing), restarted from its current value.</summary>
+    protected static T Begin<T>(GameObject go, float duration, float delay) where T : UITweener
+    {
+        var tween = go.GetComponent<T>() ?? go.AddComponent<T>();
+        tween.duration = duration;
+        tween.delay = delay;
+        return tween;
+    }
+
+    protected void Play()
+    {
+        ResetToBeginning();
+        PlayForward();
+    }
+
     void Update()
     {
+        if (Time.time < startTime)
+            return;
         factor = duration <= 0f ? 1f : Mathf.Clamp01(factor + Time.deltaTime / duration);
         OnUpdate(factor);
         if (factor >= 1f)
@@ -275,14 +304,62 @@ public class TweenPosition : UITweener
     /// <summary>Tweens the object from where it is to pos over the duration.</summary>
     public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
     {
-        var tween = go.GetComponent<TweenPosition>() ?? go.AddComponent<TweenPosition>();
+        var tween = Begin<TweenPosition>(go, duration, 0f);
         tween.from = go.transform.localPosition;
         tween.to = pos;
-        tween.duration = duration;
-        tween.ResetToBeginning();
-        tween.PlayForward();
+        tween.Play();
         return tween;
     }
+}
+
+public class TweenScale : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    protected override void OnUpdate(float factor)
+    {
+        transform.localScale = from + (to - from) * factor;
+    }
+
+    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
+    {
+        var tween = Begin<TweenScale>(go, duration, 0f);
+        tween.from = go.transform.localScale;
+        tween.to = scale;
+        tween.Play();
+        return tween;
+    }
+}
+
+/// <summary>Tweens the alpha of the object's widget.</summary>
+public class TweenAlpha : UITweener
+{
+    public float from;
+    public float to;
+
+    protected override void OnUpdate(float factor)
+    {
+        var widget = GetComponent<UIWidget>();
+        if (widget != null)
+            widget.alpha = from + (to - from) * factor;
+    }
+
+    /// <summary>From the widget's alpha to alpha over the duration, after the delay.</summary>
+    public static TweenAlpha Begin(GameObject go, float duration, float alpha, float delay)
+    {
+        var tween = Begin<TweenAlpha>(go, duration, delay);
+        var widget = go.GetComponent<UIWidget>();
+        tween.from = widget != null ? widget.alpha : 1f;
+        tween.to = alpha;
+        tween.Play();
+        return tween;
+    }
+}
+
+/// <summary>Stand-in for NGUI's scroll view: it holds its children; nothing scrolls.</summary>
+public class UIScrollView : MonoBehaviour
+{
 }
 
 public class UITexture : UIWidget

@@ -23,10 +23,10 @@ namespace UnityEngine
             return coroutine;
         }
 
-        public Coroutine StartCoroutine(string methodName)
+        public Coroutine StartCoroutine(string methodName, object value)
         {
             var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)method.Invoke(this, null));
+            return StartCoroutine((IEnumerator)method.Invoke(this, new[] { value }));
         }
 
         public void StopCoroutine(Coroutine routine)

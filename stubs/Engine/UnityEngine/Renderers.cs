@@ -11,6 +11,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public string sortingLayerName = "Default";
+        public int sortingOrder;
 
         /// <summary>A unit square around the object, scaled with it.</summary>
         public Bounds bounds
