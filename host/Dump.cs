@@ -20,6 +20,8 @@ static class Dump
         { "SBPGamePuzzleEffectBaseCtrl", new[] { "transform.localPosition" } },
         { "SBPGameSpecialPangMissileEffectCtrl", new[] { "transform.localPosition" } },
         { "UIPanel", new[] { "depth" } },
+        { "MainMenuGameItemList", new[] { "dist", "transform.localScale" } },
+        { "PxUIFirstCharacterItem", new[] { "transform.localScale", "m_render" } },
         { "Canvas", new[] { "sortingOrder" } },
         { "Camera", new[] { "depth", "cullingMask", "orthographicSize" } },
         { "CameraController", new[] { "transform.position", "isLock", "prevPinch" } },

@@ -120,6 +120,14 @@ public class NexusFacebook : NexusSingleton<NexusFacebook>
         });
     }
 
+    /// <summary>
+    /// The loaded game friends who play that game; every game friend plays all of them here.
+    /// </summary>
+    public List<FB_UserInfo> GetGameFriends(string game)
+    {
+        return new List<FB_UserInfo>(friends);
+    }
+
     public void SendAppInvite(Action<bool> callback)
     {
         FB.Mobile.AppInvite(new Uri(appLinkUrl), null, inviteResult =>

@@ -8,4 +8,17 @@ public class SoundController : NexusSingleton<SoundController>
     public bool isFxSoundOn = true;
 
     public int ambientVolume = 100;
+
+    AudioSource audioSource;
+
+    /// <summary>
+    /// Plays the effect sound of that name (Resources/Sound) once, while effect sounds are on.
+    /// </summary>
+    public void PlayFx(string soundName)
+    {
+        if (!isFxSoundOn) return;
+
+        if (audioSource == null) audioSource = gameObject.AddComponent<AudioSource>();
+        audioSource.PlayOneShot(Resources.Load<AudioClip>("Sound/" + soundName));
+    }
 }

@@ -211,6 +211,23 @@ namespace NexusResPacket
     {
         public NexusInfo.GameInfo game_info;
     }
+
+    /// <summary>
+    /// The exchange offers (game coins paid, home coins got) and the user's game coins.
+    /// </summary>
+    [Serializable]
+    public class GetExchange : CommonInfo.ResCommonInfo
+    {
+        public NexusInfo.ExchangeInfo[] exchange_info;
+        public NexusInfo.UserExcahngeInfo[] user_exchange_info;
+    }
+
+    [Serializable]
+    public class ExchangeCoin : CommonInfo.ResCommonInfo
+    {
+        public NexusInfo.UserExcahngeInfo[] user_exchange_info;
+        public NexusInfo.UserGamePropertyInfo user_game_property;
+    }
 }
 
 namespace PopResPacket

@@ -2,7 +2,8 @@
 // client POSTs (<address>/<action>, the JSON of a request packet) with the JSON of the response
 // packet. It keeps its accounts in memory while it runs: one per guest device id, each with its
 // token, user, home and puzzle and runner game states (its runners and pets, levelled up and
-// bought by the runner's rules below). Requests after login must carry the
+// bought by the runner's rules below; game coins exchanged for home coins and shop items bought
+// with diamonds, by the offers below). Requests after login must carry the
 // account's token and a packet sequence number above the last one, as the real server checks.
 // Error codes are those of CommonType.ERROR_CODE.
 using System;
@@ -16,11 +17,20 @@ using System.Threading;
 
 public sealed class HomeServer : IDisposable
 {
-    const int Ok = 0, NotFindAccount = 3, NotFindCharacterCard = 21, NotEnoughDiamond = 74, NotEnoughCoin = 75, InvalidParam = 99, InvalidPacketSequenceNumber = 102;
+    const int Ok = 0, NotFindAccount = 3, NotFindExchange = 4, NotFindShopData = 41, NotFindCharacterCard = 21, NotEnoughDiamond = 74, NotEnoughCoin = 75, NotEnoughGameCoin = 91, InvalidParam = 99, InvalidPacketSequenceNumber = 102;
 
     // The runner's rules: a level-up from level n costs n*100 coins and n*5 cards, up to level
     // 5; a card costs 10 diamonds, and 3 of each runner or pet are for sale.
     const int MaxLevel = 5, CardPrice = 10, CardsForSale = 3;
+
+    // The exchange centre's offers by CommonType.GAME_NAME (run 2, pop 3, tsum 5): the game coins
+    // (the runner's hamburgers, the puzzle's coins; no tsum game is kept) an exchange takes and
+    // the home coins it gives.
+    static readonly (long game, long gameCoin, long coin)[] ExchangeOffers = { (3, 1000, 100), (2, 50, 10), (5, 1000, 100) };
+
+    // The shop items bought with currency, by id: their free diamond price and the coins they give
+    // (REWARD_TYPE.coin is 2). The in-app ones are bought from the store, not here.
+    static readonly Dictionary<string, (long price, long coin)> CurrencyShop = new Dictionary<string, (long price, long coin)> { ["coin_pack"] = (30, 1000) };
 
     sealed class Account
     {
@@ -144,7 +154,7 @@ public sealed class HomeServer : IDisposable
                 {
                     ["account"] = AccountInfo(account),
                     ["user_property"] = new JsonObject { ["mcc"] = "", ["last_login_time"] = Now() },
-                    ["user_game_property"] = new JsonObject { ["nickname"] = account.nickname, ["coin"] = account.coin, ["free_diamond"] = account.freeDiamond, ["cash_diamond"] = 0 },
+                    ["user_game_property"] = GameProperty(account),
                     ["created_game"] = new JsonObject { ["is_create_pop"] = true, ["is_create_run"] = true },
                 };
                 break;
@@ -157,12 +167,30 @@ public sealed class HomeServer : IDisposable
                         ["is_bonus_position_1"] = 1, ["is_bonus_position_2"] = 0,
                         ["reward_type"] = new JsonArray("coin", "free_diamond", "none"), ["reward_id"] = new JsonArray("coin", "diamond", ""), ["reward_value"] = new JsonArray(5000, 50, 0),
                     }),
-                    ["append_shop"] = new JsonArray(new JsonObject
-                    {
-                        ["id"] = "coin_pack", ["group"] = "coin", ["format"] = "normal", ["icon"] = "coin_pack",
-                        ["price_type"] = new JsonArray("free_diamond"), ["price_value"] = new JsonArray(30), ["buy_count"] = 0,
-                    }),
+                    ["append_shop"] = new JsonArray(
+                        ShopItem("coin_pack", "coin", "normal", 0, "none", "free_diamond", CurrencyShop["coin_pack"].price),
+                        ShopItem("diamond_pack", "diamond", "best_seller", 10, "diamond_100", "cash", 199),
+                        ShopItem("diamond_box", "diamond", "best_price", 50, "diamond_550", "cash", 899)),
                 };
+                break;
+            case "get_exchange":
+                response = new JsonObject { ["exchange_info"] = new JsonArray(ExchangeOffers.Select(offer => (JsonNode)new JsonObject { ["game_name"] = offer.game, ["game_coin"] = offer.gameCoin, ["coin"] = offer.coin }).ToArray()), ["user_exchange_info"] = GameCoins(account) };
+                break;
+            case "exchange_coin":
+                int exchangeError = Exchange(account, (long?)request["game_name"] ?? 0);
+                if (exchangeError != Ok)
+                    return Error(exchangeError);
+                response = new JsonObject { ["user_exchange_info"] = GameCoins(account), ["user_game_property"] = GameProperty(account) };
+                break;
+            case "purchase":
+                (long price, long coin) item;
+                if ((long?)request["purchase_type"] != 2 || !CurrencyShop.TryGetValue((string)request["shop_id"] ?? "", out item))
+                    return Error(NotFindShopData);
+                if (account.freeDiamond < item.price)
+                    return Error(NotEnoughDiamond);
+                account.freeDiamond -= item.price;
+                account.coin += item.coin;
+                response = new JsonObject { ["reward_list"] = new JsonArray(new JsonObject { ["type"] = 2, ["value"] = item.coin, ["id"] = "coin" }) };
                 break;
             case "pop_sync_single_play":
                 Apply(request["sync_info"] as JsonObject, (JsonObject)account.popGame["property"], "heart", "coin", "last_heart_recharge_time");
@@ -189,7 +217,7 @@ public sealed class HomeServer : IDisposable
                 response = new JsonObject
                 {
                     ["game_info"] = account.runGame.DeepClone(),
-                    ["user_game_property"] = new JsonObject { ["nickname"] = account.nickname, ["coin"] = account.coin, ["free_diamond"] = account.freeDiamond, ["cash_diamond"] = 0 },
+                    ["user_game_property"] = GameProperty(account),
                 };
                 break;
             default:
@@ -286,6 +314,51 @@ public sealed class HomeServer : IDisposable
         unit["card"] = (long)unit["card"] + count;
         unit["buy_count"] = (long)unit["buy_count"] + count;
         return Ok;
+    }
+
+    static JsonObject ShopItem(string id, string group, string format, long bonus, string iapProductId, string priceType, long price)
+    {
+        return new JsonObject
+        {
+            ["id"] = id, ["group"] = group, ["format"] = format, ["bonus_count"] = bonus, ["icon"] = id, ["iap_product_id"] = iapProductId,
+            ["price_type"] = new JsonArray(priceType), ["price_value"] = new JsonArray(price), ["buy_count"] = 0,
+        };
+    }
+
+    /// <summary>The property that holds a game's coins, with its name; null for a game not kept.</summary>
+    static (JsonObject property, string name) GameCoin(Account account, long game)
+    {
+        return game == 3 ? ((JsonObject)account.popGame["property"], "coin") : game == 2 ? ((JsonObject)account.runGame["property"], "hamburger") : (null, null);
+    }
+
+    static long Balance(Account account, long game)
+    {
+        var coin = GameCoin(account, game);
+        return coin.property == null ? 0 : long.Parse(coin.property[coin.name].ToJsonString());
+    }
+
+    static JsonArray GameCoins(Account account)
+    {
+        return new JsonArray(ExchangeOffers.Select(offer => (JsonNode)new JsonObject { ["game_type"] = offer.game, ["game_coin"] = Balance(account, offer.game) }).ToArray());
+    }
+
+    static int Exchange(Account account, long game)
+    {
+        var offer = ExchangeOffers.FirstOrDefault(o => o.game == game);
+        if (offer.game == 0)
+            return NotFindExchange;
+        long balance = Balance(account, game);
+        if (balance < offer.gameCoin)
+            return NotEnoughGameCoin;
+        var coin = GameCoin(account, game);
+        coin.property[coin.name] = balance - offer.gameCoin;
+        account.coin += offer.coin;
+        return Ok;
+    }
+
+    static JsonObject GameProperty(Account account)
+    {
+        return new JsonObject { ["nickname"] = account.nickname, ["coin"] = account.coin, ["free_diamond"] = account.freeDiamond, ["cash_diamond"] = 0 };
     }
 
     static JsonObject AccountInfo(Account account)

@@ -41,6 +41,7 @@ public class UIPanel : MonoBehaviour
 {
     public int depth;
     public float alpha = 1f;
+    public Vector2 clipOffset;
 }
 
 /// <summary>A click (the host calls OnClick, as NGUI's camera sends it) runs onClick while enabled.</summary>
@@ -51,7 +52,7 @@ public class UIButton : MonoBehaviour
 
     void OnClick()
     {
-        if (isEnabled)
+        if (enabled && isEnabled)
             EventDelegate.Execute(onClick);
     }
 }

@@ -51,6 +51,11 @@ namespace UnityEngine
             Play(name);
         }
 
+        public void StopPlayback()
+        {
+            state = new AnimatorStateInfo();
+        }
+
         public void CrossFade(string stateName, float normalizedTransitionDuration)
         {
             Play(stateName);

@@ -10,6 +10,11 @@ namespace UnityEngine
         public int width;
         public int height;
 
+        /// <summary>A missing art file's blank placeholder.</summary>
+        internal Texture2D()
+        {
+        }
+
         public Texture2D(int width, int height)
         {
             this.width = width;
