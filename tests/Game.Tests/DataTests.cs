@@ -17,7 +17,7 @@ public class DataTests : SceneTest
         Assert.Contains(DataClient.GetRandomCharacterVoiceByType("patrick"), new[] { "pt_hello", "pt_huh" });
         Assert.Equal("none", DataClient.GetRandomCharacterVoiceByType("squid"));
         Assert.Equal("bad", DataClient.GetBanWordReferenceDataByWord("MyBadName").desc);
-        Assert.Null(DataClient.GetBanWordReferenceDataByWord("Gary"));
+        Assert.Null(DataClient.GetBanWordReferenceDataByWord("Shell"));
         Assert.Equal("change_001", DataClient.GetNicknameChangeReferenceData().index);
         for (int i = 0; i < 20; ++i)
         {

@@ -22,7 +22,7 @@ public class PlatformTests : SceneTest
 
         controller.OnLoadFriendsInfoButtonClicked();
         Frames(3);
-        Assert.Equal(new[] { "Patrick Star", "Sandy Cheeks" }, Rows<FacebookTestFriendUI>().Select(row => row.userInfo.Name));
+        Assert.Equal(new[] { "Ana Ruiz", "Ben Okafor" }, Rows<FacebookTestFriendUI>().Select(row => row.userInfo.Name));
         Assert.All(Rows<RawImage>(), image => Assert.Equal(128, image.texture.width));
 
         controller.OnLoadInvitableFriendsInfoButtonClicked();

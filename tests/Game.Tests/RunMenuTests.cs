@@ -45,12 +45,12 @@ public class RunMenuTests : SceneTest
     public void OpeningTheWindowFillsTheTabsAndTheSortMenuReorders()
     {
         Assert.Equal("Equip", GameObject.Find("CharacterWindow/title").GetComponent<UILabel>().text);
-        Assert.Equal("SpongeBob", Label("TabRunner/depthPanel", "labelName"));
+        Assert.Equal("Cook", Label("TabRunner/depthPanel", "labelName"));
         Assert.Equal("Lv.1", Label("TabRunner/depthPanel", "labelLv"));
         Assert.Equal("10.0[FFFF00] + 2.0[-]", Label("TabRunner/depthPanel", "labelStrengthLvUp"));
         Assert.Equal("100", Label("TabRunner/depthPanel", "labelLVPrice"));
         Assert.Equal(new[] { "patrick", "spongebob", "sandy" }, Rows("TabRunner"));
-        Assert.Equal("Gary", Label("TabPet/depthPanel", "labelName"));
+        Assert.Equal("Shell", Label("TabPet/depthPanel", "labelName"));
         Assert.Equal(new[] { "pet_gary", "pet_rocky", "pet_snail" }, Rows("TabPet"));
 
         GameObject.Find("TabRunner/menu").GetComponent<SBRunMenuPanel>().selected = 1;

@@ -63,8 +63,8 @@ namespace Facebook.Unity
     public static class FB
     {
         static readonly Dictionary<string, object> me = Person("10001", "Test User");
-        static readonly List<object> friends = new List<object> { Person("10002", "Patrick Star"), Person("10003", "Sandy Cheeks") };
-        static readonly List<object> invitableFriends = new List<object> { Person("inv-1", "Squidward"), Person("inv-2", "Mr. Krabs"), Person("inv-3", "Pearl") };
+        static readonly List<object> friends = new List<object> { Person("10002", "Ana Ruiz"), Person("10003", "Ben Okafor") };
+        static readonly List<object> invitableFriends = new List<object> { Person("inv-1", "Chen Li"), Person("inv-2", "Dana Park"), Person("inv-3", "Eli Moss") };
 
         static Dictionary<string, object> Person(string id, string name)
         {
