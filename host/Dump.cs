@@ -118,7 +118,7 @@ static class Dump
             return "\"" + value + "\"";
         if (value is UnityEngine.Object)
             return value + " #" + ((UnityEngine.Object)value).GetInstanceID();
-        if (value.GetType().IsPrimitive || value.GetType().IsEnum || value is ValueType)
+        if (value is ValueType)
             return value.ToString();
         if (depth == 0)
             return "{...}";

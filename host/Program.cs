@@ -34,7 +34,7 @@ static class Program
             return 2;
         }
         // "{bundles}" stands for the root URL of the asset bundles the host builds.
-        var steps = new Queue<string>(args.Skip(1 + sceneArguments).Select(arg => arg.Replace("{bundles}", Scenes.BundleRoot)));
+        var steps = new Queue<string>(args.Skip(1 + sceneArguments).Select(arg => arg.Contains("{bundles}") ? arg.Replace("{bundles}", Scenes.BundleRoot) : arg));
         bool started = false;
         while (steps.Count > 0 && !EngineLoop.Records.Contains("application quit"))
         {
@@ -246,7 +246,7 @@ static class Program
             return text;
         if (type.IsEnum)
             return Enum.Parse(type, text);
-        if (type.IsPrimitive || type == typeof(decimal))
+        if (type.IsPrimitive)
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         // For an object parameter the text names its class: "WinInitParameter:{...}".
         int colon = text.IndexOf(':');

@@ -30,14 +30,17 @@ public static partial class Scenes
         { "game/puzzle/stage", new[] { "game/puzzle/atlas.hd" } },
     };
 
+    static bool bundlesWritten;
+
     /// <summary>The root URL the bundles are served from; written on first use.</summary>
     public static string BundleRoot
     {
         get
         {
             string platformFolder = Path.Combine(bundleFolder, "Android");
-            if (!File.Exists(Path.Combine(platformFolder, "misc/readme")))
+            if (!bundlesWritten)
             {
+                bundlesWritten = true;
                 var manifest = bundles.Keys.Select((name, i) => string.Format("{{\"name\":\"{0}\",\"hash\":\"{1:x32}\",\"dependencies\":[{2}]}}", name, i + 1,
                     string.Join(",", (dependencies.ContainsKey(name) ? dependencies[name] : new string[0]).Select(d => "\"" + d + "\""))));
                 WriteBundle(Path.Combine(platformFolder, "Android"), new Dictionary<string, string> { { "assetbundlemanifest", "{\"bundles\":[" + string.Join(",", manifest) + "]}" } });

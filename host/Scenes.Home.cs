@@ -1,5 +1,5 @@
 // The home town: the world with its bounds, slots and locked areas, the camera rig, the effect
-// roots, the pool, an ambient sound object and the prefabs the town loads by resource path.
+// roots, an ambient sound object and the prefabs the town loads by resource path.
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 
@@ -13,7 +13,6 @@ public static partial class Scenes
         world.worldSize.size = new Vector2(100f, 60f);
         world.worldSize.enabled = false;
         world.slotGroup = Make("Slots", world.transform).transform;
-        world.characterGroup = Make("Characters", world.transform).transform;
         world.ambientSoundGroup = Make("AmbientSounds", world.transform).transform;
         for (int i = 0; i < 2; ++i)
         {
@@ -41,14 +40,12 @@ public static partial class Scenes
         var uiRoot = Make<UIRoot>("UI Root", scene.transform);
         Make("UICamera", uiRoot.transform, typeof(Camera), typeof(UICamera)).GetComponent<Camera>().orthographic = true;
         Make("GroupOfEffects", scene.transform);
-        Make("GroupOfHuds", scene.transform).layer = LayerMask.NameToLayer("UI");
+        Make("GroupOfHuds", scene.transform);
         var ambient = Make<AmbidentObject>("Ambient", world.ambientSoundGroup);
         Child<AudioSource>(ambient.gameObject, "Waves");
         Child<AudioSource>(ambient.gameObject, "Birds");
         var sound = Make<SoundController>("SoundController", scene.transform);
         sound.ambientVolume = 50;
-        foreach (var type in new[] { typeof(FxController), typeof(PoolController) })
-            Make(type.Name, scene.transform, type);
 
         var slot = Prefab("Slot", typeof(BoxCollider2D), typeof(SlotSelector));
         slot.tag = "Building";
@@ -71,7 +68,7 @@ public static partial class Scenes
 
         foreach (Transform child in scene.transform)
             child.gameObject.SetActive(true);
-        foreach (var go in new[] { world.slotGroup, world.characterGroup, world.ambientSoundGroup, camera.transform, ambient.transform, uiRoot.transform.GetChild(0) })
+        foreach (var go in new[] { world.slotGroup, world.ambientSoundGroup, camera.transform, ambient.transform, uiRoot.transform.GetChild(0) })
             go.gameObject.SetActive(true);
         foreach (var area in world.locked)
             area.SetActive(true);

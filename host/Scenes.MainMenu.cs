@@ -65,11 +65,6 @@ public static partial class Scenes
         return Child<Transform>(parent, name).gameObject;
     }
 
-    static RuntimeAnimatorController Animations(string name, params (string state, float length)[] states)
-    {
-        return new RuntimeAnimatorController { name = name, animationClips = states.Select(s => new AnimationClip { name = s.state, length = s.length }).ToArray() };
-    }
-
     static void ExchangeCenter(GameObject root)
     {
         var window = Child<MainMenuUIWindowExchangeCenter>(root, "ExchangeCenter");
@@ -197,7 +192,6 @@ public static partial class Scenes
         GameCarousel(root);
         ShopPopup(root);
         Cells(root);
-        Make<SoundController>("SoundController", scene.transform).gameObject.SetActive(true);
         Activate(root, Make<MainMenuLoader>("Lobby", scene.transform).gameObject, scene);
     }
 }

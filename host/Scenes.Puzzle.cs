@@ -1,5 +1,5 @@
-// The puzzle scenes: the board (its tile zone and effect zone) under a UI root, the play, panel,
-// animation and sound managers, the effect manager, and the effect prefabs it loads by path,
+// The puzzle scenes: the board (its tile zone and effect zone) under a UI root, the panel and
+// animation managers, the effect manager, and the effect prefabs it loads by path,
 // registered as blank placeholders with the components the code looks up. PuzzleTutorial adds
 // a tutorial page with its block sprites (and, for page 1, the patron form).
 using System;
@@ -59,8 +59,6 @@ public static partial class Scenes
         panels.PanelBlockTileBgZone = Child<Transform>(board, "TileZone").gameObject;
         panels.BlockEffectZone = Child<Transform>(board, "EffectZone").gameObject;
         Make<SBPGamePuzzleAnimationManager>("AnimationManager", scene.transform).shakeTarget = board.transform;
-        foreach (var type in new[] { typeof(SBPGamePuzzlePlayManager), typeof(SBPGameSoundManager), typeof(SoundController) })
-            Make(type.Name, scene.transform, type);
         var effects = Make<SBPGamePuzzleEffectManager>("EffectManager", scene.transform);
         effects.EffectCamera = Child<Camera>(effects.gameObject, "EffectCamera");
         foreach (Transform child in scene.transform)

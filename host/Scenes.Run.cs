@@ -13,13 +13,6 @@ public static partial class Scenes
         Object.Instantiate(Resources.Load(resourcePath));
     }
 
-    static RuntimeAnimatorController States(params string[] names)
-    {
-        var controller = new RuntimeAnimatorController();
-        controller.animationClips = System.Array.ConvertAll(names, name => new AnimationClip { name = name, length = 1f });
-        return controller;
-    }
-
     public static void RunGame()
     {
         var scene = Make("RunGame");
@@ -54,7 +47,7 @@ public static partial class Scenes
         foreach (var name in new[] { "PetRight", "PetLeft" })
         {
             var pet = Make(name, scene.transform, typeof(Animator), typeof(SBPetController));
-            pet.GetComponent<Animator>().runtimeAnimatorController = States("Idle", "Run", "Booster", "Item");
+            pet.GetComponent<Animator>().runtimeAnimatorController = Animations("Pet", ("Idle", 1f), ("Run", 1f), ("Booster", 1f), ("Item", 1f));
             pet.GetComponent<SBPetController>().petID = name == "PetRight" ? "pet_gary" : "pet_snail";
             hero.pets.Add(pet.GetComponent<SBPetController>());
         }

@@ -36,17 +36,16 @@ public static partial class Scenes
 
         public void Answer(string answer)
         {
-            System.Console.WriteLine("  popup answered " + answer);
+            EngineLoop.Records.Add("popup answered " + answer);
         }
     }
 
-    static SBRunMenuPanel SortMenu(GameObject tab, string method)
+    static void SortMenu(GameObject tab)
     {
         var menu = Child<SBRunMenuPanel>(tab, "menu");
-        var del = new EventDelegate(tab.GetComponent<SBRunCharacterTab>(), method);
+        var del = new EventDelegate(tab.GetComponent<SBRunCharacterTab>(), "OnSelectPopupMenu");
         del.parameters[0].value = menu;
         menu.onChange.Add(del);
-        return menu;
     }
 
     static void TabWidgets(GameObject tab, bool isRunner)
@@ -91,12 +90,12 @@ public static partial class Scenes
         var runner = Child<SBRunUITabWndCharacter>(window.gameObject, "TabRunner");
         Set(runner, "teamType", CharacterEquip.Slot1);
         Child<SBRunUICharacterItemList>(runner.gameObject, "list");
-        SortMenu(runner.gameObject, "OnSelectPopupMenu");
+        SortMenu(runner.gameObject);
         TabWidgets(runner.gameObject, true);
         var pet = Child<SBRunUITabWndPet>(window.gameObject, "TabPet");
         Set(pet, "teamType", CharacterEquip.PetSlot1);
         Child<SBRunUIPetItemList>(pet.gameObject, "list");
-        SortMenu(pet.gameObject, "OnSelectPopupMenu");
+        SortMenu(pet.gameObject);
         TabWidgets(pet.gameObject, false);
 
         var popup = Make<SBRunNexusCallBackPopup>("CallbackPopup", scene.transform);

@@ -1,6 +1,7 @@
 // The window scenes: a window manager with its prefabs (windows, message boxes, toasts, dim
 // window, loading progress), a UI root and the test controllers.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,15 +33,10 @@ public static partial class Scenes
         return go.AddComponent<T>();
     }
 
-    static RuntimeAnimatorController WindowAnimations()
+    /// <summary>An animator controller with these states, each of a length in seconds.</summary>
+    static RuntimeAnimatorController Animations(string name, params (string state, float length)[] states)
     {
-        var controller = new RuntimeAnimatorController { name = "WindowAnimations" };
-        controller.animationClips = new[]
-        {
-            new AnimationClip { name = "OpenNGUI", length = 0.3f }, new AnimationClip { name = "CloseNGUI", length = 0.3f },
-            new AnimationClip { name = "OpenUGUI", length = 0.3f }, new AnimationClip { name = "CloseUGUI", length = 0.3f },
-        };
-        return controller;
+        return new RuntimeAnimatorController { name = name, animationClips = states.Select(s => new AnimationClip { name = s.state, length = s.length }).ToArray() };
     }
 
     static NexusNguiWindow NguiWindow(string name, Type type, string text)
@@ -71,7 +67,7 @@ public static partial class Scenes
         var manager = Make<NexusWindowManager>("WindowManager", scene.transform);
         manager.gameObject.SetActive(true);
         manager.animator = manager.gameObject.AddComponent<Animator>();
-        manager.animator.runtimeAnimatorController = WindowAnimations();
+        manager.animator.runtimeAnimatorController = Animations("WindowAnimations", ("OpenNGUI", 0.3f), ("CloseNGUI", 0.3f), ("OpenUGUI", 0.3f), ("CloseUGUI", 0.3f));
         manager.animator.enabled = false;
         string kind = isNgui ? "ngui" : "ugui";
         Set(manager, kind + "MessageBoxPrefab", isNgui ? NguiMessageBox().gameObject : UguiMessageBox().gameObject);
@@ -164,7 +160,6 @@ public static partial class Scenes
         Make<UIRoot>("UI Root", scene.transform).gameObject.SetActive(true);
         var controller = Make<AnimationTestSceneController>("Controller", scene.transform);
         controller.dropdown = controller.gameObject.AddComponent<Dropdown>();
-        controller.dropdown.AddOptions(new System.Collections.Generic.List<string> { "Option A" });
         controller.nguiWindow = NguiWindow("NguiWindow", typeof(NexusNguiWindow), "NGUI window");
         controller.uguiWindow = UguiWindow("UguiWindow", typeof(NexusUguiWindow), "UGUI window");
         controller.nguiWindow.transform.SetParent(scene.transform, false);

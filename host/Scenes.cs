@@ -12,17 +12,20 @@ public static partial class Scenes
 {
     static readonly string[] Steps = { "StartHomeServer", "StopHomeServer", "Spawn" };
 
+    static IEnumerable<MethodInfo> SceneMethods()
+    {
+        return typeof(Scenes).GetMethods(BindingFlags.Public | BindingFlags.Static).Where(m => m.ReturnType == typeof(void) && !Steps.Contains(m.Name));
+    }
+
     public static IEnumerable<string> Names()
     {
-        return typeof(Scenes).GetMethods(BindingFlags.Public | BindingFlags.Static)
-            .Where(m => m.ReturnType == typeof(void) && !Steps.Contains(m.Name)).Select(m => m.Name + string.Concat(m.GetParameters().Select(p => " <" + p.Name + ">")));
+        return SceneMethods().Select(m => m.Name + string.Concat(m.GetParameters().Select(p => " <" + p.Name + ">")));
     }
 
     /// <summary>Loads the scene; a scene with parameters takes them from the arguments that follow its name.</summary>
     public static bool Load(string name, params string[] arguments)
     {
-        var method = typeof(Scenes).GetMethods(BindingFlags.Public | BindingFlags.Static)
-            .FirstOrDefault(m => m.Name == name && m.ReturnType == typeof(void) && !Steps.Contains(m.Name));
+        var method = SceneMethods().FirstOrDefault(m => m.Name == name);
         if (method == null)
             return false;
         var parameters = method.GetParameters();
@@ -32,7 +35,7 @@ public static partial class Scenes
 
     public static int ArgumentCount(string name)
     {
-        var method = typeof(Scenes).GetMethods(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(m => m.Name == name);
+        var method = SceneMethods().FirstOrDefault(m => m.Name == name);
         return method == null ? 0 : method.GetParameters().Length;
     }
 
@@ -50,7 +53,7 @@ public static partial class Scenes
     }
 
     /// <summary>A scene object, inactive until Activate, so its fields are set before Awake as Unity does.</summary>
-    static GameObject Make(string name, Transform parent = null, params Type[] components)
+    internal static GameObject Make(string name, Transform parent = null, params Type[] components)
     {
         var go = new GameObject(name);
         go.SetActive(false);
@@ -66,7 +69,7 @@ public static partial class Scenes
     }
 
     /// <summary>Sets a serialized field, as the scene file would.</summary>
-    static void Set(object target, string field, object value)
+    internal static void Set(object target, string field, object value)
     {
         for (var type = target.GetType(); type != null; type = type.BaseType)
         {

@@ -8,7 +8,6 @@ using UnityEngine;
 public class CommonShopRewardData : NexusIndexedData<string>
 {
     public string shop_item_id;
-    public string reward_type;
     public long reward_value;
 }
 

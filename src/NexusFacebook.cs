@@ -14,7 +14,6 @@ public class NexusFacebook : NexusSingleton<NexusFacebook>
     {
         Success,
         Failed,
-        Cancelled,
     }
 
     public enum FriendsType
@@ -68,7 +67,7 @@ public class NexusFacebook : NexusSingleton<NexusFacebook>
         {
             if (loginResult.Cancelled || !string.IsNullOrEmpty(loginResult.Error))
             {
-                if (callback != null) callback(loginResult.Cancelled ? Result.Cancelled : Result.Failed);
+                if (callback != null) callback(Result.Failed);
                 return;
             }
 

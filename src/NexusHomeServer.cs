@@ -72,12 +72,7 @@ public class NexusHomeServer : NexusSingleton<NexusHomeServer>
     /// A blocking request keeps isProcessing true while it is in flight. The callback gets a null
     /// response and Unknown when the server cannot be reached.
     /// </summary>
-    public void RequestAction<TReq, TRes>(string action, TReq request, bool isBlocking, Action<TRes, NexusWebResult> callback) where TRes : class
-    {
-        RequestAction(action, request, isBlocking, callback, null);
-    }
-
-    void RequestAction<TReq, TRes>(string action, TReq request, bool isBlocking, Action<TRes, NexusWebResult> callback, Action onFail) where TRes : class
+    public void RequestAction<TReq, TRes>(string action, TReq request, bool isBlocking, Action<TRes, NexusWebResult> callback, Action onFail = null) where TRes : class
     {
         var common = request as CommonInfo.ReqCommonInfo;
         if (common != null)
@@ -133,15 +128,8 @@ public class NexusHomeServer : NexusSingleton<NexusHomeServer>
         if (response is CommonInfo.ResCommonInfo) errorCode = ((CommonInfo.ResCommonInfo)response).error_code;
         else if (response is LookupResPacket.Lookup) errorCode = ((LookupResPacket.Lookup)response).error_code;
 
-        switch (errorCode)
-        {
-        case CommonType.ERROR_CODE.ok: return NexusWebResult.Ok;
-        case CommonType.ERROR_CODE.invalid_param: return NexusWebResult.InvalidParameters;
-        case CommonType.ERROR_CODE.already_use_receipt: return NexusWebResult.AlreadyUsedReceipt;
-        case CommonType.ERROR_CODE.already_exist_nickname: return NexusWebResult.DuplicateNickname;
-        case CommonType.ERROR_CODE.already_doing_tutorial: return NexusWebResult.AlreadyDoingTutorial;
-        default: return NexusWebResult.Unknown;
-        }
+        var result = NexusWebResult.Unknown;
+        return NexusSingleton<NexusSinglePlay>.Instance.MakeWebResult(errorCode, ref result);
     }
 
     public void RequestLookupInfo(Action<NexusWebResult> callback, Action onFail = null)

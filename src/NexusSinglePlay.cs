@@ -1071,7 +1071,7 @@ public class NexusSinglePlay : NexusSingleton<NexusSinglePlay>
 	/// Returns the same value it writes to result. Unmapped codes become Unknown, and their name is
 	/// kept in LastErrorMessage.
 	/// </summary>
-	private NexusWebResult MakeWebResult(CommonType.ERROR_CODE errorCode, ref NexusWebResult result)
+	internal NexusWebResult MakeWebResult(CommonType.ERROR_CODE errorCode, ref NexusWebResult result)
 	{		
 		switch (errorCode)
 		{

@@ -1,13 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Localized texts from the built-in table, in the column of the current language. A key the
-/// table lacks reads as the key itself.
+/// Localized texts from the built-in table, in English. A key the table lacks reads as the key
+/// itself.
 /// </summary>
 public static class NexusText
 {
-    static NexusLanguageType language = NexusLanguageType.eng;
-
     static NexusBuiltinLocalizationTextDataTable table;
 
     public static string Get(string key)
@@ -22,6 +20,6 @@ public static class NexusText
         {
             return key;
         }
-        return (string)typeof(NexusBuiltinLocalizationTextData).GetField(language.ToString()).GetValue(data);
+        return data.eng;
     }
 }

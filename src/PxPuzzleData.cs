@@ -8,7 +8,6 @@ using UnityEngine;
 [Serializable]
 public class PopStageReferenceData : NexusIndexedData<string>
 {
-    public int stage;
 }
 
 public class PopStageReferenceDataTable : NexusIndexedDataTable<string, PopStageReferenceData>

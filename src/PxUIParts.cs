@@ -24,10 +24,6 @@ public class PxUIRewardBoxPopup : NexusNguiWindow
 
     public Caller caller;
 
-    public int rewardIndex;
-
-    public object param;
-
     /// <summary>
     /// Pushes the popup (Resources/Pop/Prefabs/UI/RewardBoxPopup) over the base windows.
     /// </summary>
@@ -36,8 +32,6 @@ public class PxUIRewardBoxPopup : NexusNguiWindow
         var prefab = NexusResources.Load("Pop/Prefabs/UI/RewardBoxPopup") as GameObject;
         var popup = NexusGameObjectPool.Global.InstantiateAtPool(prefab).GetComponent<PxUIRewardBoxPopup>();
         popup.caller = caller;
-        popup.rewardIndex = rewardIndex;
-        popup.param = param;
         NexusSingleton<NexusWindowManager>.Instance.PushWindowWithAnimation(popup, NexusWindowGroupType.Foreground);
     }
 }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Marks a serialized field that the inspector shows but does not let anyone edit.
 /// </summary>

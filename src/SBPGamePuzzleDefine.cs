@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
 /// The puzzle board's kinds of block: FoodN is the coloured block drawn as
 /// "puzzle_block_base_tN"; the others are obstacles.
@@ -56,17 +59,17 @@ public static class SBPGamePuzzleTool
     /// <summary>
     /// The prefab registered under the key; null when there is none.
     /// </summary>
-    public static UnityEngine.GameObject GetObjectFromPool(string key, System.Collections.Generic.Dictionary<string, UnityEngine.GameObject> pool)
+    public static GameObject GetObjectFromPool(string key, Dictionary<string, GameObject> pool)
     {
-        UnityEngine.GameObject prefab;
+        GameObject prefab;
         return pool.TryGetValue(key, out prefab) ? prefab : null;
     }
 
     /// <summary>
     /// The cell's position in the board's effect zone, at depth z.
     /// </summary>
-    public static UnityEngine.Vector3 GetBlockScreenPosition(SBPGamePuzzleMapGrid grid, float z)
+    public static Vector3 GetBlockScreenPosition(SBPGamePuzzleMapGrid grid, float z)
     {
-        return new UnityEngine.Vector3((grid.x - 4) * CellPitch, (4 - grid.y) * CellPitch, z);
+        return new Vector3((grid.x - 4) * CellPitch, (4 - grid.y) * CellPitch, z);
     }
 }

@@ -93,11 +93,8 @@ public class SBPGameSpecialPangMissileEffectCtrl : MonoBehaviour
     const float Speed = 1000;
     const float LifeSeconds = 2;
 
-    public SBPGamePuzzleDefine.BlockType blockType;
-
     public void EffectStart(Vector3 startLocalPosition, SBPGamePuzzleDefine.BlockType blockType, SBPGamePuzzleDefine.BlockOption blockOption)
     {
-        this.blockType = blockType;
         Vector3 direction;
         switch (blockOption)
         {

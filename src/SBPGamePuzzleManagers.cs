@@ -59,8 +59,7 @@ public class SBPGamePuzzleAnimationManager : NexusSingleton<SBPGamePuzzleAnimati
 }
 
 /// <summary>
-/// The puzzle's sound effects, played once each while the effect sounds are on; the clips are
-/// under Resources/Pop/Sound by name.
+/// The puzzle's sound effects, played by the SoundController.
 /// </summary>
 public class SBPGameSoundManager : NexusSingleton<SBPGameSoundManager>
 {
@@ -72,13 +71,8 @@ public class SBPGameSoundManager : NexusSingleton<SBPGameSoundManager>
         BlockPop,
     }
 
-    AudioSource audioSource;
-
     public void PlayEffect(SoundEffect soundEffect, string clipName)
     {
-        if (!NexusSingleton<SoundController>.Instance.isFxSoundOn) return;
-
-        if (audioSource == null) audioSource = gameObject.AddComponent<AudioSource>();
-        audioSource.PlayOneShot(Resources.Load<AudioClip>("Pop/Sound/" + clipName));
+        NexusSingleton<SoundController>.Instance.PlayFx(clipName);
     }
 }

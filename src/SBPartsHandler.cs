@@ -41,8 +41,7 @@ public class SBPartsHandler : MonoBehaviour
     /// </summary>
     public bool IsMovable(SBPath.PATH_SIDE side)
     {
-        var path = GetPath(side);
-        return path != null && !path.IsBlocked;
+        return GetPath(side) != null;
     }
 
     public SBPartsHandler GetNextPartsHandler(SBPath.PATH_SIDE side)

@@ -27,11 +27,6 @@ public class SBPath : MonoBehaviour
     /// </summary>
     public PATH_SIDE NextPathSide = PATH_SIDE.CENTER;
 
-    /// <summary>
-    /// A blocked lane cannot be moved on.
-    /// </summary>
-    public bool IsBlocked;
-
     public SBPartsHandler PartsHandler;
 
     public List<GameObject> Nodes

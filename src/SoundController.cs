@@ -1,11 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's sound settings: effect sounds on or off, and the ambient volume in percent.
+/// The game's sound settings: effect sounds on or off (the player's setting), and the ambient
+/// volume in percent.
 /// </summary>
 public class SoundController : NexusSingleton<SoundController>
 {
-    public bool isFxSoundOn = true;
+    public bool isFxSoundOn
+    {
+        get { return NexusPlayerPrefs.IsFxSoundEnabled; }
+    }
 
     public int ambientVolume = 100;
 

@@ -196,10 +196,7 @@ namespace NexusResPacket
         public CommonInfo.PushNotification push_notification;
 
     }
-}
 
-namespace NexusResPacket
-{
     [Serializable]
     public class CurrentTime : CommonInfo.ResCommonInfo
     {

@@ -21,10 +21,6 @@ public class NexusMonoBehaviour : MonoBehaviour
 
     public virtual void OnDestroy()
     {
-        foreach (var listeners in eventListeners.Values)
-        {
-            listeners.Remove(this);
-        }
     }
 
     void OnApplicationQuit()
@@ -52,7 +48,7 @@ public class NexusMonoBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroyed listeners are dropped here too, since a subclass may hide OnDestroy.
+    /// Destroyed listeners are dropped here.
     /// </summary>
     public static void SendEvent(Enum eventType, object param)
     {

@@ -48,6 +48,17 @@ namespace SBRunGame
 	}
 
 	/// <summary>
+	/// One pending delayed call. delay holds the seconds left.
+	/// </summary>
+	public class InvokeObjects
+	{
+		public NexusMonoBehaviour target;
+		public string methodName;
+		public float delay;
+		public object[] args;
+	}
+
+	/// <summary>
 	/// NGUI window that is also subject and observer. Linking and delayed calls follow the same
 	/// rules as SBRunBehaviorBase.
 	/// </summary>

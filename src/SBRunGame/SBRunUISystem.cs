@@ -8,7 +8,6 @@ namespace SBRunGame
     /// </summary>
     public class SBRunPreviewTexureInfo
     {
-        internal UITexture texture;
         internal GameObject root;
         GameObject previewObject;
 
@@ -91,8 +90,7 @@ namespace SBRunGame
         }
 
         /// <summary>
-        /// A preview camera renders the key's models into a texture of that size (the screen's
-        /// when 0) shown on the UITexture.
+        /// A preview camera renders the key's models into a texture shown on the UITexture.
         /// </summary>
         public SBRunPreviewTexureInfo SetTextureToPreviewCamera(string key, UITexture texture, int width, int height, float scale)
         {
@@ -102,7 +100,7 @@ namespace SBRunGame
             var camera = root.GetComponent<Camera>();
             camera.targetTexture = new RenderTexture { name = key };
             texture.mainTexture = camera.targetTexture;
-            var preview = new SBRunPreviewTexureInfo { texture = texture, root = root };
+            var preview = new SBRunPreviewTexureInfo { root = root };
             previews[key] = preview;
             return preview;
         }

@@ -12,6 +12,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading;
 
@@ -39,7 +40,6 @@ public sealed class HomeServer : IDisposable
         public string accessToken;
         public long createTime;
         public long lastSequenceNumber;
-        public string pushToken;
         public string nickname;
         public long coin = 1000;
         public long freeDiamond = 30;
@@ -92,20 +92,32 @@ public sealed class HomeServer : IDisposable
             {
                 return;
             }
-            string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
-            string action = context.Request.Url.AbsolutePath.Trim('/');
-            JsonObject response;
-            lock (gate)
+            try
             {
-                received.Add(action + " " + body);
-                response = Answer(action, JsonNode.Parse(body) as JsonObject ?? new JsonObject());
+                Respond(context);
             }
-            byte[] bytes = Encoding.UTF8.GetBytes(response == null ? "" : response.ToJsonString());
-            context.Response.StatusCode = response == null ? 404 : 200;
-            context.Response.ContentType = "application/json";
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is JsonException)
+            {
+                // The request was cut off, as when the server stops while it is answered.
+            }
         }
+    }
+
+    void Respond(HttpListenerContext context)
+    {
+        string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+        string action = context.Request.Url.AbsolutePath.Trim('/');
+        JsonObject response;
+        lock (gate)
+        {
+            received.Add(action + " " + body);
+            response = Answer(action, JsonNode.Parse(body) as JsonObject ?? new JsonObject());
+        }
+        byte[] bytes = Encoding.UTF8.GetBytes(response == null ? "" : response.ToJsonString());
+        context.Response.StatusCode = response == null ? 404 : 200;
+        context.Response.ContentType = "application/json";
+        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+        context.Response.Close();
     }
 
     static long Now()
@@ -140,7 +152,6 @@ public sealed class HomeServer : IDisposable
         switch (action)
         {
             case "update_device":
-                account.pushToken = (string)request["device"]?["push_token"];
                 response = new JsonObject();
                 break;
             case "current_time":

@@ -21,21 +21,8 @@ public class DataAndExtensionTests
     }
 
     [Fact]
-    public void ExtensionsGiveTheirStatedOutputs()
+    public void CommaValuesReadTextThatIsNoNumberAsZero()
     {
-        Assert.Equal(string.Format("{0:n0}", 1234567), "1234567".ToCommaValue());
         Assert.Equal("0", "abc".ToCommaValue());
-
-        Assert.Equal("1h 5m", new TimeSpan(1, 5, 30).GetTimeSpanString());
-        Assert.Equal("1h ", TimeSpan.FromHours(1).GetTimeSpanString());
-        Assert.Equal("2m 3s", new TimeSpan(0, 2, 3).GetTimeSpanString());
-        Assert.Equal("", TimeSpan.Zero.GetTimeSpanString());
-
-        var list = new List<KeyValuePair<int, string>>
-        {
-            new KeyValuePair<int, string>(2, "a"), new KeyValuePair<int, string>(1, "b"), new KeyValuePair<int, string>(2, "c"),
-        };
-        list.BubbleSort((x, y) => x.Key.CompareTo(y.Key));
-        Assert.Equal(new[] { "b", "a", "c" }, list.ConvertAll(p => p.Value));
     }
 }

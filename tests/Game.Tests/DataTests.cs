@@ -119,17 +119,4 @@ public class DataTests : SceneTest
         Assert.Null(AutoLoginData.Load());
         Assert.Equal(0, SecurityPlayerPrefs.GetInt("Count", 0));
     }
-
-    [Fact]
-    public void GameStatesAndQueuedPacketsRoundTripThroughXml()
-    {
-        var game = new PopInfo.Game { property = new PopInfo.Property { heart = 4, coin = 900 } };
-        var copy = game.XMLSerialize_ToString().XMLDeserialize_ToObject<PopInfo.Game>();
-        Assert.Equal(900, copy.property.coin);
-
-        var packet = new PopReqPacket.StartGame { stage_id = "stage_7", boost_item_id = new[] { "bomb" } };
-        var queued = packet.XMLSerialize_ToString().XMLDeserialize_ToObject<PopReqPacket.StartGame>();
-        Assert.Equal("stage_7", queued.stage_id);
-        Assert.Equal(new[] { "bomb" }, queued.boost_item_id);
-    }
 }

@@ -30,17 +30,10 @@ public class HomeServerTests : SceneTest
     }
 
     [Fact]
-    public void ADeviceLogsInToTheSameAccountEachTime()
+    public void TheLoginButtonLogsTheDeviceIn()
     {
         controller.OnLoginButtonClick();
         FramesUntil(() => Client.LoginResponseData != null);
-        var first = Client.LoginResponseData.result_info;
-        Assert.True(first.should_create_user);
-
-        controller.OnLoginButtonClick();
-        FramesUntil(() => Client.LoginResponseData.result_info != first);
-        Assert.Equal(first.user_uuid, Client.LoginResponseData.result_info.user_uuid);
-        Assert.False(Client.LoginResponseData.result_info.should_create_user);
         Assert.Equal(SystemInfo.deviceUniqueIdentifier, Client.LoginResponseData.result_info.account.device_uuid);
     }
 

@@ -60,7 +60,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void CarouselItemsScaleAndFadeByDistanceAndTheCentredOnePlaysOnTop()
+    public void CarouselItemsScaleAndFadeByDistanceClampedAt260AndTheCentredOnePlaysOnTop()
     {
         Frames(1);
         Assert.Equal(10, Find<UIPanel>("GamePop").depth);
@@ -73,6 +73,8 @@ public class MenuTests : SceneTest
         Assert.Equal(0.775f, GameObject.Find("GamePop").transform.localScale.x, 4);
         Assert.Equal(0.775f, Find<UISprite>("GamePop/Icon").alpha, 4);
         Assert.Equal(2, Find<UIPanel>("GamePop").depth);
+        Assert.Equal(260f, Find<MainMenuGameItemList>("GameTsum").dist);
+        Assert.Equal(0.55f, GameObject.Find("GameTsum").transform.localScale.x, 4);
 
         Find<UIPanel>("GameList").clipOffset = new Vector2(250f, 0f);
         Frames(1);
@@ -81,16 +83,6 @@ public class MenuTests : SceneTest
 
         Call(Find<MainMenuGameItemList>("GameRun"), "OnClick");
         Assert.Contains("sound slide_icon at 1", EngineLoop.Records);
-    }
-
-    [Fact]
-    public void CarouselDistanceIsClampedAt260()
-    {
-        Find<UIPanel>("GameList").clipOffset = new Vector2(-100f, 0f);
-        Frames(2);
-        Assert.Equal(260f, Find<MainMenuGameItemList>("GameRun").dist);
-        Assert.Equal(0.55f, GameObject.Find("GameTsum").transform.localScale.x, 4);
-        Assert.Equal(0.55f, Find<UISprite>("GameTsum/Icon").alpha, 4);
     }
 
     [Fact]
@@ -259,9 +251,9 @@ public class MenuTests : SceneTest
 
     static PxUIFriendRankingCell FriendCell()
     {
-        var cell = Make("Cell", typeof(PxUIFriendRankingCell)).GetComponent<PxUIFriendRankingCell>();
-        Set(cell, "_labelName", new GameObject("Name").AddComponent<UILabel>());
-        Set(cell, "_textureThumbnail", new GameObject("Photo").AddComponent<UITexture>());
+        var cell = Scenes.Make("Cell", null, typeof(PxUIFriendRankingCell)).GetComponent<PxUIFriendRankingCell>();
+        Scenes.Set(cell, "_labelName", new GameObject("Name").AddComponent<UILabel>());
+        Scenes.Set(cell, "_textureThumbnail", new GameObject("Photo").AddComponent<UITexture>());
         return cell;
     }
 
@@ -275,11 +267,11 @@ public class MenuTests : SceneTest
         FramesUntil(() => loaded);
         var friend = NexusFacebook.Instance.Friends.First();
 
-        var stage = GameDataTableDic.GetTable<PopStageReferenceDataTable>().GetDataByIndex("stage_002");
+        var stage = GameDataTableDic.GetTable<PopStageReferenceDataTable>().GetDataByIndex("stage_003");
         var friends = new List<PxUser.FriendData>
         {
-            new PxUser.FriendData { _stage_id = "stage_002", _nickname = "Ann#1", _facebook_id = friend.Id },
-            new PxUser.FriendData { _stage_id = "stage_002", _nickname = "Bo", _facebook_id = "unknown" },
+            new PxUser.FriendData { _stage_id = "stage_003", _nickname = "Ann#1", _facebook_id = friend.Id },
+            new PxUser.FriendData { _stage_id = "stage_003", _nickname = "Bo", _facebook_id = "unknown" },
         };
         var first = FriendCell();
         var second = FriendCell();

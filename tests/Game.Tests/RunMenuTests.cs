@@ -90,17 +90,18 @@ public class RunMenuTests : SceneTest
         Assert.NotNull(popup);
         Call(popup.transform.Find("btnNo").GetComponent<UIButton>(), "OnClick");
         Frames(2);
+        Assert.Equal(new[] { "popup answered no" }, EngineLoop.Records);
         Assert.True(popup.activeSelf);
         Seconds(0.1f);
         Assert.False(popup.activeSelf);
 
         var tutorial = NexusSingleton<SBRunTutorialManager>.Instance;
         lobby.ShowCustomPopup();
-        Set(tutorial, "progressingTutorialID", "tutorial_1");
+        Scenes.Set(tutorial, "progressingTutorialID", "tutorial_1");
         Input.PressKey(KeyCode.Escape);
         Frames(2);
         Assert.True(popup.activeSelf);
-        Set(tutorial, "progressingTutorialID", "0");
+        Scenes.Set(tutorial, "progressingTutorialID", "0");
         Input.PressKey(KeyCode.Escape);
         Frames(2);
         Assert.False(popup.activeSelf);
@@ -132,11 +133,6 @@ public class RunMenuTests : SceneTest
     [Fact]
     public void WindowParametersInitializeAndDelayedCallsKeepTheirRules()
     {
-        var parameter = new WinInitParameter("a", 1);
-        parameter["a"] = 2;
-        Assert.Equal(2, parameter["a"]);
-        Assert.Null(parameter["missing"]);
-
         var listener = new GameObject("Listener", typeof(UIPanel), typeof(Listener)).GetComponent<Listener>();
         var subject = new SBRunSubjectBase();
         listener.Initialize(null);

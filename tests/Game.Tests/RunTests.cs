@@ -162,8 +162,8 @@ public class RunTests : SceneTest
         Frames(1);
         Assert.Equal(new[] { "Initialize Rig" }, observer.calls);
 
-        camera.SetRenderTargetLayer("PREVIEW_CHARACTER");
-        Assert.Equal(1 | (1 << LayerMask.NameToLayer("PREVIEW_CHARACTER")), camera.cullingMask);
+        camera.SetRenderTargetLayer("OBJECT");
+        Assert.Equal(1 | (1 << LayerMask.NameToLayer("OBJECT")), camera.cullingMask);
         UnityEngine.Object.DestroyImmediate(rig);
         Assert.Equal(new[] { "Initialize Rig", "Release" }, observer.calls);
     }

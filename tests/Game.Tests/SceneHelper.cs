@@ -17,29 +17,6 @@ public abstract class SceneTest : IDisposable
         EngineLoop.Records.Clear();
     }
 
-    protected static GameObject Make(string name, params Type[] components)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        foreach (var type in components)
-            go.AddComponent(type);
-        return go;
-    }
-
-    protected static void Set(object target, string field, object value)
-    {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var f = type.GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(target, value);
-                return;
-            }
-        }
-        throw new ArgumentException(field);
-    }
-
     /// <summary>Loads a host scene, runs its first frame and returns the component on "Controller".</summary>
     protected static T Load<T>(string scene) where T : Component
     {

@@ -164,21 +164,6 @@ public class SinglePlayTests : SceneTest
     }
 
     [Fact]
-    public void WithTheServerDownTheSyncFallsBackAndKeepsTheQueue()
-    {
-        Login();
-        SaveGames(3, 4, 100);
-        QueueEvents();
-        Scenes.StopHomeServer();
-        Assert.True(SinglePlay.StartSingleMode(CommonType.GAME_NAME.none));
-        Seconds(5.1f);
-        FramesUntil(() => SinglePlay.CheckNetworkNow());
-
-        Assert.True(SinglePlay.IsSinglePlayMode);
-        Assert.Equal(7, SecurityPlayerPrefs.GetInt("PopDataCnt", 0));
-    }
-
-    [Fact]
     public void EntriesOfAnUnknownKindAreDropped()
     {
         Login();
@@ -201,7 +186,7 @@ public class SinglePlayTests : SceneTest
     }
 
     [Fact]
-    public void SyncingStopsAfterFiveAttempts()
+    public void WithTheServerDownTheSyncKeepsTheQueueAndStopsAfterFiveAttempts()
     {
         Login();
         SaveGames(3, 4, 100);
@@ -212,6 +197,8 @@ public class SinglePlayTests : SceneTest
         FramesUntil(() => (int)retries.GetValue(SinglePlay) == 5 && SinglePlay.CheckNetworkNow());
         Seconds(30f);
 
+        Assert.True(SinglePlay.IsSinglePlayMode);
+        Assert.Equal(7, SecurityPlayerPrefs.GetInt("PopDataCnt", 0));
         Assert.Equal(5, (int)retries.GetValue(SinglePlay));
         int calls = 0;
         SinglePlay.MainSync(() => calls++);

@@ -15,17 +15,13 @@ namespace DG.Tweening
         public delegate void DOSetter<in T>(T pNewValue);
     }
 
-    public class Tween
+    public class Tweener
     {
         internal TweenCallback onUpdate;
         internal TweenCallback onComplete;
         internal float duration;
         internal float elapsed;
         internal Action<float> apply;
-    }
-
-    public class Tweener : Tween
-    {
     }
 
     public static class DOTween
@@ -60,13 +56,13 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
+        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tweener
         {
             t.onUpdate = action;
             return t;
         }
 
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
+        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tweener
         {
             t.onComplete = action;
             return t;
@@ -76,7 +72,7 @@ namespace DG.Tweening
     sealed class DOTweenComponent : MonoBehaviour
     {
         static DOTweenComponent instance;
-        internal readonly List<Tween> tweens = new List<Tween>();
+        internal readonly List<Tweener> tweens = new List<Tweener>();
 
         internal static DOTweenComponent Instance
         {

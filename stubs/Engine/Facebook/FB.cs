@@ -14,7 +14,6 @@ namespace Facebook.Unity
     public enum HttpMethod
     {
         GET,
-        POST,
     }
 
     public enum OGActionType
@@ -32,7 +31,6 @@ namespace Facebook.Unity
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IGraphResult : IResult
@@ -47,17 +45,11 @@ namespace Facebook.Unity
     {
     }
 
-    public class AccessToken
-    {
-        public string UserId { get; internal set; }
-    }
-
     sealed class Result : ILoginResult, IGraphResult, IAppRequestResult, IAppInviteResult
     {
         public string Error { get; set; }
         public bool Cancelled { get; set; }
         public IDictionary<string, object> ResultDictionary { get; set; }
-        public AccessToken AccessToken { get; set; }
     }
 
     public static class FB
@@ -91,7 +83,7 @@ namespace Facebook.Unity
             UnityEngine.EngineLoop.Later(() =>
             {
                 IsLoggedIn = IsInitialized;
-                var result = IsLoggedIn ? new Result { AccessToken = new AccessToken { UserId = (string)me["id"] } } : new Result { Error = "not initialized" };
+                var result = IsLoggedIn ? new Result() : new Result { Error = "not initialized" };
                 callback(result);
             });
         }
@@ -121,11 +113,6 @@ namespace Facebook.Unity
         public static void AppRequest(string message, OGActionType actionType, string objectId, IEnumerable<string> to, string data, string title, FacebookDelegate<IAppRequestResult> callback)
         {
             UnityEngine.EngineLoop.Record(string.Format("facebook app request {0} \"{1}\" \"{2}\" object {3} to [{4}]", actionType, title, message, objectId, string.Join(", ", to)));
-            UnityEngine.EngineLoop.Later(() =>
-            {
-                if (callback != null)
-                    callback(new Result { Error = IsLoggedIn ? null : "not logged in" });
-            });
         }
 
         public static class Mobile

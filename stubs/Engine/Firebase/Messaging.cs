@@ -14,7 +14,6 @@ namespace Firebase.Messaging
     public class FirebaseMessage
     {
         public FirebaseNotification Notification { get; set; }
-        public System.Collections.Generic.IDictionary<string, string> Data { get; set; }
     }
 
     public class TokenReceivedEventArgs : EventArgs
@@ -36,7 +35,11 @@ namespace Firebase.Messaging
             add
             {
                 tokenReceived += value;
-                UnityEngine.EngineLoop.Later(() => value(null, new TokenReceivedEventArgs { Token = "fcm-" + UnityEngine.SystemInfo.deviceUniqueIdentifier }), 0.5f);
+                UnityEngine.EngineLoop.Later(() =>
+                {
+                    if (tokenReceived != null && Array.IndexOf(tokenReceived.GetInvocationList(), value) >= 0)
+                        value(null, new TokenReceivedEventArgs { Token = "fcm-" + UnityEngine.SystemInfo.deviceUniqueIdentifier });
+                }, 0.5f);
             }
             remove { tokenReceived -= value; }
         }

@@ -1,12 +1,11 @@
 // Stand-in for the NGUI package (global namespace): the widgets keep their values (text,
-// sprite name, depth, alpha, size), UIGrid lays out its children, NGUITools builds a UI root.
+// sprite name, alpha, size), UIGrid lays out its children, NGUITools builds a UI root.
 // Nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-    public int depth;
     public float alpha = 1f;
     public Color color = Color.white;
     public int width = 100;

@@ -61,12 +61,12 @@ namespace UnityEngine.Networking
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         Task task;
 
-        public string url { get; set; }
-        public string method { get; set; }
-        public UploadHandler uploadHandler { get; set; }
+        readonly string url;
+        readonly string method;
+        readonly UploadHandler uploadHandler;
         public DownloadHandler downloadHandler { get; set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
+        long responseCode;
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get { return responseCode >= 400; } }
         public bool isDone { get { return task != null && task.IsCompleted; } }
@@ -194,10 +194,7 @@ namespace UnityEngine
             get { return done(); }
         }
     }
-}
 
-namespace UnityEngine
-{
     /// <summary>The older client, for bundles only; a "jar:" prefix (an APK's inside) is read from the path after it.</summary>
     public class WWW : AsyncOperation, IDisposable
     {

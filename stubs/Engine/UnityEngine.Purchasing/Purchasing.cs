@@ -35,9 +35,7 @@ namespace UnityEngine.Purchasing
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
         NoProductsAvailable,
-        AppNotKnown,
     }
 
     public static class GooglePlay
@@ -62,25 +60,16 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>Store-specific ids of a product.</summary>
-    public class IDs : IEnumerable<KeyValuePair<string, string>>
+    /// <summary>Store-specific ids of a product; the stand-in's one store goes by the product id.</summary>
+    public class IDs : IEnumerable
     {
-        readonly Dictionary<string, string> ids = new Dictionary<string, string>();
-
         public void Add(string id, params string[] stores)
         {
-            foreach (var store in stores)
-                ids[store] = id;
-        }
-
-        public IEnumerator<KeyValuePair<string, string>> GetEnumerator()
-        {
-            return ids.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return GetEnumerator();
+            yield break;
         }
     }
 
@@ -141,7 +130,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public interface IStoreListener
@@ -186,7 +174,7 @@ namespace UnityEngine.Purchasing
                 });
             }
 
-            public void ConfirmPendingPurchase(Product product)
+            void ConfirmPendingPurchase(Product product)
             {
                 // A consumable can be bought again; a non-consumable is owned from now on.
                 product.availableToPurchase = product.definition.type == ProductType.Consumable;

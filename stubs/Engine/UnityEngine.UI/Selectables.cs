@@ -1,4 +1,5 @@
-// Stand-ins for UnityEngine.UI.Button and Dropdown: they keep their values; nothing is drawn.
+// Stand-ins for UnityEngine.UI's Button, Dropdown, Toggle, InputField, RawImage and LayoutGroup:
+// they keep their values; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine.UI
@@ -32,10 +33,7 @@ namespace UnityEngine.UI
                 this.options.Add(new OptionData { text = text });
         }
     }
-}
 
-namespace UnityEngine.UI
-{
     public class Toggle : MonoBehaviour
     {
         public bool isOn;

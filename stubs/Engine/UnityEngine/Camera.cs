@@ -66,11 +66,8 @@ namespace UnityEngine
     /// <summary>A render target; nothing is rendered into it.</summary>
     public class RenderTexture : Texture
     {
-        public bool IsCreated { get; private set; }
-
         public void Release()
         {
-            IsCreated = false;
         }
     }
 

@@ -6,7 +6,6 @@ namespace UnityEngine
     {
         ScreenSpaceOverlay,
         ScreenSpaceCamera,
-        WorldSpace,
     }
 
     public class Canvas : Behaviour

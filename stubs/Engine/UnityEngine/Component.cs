@@ -34,11 +34,6 @@ namespace UnityEngine
             return m_gameObject.tag == tag;
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
-
         public T GetComponent<T>()
         {
             return m_gameObject.GetComponent<T>();
@@ -96,11 +91,6 @@ namespace UnityEngine
                         EngineLoop.Disable(behaviour);
                 }
             }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_enabled && gameObject.activeInHierarchy; }
         }
     }
 }

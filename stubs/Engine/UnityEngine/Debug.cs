@@ -6,9 +6,7 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
         Warning,
-        Log,
         Exception,
     }
 
@@ -28,11 +26,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static ILogger logger { get; } = new Logger();
-
-        public static void Log(object message)
-        {
-            logger.Log(LogType.Log, message);
-        }
 
         public static void LogWarning(object message)
         {

@@ -25,19 +25,13 @@ namespace UnityEngine
             }
         }
 
-        sealed class PendingDestroy
-        {
-            internal Object target;
-            internal float time;
-        }
-
         internal static bool quitRequested;
 
         /// <summary>What the stand-ins recorded (sounds played, requests sent, ...), for the host to print.</summary>
         public static readonly List<string> Records = new List<string>();
 
         static readonly List<GameObject> gameObjects = new List<GameObject>();
-        static readonly List<PendingDestroy> pendingDestroys = new List<PendingDestroy>();
+        static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly List<KeyValuePair<float, Action>> later = new List<KeyValuePair<float, Action>>();
         static readonly Dictionary<Tuple<Type, string>, MethodInfo> messages = new Dictionary<Tuple<Type, string>, MethodInfo>();
 
@@ -76,10 +70,10 @@ namespace UnityEngine
             foreach (var b in LiveBehaviours())
                 Send(b, "LateUpdate");
 
-            foreach (var pending in pendingDestroys.Where(p => p.time <= Time.time).ToList())
+            foreach (var pending in pendingDestroys.ToList())
             {
                 pendingDestroys.Remove(pending);
-                DestroyNow(pending.target);
+                DestroyNow(pending);
             }
             if (quitRequested)
                 Quit();
@@ -242,9 +236,9 @@ namespace UnityEngine
                 Deactivate(child.gameObject);
         }
 
-        internal static void ScheduleDestroy(Object obj, float delay)
+        internal static void ScheduleDestroy(Object obj)
         {
-            pendingDestroys.Add(new PendingDestroy { target = obj, time = Time.time + delay });
+            pendingDestroys.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)

@@ -14,10 +14,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -178,21 +174,18 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Finds an active object by name, or by a path of names ("A/B": a B under an A; "/A/B":
-        /// from the root A).
+        /// Finds an active object by name, or by a path of names ("A/B": a B under an A).
         /// </summary>
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
+            int slash = name.IndexOf('/');
+            if (slash > 0)
             {
-                bool fromRoot = name.StartsWith("/");
-                var path = name.TrimStart('/');
-                int slash = path.IndexOf('/');
-                foreach (var go in fromRoot ? EngineLoop.Roots() : EngineLoop.AllGameObjects())
+                foreach (var go in EngineLoop.AllGameObjects())
                 {
-                    if (go.name != path.Substring(0, slash) || !go.activeInHierarchy)
+                    if (go.name != name.Substring(0, slash) || !go.activeInHierarchy)
                         continue;
-                    var found = go.transform.Find(path.Substring(slash + 1));
+                    var found = go.transform.Find(name.Substring(slash + 1));
                     if (found != null && found.gameObject.activeInHierarchy)
                         return found.gameObject;
                 }

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Hash128 : IEquatable<Hash128>
+    public struct Hash128
     {
         public uint u32_0;
         public uint u32_1;
@@ -26,15 +26,6 @@ namespace UnityEngine
                 Convert.ToUInt32(hashString.Substring(16, 8), 16), Convert.ToUInt32(hashString.Substring(24, 8), 16));
         }
 
-        public bool Equals(Hash128 other)
-        {
-            return u32_0 == other.u32_0 && u32_1 == other.u32_1 && u32_2 == other.u32_2 && u32_3 == other.u32_3;
-        }
-
-        public override bool Equals(object obj) { return obj is Hash128 && Equals((Hash128)obj); }
-        public override int GetHashCode() { return HashCode.Combine(u32_0, u32_1, u32_2, u32_3); }
-        public static bool operator ==(Hash128 a, Hash128 b) { return a.Equals(b); }
-        public static bool operator !=(Hash128 a, Hash128 b) { return !a.Equals(b); }
         public override string ToString() { return string.Format("{0:x8}{1:x8}{2:x8}{3:x8}", u32_0, u32_1, u32_2, u32_3); }
     }
 }

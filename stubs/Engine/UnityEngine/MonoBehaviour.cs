@@ -35,15 +35,6 @@ namespace UnityEngine
                 routine.Stop();
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var coroutine in coroutines.ToArray())
-            {
-                if (coroutine.Runs(routine))
-                    coroutine.Stop();
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var coroutine in coroutines.ToArray())
@@ -73,11 +64,6 @@ namespace UnityEngine
         public bool IsInvoking(string methodName)
         {
             return invokes.Exists(i => i.methodName == methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 
@@ -110,11 +96,6 @@ namespace UnityEngine
         {
             this.owner = owner;
             stack.Push(routine);
-        }
-
-        internal bool Runs(IEnumerator routine)
-        {
-            return stack.Contains(routine);
         }
 
         internal void Stop()

@@ -7,18 +7,14 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true;
     }
 
-    /// <summary>An axis-aligned box around the object's position, size scaled with it.</summary>
+    /// <summary>A unit box around the object's position, scaled with it.</summary>
     public class BoxCollider : Collider
     {
-        public Vector3 center = Vector3.zero;
-        public Vector3 size = Vector3.one;
-
         internal Bounds WorldBounds
         {
-            get { return new Bounds { center = transform.position + center, size = Vector3.Scale(size, transform.lossyScale) }; }
+            get { return new Bounds { center = transform.position, size = transform.lossyScale }; }
         }
     }
 
@@ -75,8 +71,6 @@ namespace UnityEngine
             var hits = new List<RaycastHit>();
             foreach (BoxCollider box in EngineLoop.FindObjectsOfType(typeof(BoxCollider)))
             {
-                if (!box.enabled)
-                    continue;
                 Bounds b = box.WorldBounds;
                 Vector3 min = b.center - b.size / 2f - Vector3.one * radius, max = b.center + b.size / 2f + Vector3.one * radius;
                 // The swept volume: the capsule's segment moved along the direction, against the grown box.

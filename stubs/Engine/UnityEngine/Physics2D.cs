@@ -30,7 +30,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
 
         public Transform transform
@@ -51,7 +50,7 @@ namespace UnityEngine
                 Rect rect = box.WorldRect;
                 float distance;
                 if (Enter(rect, origin, direction, out distance))
-                    hits.Add(new RaycastHit2D { collider = box, point = origin + direction.normalized * distance, distance = distance });
+                    hits.Add(new RaycastHit2D { collider = box, distance = distance });
             }
             return hits.OrderBy(hit => hit.distance).ToArray();
         }

@@ -3,13 +3,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static System.Random random = new System.Random();
-
-        /// <summary>Not a Unity API: a fixed seed makes runs repeatable.</summary>
-        public static void InitState(int seed)
-        {
-            random = new System.Random(seed);
-        }
+        static readonly System.Random random = new System.Random();
 
         /// <summary>The maximum is exclusive for integers.</summary>
         public static int Range(int min, int max)

@@ -40,7 +40,7 @@ namespace UnityEngine
 
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
             if (File.Exists(file))
-                asset = LoadDataFile(file);
+                asset = LoadDataAsset(File.ReadAllText(file));
             else if (type != typeof(Object) && !typeof(ScriptableObject).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
                 asset = (Object)Activator.CreateInstance(type, true);
             if (asset == null)
@@ -48,11 +48,6 @@ namespace UnityEngine
             asset.name = Path.GetFileName(path);
             assets[path] = asset;
             return type.IsInstanceOfType(asset) ? asset : null;
-        }
-
-        static Object LoadDataFile(string file)
-        {
-            return LoadDataAsset(File.ReadAllText(file));
         }
 
         internal static Object LoadDataAsset(string text)

@@ -8,7 +8,6 @@ namespace UnityEngine
     public enum Space
     {
         World,
-        Self,
     }
 
     public class Transform : Component, IEnumerable
@@ -61,11 +60,6 @@ namespace UnityEngine
         public IEnumerator GetEnumerator()
         {
             return children.ToArray().GetEnumerator();
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -222,7 +216,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation, Space relativeTo)
         {
-            position += relativeTo == Space.World ? translation : rotation * translation;
+            position += translation;
         }
 
         public Vector3 TransformPoint(Vector3 point)
