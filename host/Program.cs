@@ -47,14 +47,24 @@ static class Program
             string step = steps.Dequeue();
             if (step != "call")
                 Console.WriteLine("> " + step + (step == "print" ? "" : " " + string.Join(" ", steps.Take(step == "set" ? 3 : 1))));
-            switch (step)
+            try
             {
-                case "call": Call(steps); break;
-                case "set": Set(steps.Dequeue(), steps.Dequeue(), steps.Dequeue()); break;
-                case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), steps.Dequeue())); EngineLoop.Frame(FrameTime); break;
-                case "wait": Wait(float.Parse(steps.Dequeue(), CultureInfo.InvariantCulture)); break;
-                case "print": Dump.Print(); break;
-                default: throw new ArgumentException("unknown step " + step);
+                switch (step)
+                {
+                    case "call": Call(steps); break;
+                    case "set": Set(steps.Dequeue(), steps.Dequeue(), steps.Dequeue()); break;
+                    case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), steps.Dequeue())); EngineLoop.Frame(FrameTime); break;
+                    case "wait": Wait(float.Parse(steps.Dequeue(), CultureInfo.InvariantCulture)); break;
+                    case "print": Dump.Print(); break;
+                    default: throw new ArgumentException("unknown step " + step);
+                }
+            }
+            catch (ArgumentException e)
+            {
+                // A step naming what the scene does not have says so, drops its words and the run goes on.
+                Console.WriteLine("  " + e.Message);
+                while (steps.Count > 0 && !StepNames.Contains(steps.Peek()))
+                    steps.Dequeue();
             }
         }
         if (!started)
@@ -148,7 +158,7 @@ static class Program
             break;
         }
         if (method == null)
-            throw new ArgumentException("no " + target + " takes these arguments");
+            throw new ArgumentException(methods.Any() ? "no " + target + " takes these arguments" : "no method " + target + " that a step can call");
         Console.WriteLine("> call " + target + " " + string.Join(" ", texts));
 
         object result;
@@ -178,7 +188,8 @@ static class Program
     static IEnumerable<MethodInfo> FindMethods(Type type, string name)
     {
         const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
-        return type.GetMethods(flags).Where(m => m.Name == name).ToList();
+        // Non-public methods only of the game's own code, so no step reaches a stand-in's test switch.
+        return type.GetMethods(flags).Where(m => m.Name == name && (m.IsPublic || m.DeclaringType.Assembly == typeof(NexusMonoBehaviour).Assembly)).ToList();
     }
 
     /// <summary>"Class" gives the type, "Class.Instance" the singleton, a plain name a scene object.</summary>
@@ -221,15 +232,15 @@ static class Program
         var go = instance as GameObject;
         const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         if (go != null)
-            instance = go.GetComponents<Component>().First(c => c.GetType().GetField(field, flags) != null || c.GetType().GetProperty(field, flags) != null);
-        var f = instance.GetType().GetField(field, flags);
+            instance = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetField(field, flags) != null || c.GetType().GetProperty(field, flags) != null);
+        var f = instance == null ? null : instance.GetType().GetField(field, flags);
+        var p = instance == null ? null : instance.GetType().GetProperty(field, flags);
         if (f != null)
             f.SetValue(instance, Parse(value, f.FieldType));
-        else
-        {
-            var p = instance.GetType().GetProperty(field, flags);
+        else if (p != null)
             p.SetValue(instance, Parse(value, p.PropertyType));
-        }
+        else
+            throw new ArgumentException("no field " + field + " on " + target);
     }
 
     /// <summary>A delegate argument is a callback that says when it runs (the step names none).</summary>

@@ -77,7 +77,8 @@ public static partial class Scenes
         var rig = Make<SBRunCameraBase>("RunCamera", scene.transform);
         var moveFrame = Child<Transform>(rig.gameObject, "moveFrame");
         var rotationFrame = Child<Transform>(moveFrame.gameObject, "rotaionFrame");
-        Child<Camera>(rotationFrame.gameObject, "Camera");
+        // The rig's camera draws the Default layer; SetRenderTargetLayer adds its target layer.
+        Child<Camera>(rotationFrame.gameObject, "Camera").cullingMask = 1;
         Child<SBRunBehaviorBase>(rig.gameObject, "Observer");
 
         var effect = Make<SBRunAddMultiplyEffect>("MultiplyEffect", scene.transform);

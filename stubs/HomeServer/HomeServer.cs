@@ -21,8 +21,9 @@ public sealed class HomeServer : IDisposable
     const int Ok = 0, NotFindAccount = 3, NotFindExchange = 4, NotFindShopData = 41, NotFindCharacterCard = 21, NotEnoughDiamond = 74, NotEnoughCoin = 75, NotEnoughGameCoin = 91, InvalidParam = 99, InvalidPacketSequenceNumber = 102;
 
     // The runner's rules: a level-up from level n costs n*100 coins and n*5 cards, up to level
-    // 5; a card costs 10 diamonds, and 3 of each runner or pet are for sale.
+    // 5; a card costs 10 diamonds, and 3 of each of its runners and pets are for sale.
     const int MaxLevel = 5, CardPrice = 10, CardsForSale = 3;
+    static readonly string[] Runners = { "spongebob", "patrick", "sandy" }, Pets = { "pet_gary", "pet_rocky", "pet_snail" };
 
     // The exchange centre's offers by CommonType.GAME_NAME (run 2, pop 3, tsum 5): the game coins
     // (the runner's hamburgers, the puzzle's coins; no tsum game is kept) an exchange takes and
@@ -222,7 +223,7 @@ public sealed class HomeServer : IDisposable
             case "run_buy_character":
             case "run_buy_pet":
                 var list = (JsonArray)account.runGame[action.EndsWith("pet") ? "pet_list" : "character_list"];
-                int error = action.StartsWith("run_buy") ? Buy(account, list, (string)request["id"], (long?)request["count"] ?? 1) : Upgrade(account, list, (string)request["id"]);
+                int error = action.StartsWith("run_buy") ? Buy(account, list, action.EndsWith("pet") ? Pets : Runners, (string)request["id"], (long?)request["count"] ?? 1) : Upgrade(account, list, (string)request["id"]);
                 if (error != Ok)
                     return Error(error);
                 response = new JsonObject
@@ -312,8 +313,10 @@ public sealed class HomeServer : IDisposable
         return Ok;
     }
 
-    static int Buy(Account account, JsonArray list, string id, long count)
+    static int Buy(Account account, JsonArray list, string[] forSale, string id, long count)
     {
+        if (!forSale.Contains(id))
+            return NotFindCharacterCard;
         var unit = Find(list, id);
         if (unit == null)
             list.Add(unit = Unit(id, 1, 0, 0));

@@ -69,6 +69,7 @@ public class AssetBundleTests : SceneTest
         Assert.Equal(3, Manager.AddDownloadData(Scenes.BundleRoot, "game", "Puzzle", Record));
         Assert.Equal(new[] { "game/puzzle/board", "game/puzzle/atlas.sd", "game/puzzle/stage" }, Queued());
         DownloadAll();
+        Assert.True(Manager.IsAllCachedAssetBundles(Scenes.BundleRoot, "game", "Puzzle"));
 
         Assert.Equal(9, ((RunInitReferenceDataTable)NexusResources.Load("Puzzle/BoardTable")).array[0].init_heart);
         Assert.NotNull(Manager.LoadAsset("assets/resources/puzzle/atlas_sd.png"));

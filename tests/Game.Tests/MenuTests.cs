@@ -80,6 +80,9 @@ public class MenuTests : SceneTest
         Frames(1);
         Assert.Equal(10, Find<UIPanel>("GameRun").depth);
         Assert.True(Find<Animator>("GameRun/Character").GetCurrentAnimatorStateInfo(0).IsName("Play"));
+        float played = Find<Animator>("GameRun/Character").GetCurrentAnimatorStateInfo(0).normalizedTime;
+        Frames(3);
+        Assert.True(Find<Animator>("GameRun/Character").GetCurrentAnimatorStateInfo(0).normalizedTime > played);
 
         Call(Find<MainMenuGameItemList>("GameRun"), "OnClick");
         Assert.Contains("sound slide_icon at 1", EngineLoop.Records);

@@ -106,6 +106,12 @@ public class PlatformTests : SceneTest
         Frames(1);
         Assert.Equal(new[] { "store: purchase of no_ads declined" }, EngineLoop.Records);
         Assert.True(rows[2].product.availableToPurchase);
+
+        // A host step reaches no stand-in's test switch: marking the product paid fails, the store declines.
+        EngineLoop.Quit();
+        EngineLoop.Records.Clear();
+        typeof(Scenes).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "IAPTest", "call", "Controller", "OnClickInitializeIAP", "wait", "0.1", "call", "UnityPurchasing.MarkPaidForTest", "no_ads", "call", "ProductRow#3", "OnClickPurchase" } });
+        Assert.Contains("store: purchase of no_ads declined", EngineLoop.Records);
     }
 
     [Fact]

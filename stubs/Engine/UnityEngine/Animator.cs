@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Animator: a controller's states are its clips, each with a length in
-// seconds. Play starts a state; while enabled the animator advances it every frame.
+// seconds. Play starts a state (one already playing goes on, as Unity's Play with the default
+// time); a trigger or cross-fade starts it over. While enabled the animator advances it every frame.
 using System;
 using System.Linq;
 
@@ -48,7 +49,7 @@ namespace UnityEngine
         /// <summary>A trigger starts the state of that name, as the game's controllers wire them.</summary>
         public void SetTrigger(string name)
         {
-            Play(name);
+            StartState(name);
         }
 
         public void StopPlayback()
@@ -58,10 +59,16 @@ namespace UnityEngine
 
         public void CrossFade(string stateName, float normalizedTransitionDuration)
         {
-            Play(stateName);
+            StartState(stateName);
         }
 
         public void Play(string stateName)
+        {
+            if (state.name != stateName)
+                StartState(stateName);
+        }
+
+        void StartState(string stateName)
         {
             var clip = runtimeAnimatorController == null ? null : runtimeAnimatorController.animationClips.FirstOrDefault(c => c.name == stateName);
             if (clip == null)

@@ -192,9 +192,10 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, byte[]> cache = new Dictionary<string, byte[]>();
 
+        /// <summary>As Unity names its cache: by the URL's file name and the hash.</summary>
         static string Key(string url, Hash128 hash)
         {
-            return url + "#" + hash;
+            return url.Substring(url.LastIndexOf('/') + 1) + "#" + hash;
         }
 
         public static bool IsVersionCached(string url, Hash128 hash)
