@@ -40,7 +40,7 @@ static class Dump
         { "SepiaTone", new[] { "enabled" } },
         { "Animator", new[] { "enabled", "state" } },
         { "Dropdown", new[] { "options" } },
-        { "NexusWindow", new[] { "GroupType", "Layer" } },
+        { "NexusWindow", new[] { "GroupType", "Layer", "gameObject.layer" } },
         { "Toggle", new[] { "isOn" } },
         { "RawImage", new[] { "texture" } },
         { "InputField", new[] { "text" } },

@@ -13,6 +13,8 @@ public class NexusGameObjectPool : NexusMonoBehaviour
 
     Dictionary<GameObject, GameObject> sources = new Dictionary<GameObject, GameObject>();
 
+    Dictionary<GameObject, Transform> parents = new Dictionary<GameObject, Transform>();
+
     public static NexusGameObjectPool Global
     {
         get
@@ -33,7 +35,7 @@ public class NexusGameObjectPool : NexusMonoBehaviour
         {
             if (pair.Value == sourceGameObject && pair.Key != null && !pair.Key.activeSelf)
             {
-                pair.Key.transform.SetParent(null, false);
+                pair.Key.transform.SetParent(parents.ContainsKey(pair.Key) ? parents[pair.Key] : pair.Key.transform.parent, false);
                 pair.Key.SetActive(true);
                 return pair.Key;
             }
@@ -58,6 +60,7 @@ public class NexusGameObjectPool : NexusMonoBehaviour
     public void DestroyAtPool(GameObject pooled, bool reparent)
     {
         pooled.SetActive(false);
+        parents[pooled] = pooled.transform.parent;
         if (reparent) pooled.transform.SetParent(transform, false);
     }
 
@@ -73,6 +76,7 @@ public class NexusGameObjectPool : NexusMonoBehaviour
         }
 
         pooled.SetActive(false);
+        pool.parents[pooled] = pooled.transform.parent;
         pooled.transform.SetParent(pool.transform, false);
         return true;
     }

@@ -138,11 +138,16 @@ public class NexusWindowManager : NexusSingleton<NexusWindowManager>
 	void PushWindow(NexusWindow window, NexusWindowGroupType groupType)
 	{
 		RemoveClosedWindows();
+		foreach (var anyGroup in windowGroups)
+		{
+			anyGroup.windows.Remove(window);
+		}
 		var group = GetGroup(groupType);
 		window.prevWindow = group.windows.LastOrDefault();
 		group.windows.Add(window);
 		window.GroupType = groupType;
 		window.gameObject.SetActive(true);
+		if (window.Layer != 0) NexusUtility.SetLayerRecusively(window.gameObject, window.Layer);
 
 		window.Depth = group.additiveDepth + group.windows.Count * depthPerWindow;
 		window.CameraDepth = initialCameraDepth + (float)window.Depth / depthPerWindow;
@@ -224,7 +229,7 @@ public class NexusWindowManager : NexusSingleton<NexusWindowManager>
 		var toast = NexusGameObjectPool.Global.InstantiateAtPool(toastPrefab).GetComponent<INexusToast>();
 		toast.Text = text;
 		PushWindow(toast.Window, NexusWindowGroupType.Top);
-		StartCoroutine(PopToastCoroutine(toast.Window));
+		toast.Window.StartCoroutine(PopToastCoroutine(toast.Window));
 	}
 
 	IEnumerator PopToastCoroutine(NexusWindow toast)

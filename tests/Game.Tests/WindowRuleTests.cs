@@ -38,6 +38,11 @@ public class WindowRuleTests : SceneTest
             Assert.True(windows[i].Depth > windows[i - 1].Depth);
             Assert.True(windows[i].CameraDepth > windows[i - 1].CameraDepth);
         }
+
+        // Closed and pushed again in one frame, the copy is listed once.
+        windows[1].DestroyGameObject();
+        Manager.PushWindowWithAnimation(Window("WindowA"), NexusWindowGroupType.Base);
+        Assert.Equal(1101, windows[1].Depth);
     }
 
     [Fact]

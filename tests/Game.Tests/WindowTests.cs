@@ -40,6 +40,7 @@ public class WindowTests : SceneTest
         Assert.True(windows[1].CameraDepth > windows[0].CameraDepth);
         Assert.NotEqual(windows[0].CurrentCamera, windows[1].CurrentCamera);
         Assert.NotEqual(windows[0].Layer, windows[1].Layer);
+        Assert.All(windows, w => Assert.All(w.GetComponentsInChildren<Transform>(true), t => Assert.Equal(w.Layer, t.gameObject.layer)));
 
         Call(controller, "OnClickPopWindowButton");
         Assert.Equal(new[] { windows[0] }, Windows());
@@ -57,19 +58,29 @@ public class WindowTests : SceneTest
         Assert.Equal("Close", box.Button1Text);
         Assert.Equal(NexusMessageBoxButtonType.OneButton, box.ButtonType);
 
+        Frames(1);
+        var parent = box.Window.transform.parent;
         Call(box.Window, "OnButton1Click");
         Assert.Empty(Windows());
+        Assert.Same(parent, Manager.PushMessageBox(isNgui, NexusWindowGroupType.Base).Window.transform.parent);
     }
 
     [Fact]
     public void ToastShowsItsTextUntilItsTimeIsUp()
     {
-        Load<NguiPushWindowTestSceneController>("NguiPushWindowTest").OnClickAddToastButton();
+        var controller = Load<NguiPushWindowTestSceneController>("NguiPushWindowTest");
+        controller.OnClickAddToastButton();
         var toast = (INexusToast)Windows().Single();
         Assert.Equal("Toast test", toast.Text);
         Assert.Equal(NexusWindowGroupType.Top, toast.Window.GroupType);
 
-        Seconds(2.1f);
+        // The closed toast's timer leaves the next showing of its copy alone.
+        Input.PressKey(KeyCode.Escape);
+        Seconds(0.5f);
+        controller.OnClickAddToastButton();
+        Seconds(1.6f);
+        Assert.Single(Windows());
+        Seconds(0.5f);
         Assert.Empty(Windows());
     }
 
