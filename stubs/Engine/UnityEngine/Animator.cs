@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Animator: a controller's states are its clips, each with a length in
 // seconds. Play starts a state (one already playing goes on, as Unity's Play with the default
-// time); a trigger or cross-fade starts it over. While enabled the animator advances it every frame.
+// time); a trigger or cross-fade starts it over. While enabled the animator advances it every frame;
+// disabled, it forgets its state.
 using System;
 using System.Linq;
 
@@ -87,6 +88,12 @@ namespace UnityEngine
         void Update()
         {
             Update(Time.deltaTime * speed);
+        }
+
+        /// <summary>As Unity's default (keepAnimatorStateOnDisable off): disabling clears the state.</summary>
+        void OnDisable()
+        {
+            state = new AnimatorStateInfo();
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
