@@ -80,7 +80,7 @@ public class MainMenuUIWindowExchangeCenter : NexusNguiWindow
 
 /// <summary>
 /// The shop popup: an in-app item is bought from the store, any other with currency from the
-/// server, whose rewards the user then gets (the top bar shows them).
+/// server, after which the user pays its price and gets its rewards (the top bar shows them).
 /// </summary>
 public class MainMenuUIPopupShop : NexusNguiWindow
 {
@@ -97,6 +97,7 @@ public class MainMenuUIPopupShop : NexusNguiWindow
         NexusHomeServer.Instance.RequestAction<CommonReqPacket.Purchase, CommonResPacket.Purchase>("purchase", request, true, (response, result) =>
         {
             if (result != NexusWebResult.Ok) return;
+            User.Instance.SetReward(new CommonInfo.RewardCommonInfo { type = (CommonType.REWARD_TYPE)System.Enum.Parse(typeof(CommonType.REWARD_TYPE), item.price_type[0]), value = -item.price_value[0] });
             User.Instance.SetReward(response.reward_list);
             if (NexusSingleton<MainMenuUIController>.HasInstance) NexusSingleton<MainMenuUIController>.Instance.SetUserResourceInfo();
         });

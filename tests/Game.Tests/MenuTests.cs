@@ -110,6 +110,7 @@ public class MenuTests : SceneTest
         Assert.Equal(new[] { "sound Btn_Click at 1", "analytics: bb_shop_buy {ITEM_ID=coin_pack}" }, EngineLoop.Records.TakeLast(2));
         FramesUntil(() => User.Instance.coin == 2000);
         Assert.Equal("2,000", Find<UILabel>("TopBar/coin").text);
+        Assert.Equal("0", Find<UILabel>("TopBar/diamond").text);
 
         Click("ShopItem2/ButtonBuy");
         Assert.Contains("store: purchase of diamond_100 declined", EngineLoop.Records);
