@@ -1,7 +1,7 @@
 // The runner's character window: the UI system with its top menu bar, the window (its menu
-// roots, the runner tab and the pet tab with their named widgets, lists and sort menus), a
-// callback popup, and the server stand-in. The scene logs in, loads the user and the run game
-// info, then opens the window, as the lobby does.
+// roots, the runner tab and the pet tab with their named widgets, lists and sort menus, the tab
+// switch with a button per tab), a callback popup, and the server stand-in. The scene logs in,
+// loads the user and the run game info, then opens the window, as the lobby does.
 using System.Collections;
 using SBRunGame;
 using UnityEngine;
@@ -97,6 +97,14 @@ public static partial class Scenes
         Child<SBRunUIPetItemList>(pet.gameObject, "list");
         SortMenu(pet.gameObject);
         TabWidgets(pet.gameObject, false);
+        var tabs = Child<SBRunTabWnd>(window.gameObject, "tabs");
+        tabs.tabs = new SBRunCharacterTab[] { runner, pet };
+        for (int i = 0; i < tabs.tabs.Length; ++i)
+        {
+            var select = new EventDelegate(tabs, "SelectTab");
+            select.parameters[0].value = i;
+            Child<UIButton>(tabs.gameObject, "btn" + tabs.tabs[i].name).onClick.Add(select);
+        }
 
         var popup = Make<SBRunNexusCallBackPopup>("CallbackPopup", scene.transform);
         popup.Reset();

@@ -15,10 +15,24 @@ namespace SBRunGame
 	}
 
 	/// <summary>
-	/// A tab switch of a window.
+	/// A window's tab switch: the selected tab is focused, the others go back (and hear
+	/// OnSelectOtherTabWnd when they have it).
 	/// </summary>
 	public class SBRunTabWnd : MonoBehaviour
 	{
+		public SBRunCharacterTab[] tabs;
+
+		public void SelectTab(int index)
+		{
+			for (int i = 0; i < tabs.Length; ++i)
+			{
+				if (i == index) continue;
+				tabs[i].OnBackWindow();
+				var onSelectOther = tabs[i].GetType().GetMethod("OnSelectOtherTabWnd");
+				if (onSelectOther != null) onSelectOther.Invoke(tabs[i], new object[] { this });
+			}
+			tabs[index].OnFocusedWindow();
+		}
 	}
 
 	/// <summary>
@@ -166,8 +180,8 @@ namespace SBRunGame
 	}
 
 	/// <summary>
-	/// The character window: its tabs, and the level-ups and purchases their buttons ask for,
-	/// sent to the server before the tabs refresh.
+	/// The character window: its tabs, the first focused on opening, and the level-ups and
+	/// purchases their buttons ask for, sent to the server before the tabs refresh.
 	/// </summary>
 	public class SBRunPanelWindowCharacter : SBRunNexusWindow
 	{
@@ -178,6 +192,7 @@ namespace SBRunGame
 			{
 				tab.Initialize(this);
 			}
+			GetComponentInChildren<SBRunTabWnd>(true).SelectTab(0);
 		}
 
 		public override void Release()

@@ -36,8 +36,9 @@ namespace SBRunGame
 
 	/// <summary>
 	/// The runner's UI: pages and popups by GameObject name, shown with their parameters and
-	/// released when hidden; the topmost shown window hears OnWindowUpdate every frame; and the
-	/// character previews by key, each rendered into its texture.
+	/// released when hidden; a page gets the top menu panel while shown; the topmost shown window
+	/// hears OnWindowUpdate every frame; and the character previews by key, each rendered into its
+	/// texture.
 	/// </summary>
 	public class SBRunUISystem : SBRunSystemBase<SBRunUISystem>
 	{
@@ -64,15 +65,18 @@ namespace SBRunGame
 			var window = FindWindow(name);
 			if (window == null) return;
 
+			var page = window as SBRunNexusWindow;
 			shownWindows.Remove(window);
 			if (show)
 			{
 				window.gameObject.SetActive(true);
 				window.Initialize(param);
+				if (page != null) page.OnFront(topMenu, null);
 				shownWindows.Add(window);
 			}
 			else
 			{
+				if (page != null) page.OnBack();
 				window.Release();
 				window.gameObject.SetActive(false);
 			}

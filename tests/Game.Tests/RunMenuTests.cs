@@ -52,6 +52,12 @@ public class RunMenuTests : SceneTest
         Assert.Equal(new[] { "patrick", "spongebob", "sandy" }, Rows("TabRunner"));
         Assert.Equal("Shell", Label("TabPet/depthPanel", "labelName"));
         Assert.Equal(new[] { "pet_gary", "pet_rocky", "pet_snail" }, Rows("TabPet"));
+        Assert.Equal("topMenu", NexusSingleton<SBRunUISystem>.Instance.topMenu.transform.parent.name);
+        Assert.NotNull(GameObject.Find("Preview_TabRunner"));
+        Assert.Null(GameObject.Find("Preview_TabPet"));
+        Call(GameObject.Find("btnTabPet").GetComponent<UIButton>(), "OnClick");
+        Assert.Null(GameObject.Find("Preview_TabRunner"));
+        Assert.NotNull(GameObject.Find("Preview_TabPet"));
 
         GameObject.Find("TabRunner/menu").GetComponent<SBRunMenuPanel>().selected = 1;
         Frames(1);
@@ -114,6 +120,7 @@ public class RunMenuTests : SceneTest
         Input.PressKey(KeyCode.Escape);
         Frames(2);
         Assert.False(window.gameObject.activeSelf);
+        Assert.Equal("RunUISystem", NexusSingleton<SBRunUISystem>.Instance.topMenu.transform.parent.name);
     }
 
     [Fact]
