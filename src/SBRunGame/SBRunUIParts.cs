@@ -28,8 +28,8 @@ namespace SBRunGame
 			{
 				if (i == index) continue;
 				tabs[i].OnBackWindow();
-				var onSelectOther = tabs[i].GetType().GetMethod("OnSelectOtherTabWnd");
-				if (onSelectOther != null) onSelectOther.Invoke(tabs[i], new object[] { this });
+				var character = tabs[i] as SBRunUITabWndCharacter;
+				if (character != null) character.OnSelectOtherTabWnd(this);
 			}
 			tabs[index].OnFocusedWindow();
 		}
