@@ -43,13 +43,13 @@ public class UIPanel : MonoBehaviour
     public Vector2 clipOffset;
 }
 
-/// <summary>A click (the host calls OnClick, as NGUI's camera sends it) runs onClick while enabled.</summary>
+/// <summary>A click (the host calls OnClick, public for its steps, as NGUI's camera sends it) runs onClick while enabled.</summary>
 public class UIButton : MonoBehaviour
 {
     public List<EventDelegate> onClick = new List<EventDelegate>();
     public bool isEnabled = true;
 
-    void OnClick()
+    public void OnClick()
     {
         if (enabled && isEnabled)
             EventDelegate.Execute(onClick);
