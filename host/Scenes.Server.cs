@@ -6,19 +6,31 @@ using UnityEngine;
 public static partial class Scenes
 {
     public static HomeServer HomeServer { get; private set; }
+    static HomeServer lastServer;
 
-    /// <summary>Starts the server stand-in at the lookup address's port, unless it runs already.</summary>
+    /// <summary>Starts the server stand-in at the lookup address's port, unless it runs already; one
+    /// stopped at that port comes back with its accounts.</summary>
     public static void StartHomeServer()
     {
-        if (HomeServer == null)
-            HomeServer = new HomeServer(new Uri(Resources.Load<NexusHomeServerSettings>("NexusHomeServerSettings").lookupAddress).Port);
+        if (HomeServer != null)
+            return;
+        int port = new Uri(Resources.Load<NexusHomeServerSettings>("NexusHomeServerSettings").lookupAddress).Port;
+        if (lastServer != null && lastServer.Port == port)
+            lastServer.Start();
+        else
+        {
+            if (lastServer != null)
+                lastServer.Dispose();
+            lastServer = new HomeServer(port);
+        }
+        HomeServer = lastServer;
     }
 
     /// <summary>A step: the server goes away, so requests fail from now on.</summary>
     public static void StopHomeServer()
     {
         if (HomeServer != null)
-            HomeServer.Dispose();
+            HomeServer.Stop();
         HomeServer = null;
     }
 

@@ -104,8 +104,8 @@ public class NexusHomeServer : NexusSingleton<NexusHomeServer>
         if (webRequest.isNetworkError || webRequest.isHttpError)
         {
             Debug.LogWarning(url + ": " + webRequest.error);
-            if (callback != null) callback(null, NexusWebResult.Unknown);
             if (onFail != null) onFail();
+            else if (callback != null) callback(null, NexusWebResult.Unknown);
             yield break;
         }
 

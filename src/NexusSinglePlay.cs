@@ -92,8 +92,8 @@ public class NexusSinglePlay : NexusSingleton<NexusSinglePlay>
 	private const string PACKET_FORMAT = "{0}{1}";
 
 	/// <summary>
-	/// Each request step sets this true, and only its success path sets it false. OnSyncData spins
-	/// while it is true.
+	/// Each request step sets this true, and its success path or StartSingleMode sets it false.
+	/// OnSyncData spins while it is true.
 	/// </summary>
 	private bool _waitComplete = true;
 	
@@ -159,8 +159,9 @@ public class NexusSinglePlay : NexusSingleton<NexusSinglePlay>
 			_isSinglePlay = true;
 		}
 		// Cleared on every entry. The failure delegates of the sync requests call this method,
-		// which makes a running OnSyncData stop at its next check.
+		// which makes a running OnSyncData stop at its next check, its wait ended.
 		_isSyncProcessing = false;
+		_waitComplete = false;
 
 		// Each entry starts a new poll, even when one is already running.
 		StartCoroutine( CheckNetwork() );

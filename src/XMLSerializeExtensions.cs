@@ -17,6 +17,7 @@ public static class XMLSerializeExtensions
 
     public static T XMLDeserialize_ToObject<T>(this string xml)
     {
+        if (string.IsNullOrEmpty(xml)) return default(T);
         using (var reader = new StringReader(xml))
         {
             return (T)new XmlSerializer(typeof(T)).Deserialize(reader);

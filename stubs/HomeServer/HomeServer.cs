@@ -70,8 +70,19 @@ public sealed class HomeServer : IDisposable
     {
         Port = port;
         listener.Prefixes.Add(Address + "/");
+        Start();
+    }
+
+    /// <summary>Answers again after Stop, with the accounts it had, as a server back up would.</summary>
+    public void Start()
+    {
         listener.Start();
         new Thread(Serve) { IsBackground = true, Name = "HomeServer" }.Start();
+    }
+
+    public void Stop()
+    {
+        listener.Stop();
     }
 
     public void Dispose()

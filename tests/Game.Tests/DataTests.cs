@@ -19,6 +19,9 @@ public class DataTests : SceneTest
         Assert.Equal("bad", DataClient.GetBanWordReferenceDataByWord("MyBadName").desc);
         Assert.Null(DataClient.GetBanWordReferenceDataByWord("Shell"));
         Assert.Equal("change_001", DataClient.GetNicknameChangeReferenceData().index);
+        Assert.Equal("story_002", DataClient.GetStoryReferenceData("story_002").index);
+        Assert.Equal(new[] { "reward_001", "reward_002" }, Array.ConvertAll(DataClient.GetHomeRewardReferences(), r => r.index));
+        Assert.Null(DataClient.GetGaryPositionReferenceData("gary_009"));
         for (int i = 0; i < 20; ++i)
         {
             Assert.Equal("Clawfish", DataClient.GetRandomNickname(new[] { "Jellyfish", "Seahorse" }, "eng"));

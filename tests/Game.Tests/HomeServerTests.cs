@@ -46,8 +46,11 @@ public class HomeServerTests : SceneTest
         Client.RequestLookupInfo(r => result = r, () => failed = true);
         FramesUntil(() => failed);
 
-        Assert.Equal(NexusWebResult.Unknown, result);
+        Assert.Null(result);
         Assert.False(Client.isProcessing);
+        Client.RequestLookupInfo(r => result = r);
+        FramesUntil(() => result != null);
+        Assert.Equal(NexusWebResult.Unknown, result);
         Frames(2);
     }
 

@@ -177,6 +177,33 @@ public class SinglePlayTests : SceneTest
     }
 
     [Fact]
+    public void OneSavedGameIsEnoughToSync()
+    {
+        Login();
+        PxUser.Instance.ConvertGameData(new PopInfo.Game { property = new PopInfo.Property(), stage_list = new[] { new PopInfo.Stage() }, item_list = new PopInfo.Item[0] });
+        SinglePlay.SavePopData();
+        SinglePlay.AddPopData(0, new PopReqPacket.StartGame { stage_id = "stage_1" }.XMLSerialize_ToString());
+        SyncFromSingleMode();
+        Assert.Equal(0, SecurityPlayerPrefs.GetInt("PopDataCnt", -1));
+    }
+
+    [Fact]
+    public void OfflineNoAlertShowsAndTheServerBackSyncsOnce()
+    {
+        Login();
+        SaveGames(3, 4, 100);
+        QueueEvents();
+        Scenes.StopHomeServer();
+        Assert.True(SinglePlay.StartSingleMode(CommonType.GAME_NAME.none));
+        Seconds(7f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<NexusNguiMessageBox>());
+
+        Scenes.StartHomeServer();
+        FramesUntil(() => !SinglePlay.IsSinglePlayMode && Received().Contains("run_get_run"));
+        Assert.Equal(1, Received().Count(r => r == "update_device"));
+    }
+
+    [Fact]
     public void OpenContentsStoresItsMarkerOnce()
     {
         SinglePlay.OpenContents(NexusSinglePlay.DataKey.OpenHome);
