@@ -233,8 +233,8 @@ static class Program
         const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
         if (go != null)
             instance = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetField(field, flags) != null || c.GetType().GetProperty(field, flags) != null);
-        var f = instance == null ? null : instance.GetType().GetField(field, flags);
-        var p = instance == null ? null : instance.GetType().GetProperty(field, flags);
+        var f = instance?.GetType().GetField(field, flags);
+        var p = instance?.GetType().GetProperty(field, flags);
         if (f != null)
             f.SetValue(instance, Parse(value, f.FieldType));
         else if (p != null)

@@ -188,7 +188,7 @@ public class SinglePlayTests : SceneTest
     }
 
     [Fact]
-    public void OfflineNoAlertShowsAndTheServerBackSyncsOnce()
+    public void TheServerBackAfterAFailedSyncSyncsOnce()
     {
         Login();
         SaveGames(3, 4, 100);
@@ -196,7 +196,6 @@ public class SinglePlayTests : SceneTest
         Scenes.StopHomeServer();
         Assert.True(SinglePlay.StartSingleMode(CommonType.GAME_NAME.none));
         Seconds(7f);
-        Assert.Null(UnityEngine.Object.FindObjectOfType<NexusNguiMessageBox>());
 
         Scenes.StartHomeServer();
         FramesUntil(() => !SinglePlay.IsSinglePlayMode && Received().Contains("run_get_run"));
@@ -225,6 +224,7 @@ public class SinglePlayTests : SceneTest
         Seconds(30f);
 
         Assert.True(SinglePlay.IsSinglePlayMode);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<NexusNguiMessageBox>());
         Assert.Equal(7, SecurityPlayerPrefs.GetInt("PopDataCnt", 0));
         Assert.Equal(5, (int)retries.GetValue(SinglePlay));
         int calls = 0;
