@@ -21,6 +21,8 @@ public static partial class Scenes
         { "game/puzzle/atlas.sd", new Dictionary<string, string> { { "assets/resources/puzzle/atlas_sd.png", "" } } },
         { "game/puzzle/stage", new Dictionary<string, string> { { "assets/resources/puzzle/stage.png", "" } } },
         { "game/run/track", new Dictionary<string, string> { { "assets/resources/run/track.png", "" } } },
+        { "game/run/frame.lq", new Dictionary<string, string> { { "assets/resources/ui/frame.png", "" } } },
+        { "game/puzzle/frame.lq", new Dictionary<string, string> { { "assets/puzzle/resources/ui/frame.png", "" } } },
         { "misc/readme", new Dictionary<string, string> { { "assets/readme.png", "" } } },
     };
 

@@ -353,7 +353,10 @@ public class NexusAssetBundleManager : NexusSingleton<NexusAssetBundleManager>
         foreach (var pair in assetPathToDownloadData.Where((p) => { return p.Value == downloadData; }).ToArray())
         {
             assetPathToDownloadData.Remove(pair.Key);
-            resourceRelativePathToAssetPath.Remove(pair.Key);
+            foreach (var relativePair in resourceRelativePathToAssetPath.Where((p) => { return p.Value == pair.Key; }).ToArray())
+            {
+                resourceRelativePathToAssetPath.Remove(relativePair.Key);
+            }
         }
         downloadData.assetBundle.Unload(true);
     }
@@ -380,9 +383,8 @@ public class NexusAssetBundleManager : NexusSingleton<NexusAssetBundleManager>
     {
         foreach (var enumValue in Enum.GetValues(type))
         {
-            // Find unloads at most one loaded bundle per enum value.
-            var loadedData = loadedDownloadDataList.Find((data) => { return data.assetBundleName.EndsWith("." + enumValue.ToString()); });
-            if (loadedData != null)
+            // Unloads every loaded bundle of each enum value.
+            foreach (var loadedData in loadedDownloadDataList.FindAll((data) => { return data.assetBundleName.EndsWith("." + enumValue.ToString()); }))
             {
                 RemoveAssetBundle(loadedData);
             }

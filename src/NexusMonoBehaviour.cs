@@ -408,6 +408,7 @@ public class FxController : NexusSingleton<FxController>
 			return fx;
 		}
 
+		Destroy(go);
 		return null;
 	}
 

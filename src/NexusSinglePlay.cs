@@ -245,6 +245,7 @@ public class NexusSinglePlay : NexusSingleton<NexusSinglePlay>
 		{
 			if( _data[(int)eKind] != sValue )
 			{
+				_data[(int)eKind] = sValue;
 				SecurityPlayerPrefs.SetString(string.Format(PLAY_DATA_VALUE_FMT, _prefIndex[(int)eKind]), sValue);
 			}
 		}
@@ -619,7 +620,10 @@ public class NexusSinglePlay : NexusSingleton<NexusSinglePlay>
 				{
 					yield return StartCoroutine(NexusSingleton<NexusGameService>.Instance.ConnectCoroutine());
 					if (NexusSingleton<NexusGameService>.Instance.IsConnected == false)
+					{
 						AutoLoginData.Instance.googleLogIn = false;
+						AutoLoginData.Instance.gameCenterLogIn = false;
+					}
 				}
 			}
 
@@ -1061,7 +1065,7 @@ public class NexusSinglePlay : NexusSingleton<NexusSinglePlay>
 		RunReqPacket.RelayScenarioMode kEndResultInfo = kPacket.XMLDeserialize_ToObject<RunReqPacket.RelayScenarioMode>();
 
 		RunInfo.SyncList kSyncData = new RunInfo.SyncList();
-		kSyncData.event_id = 3;
+		kSyncData.event_id = 2;
 		kSyncData.id = kEndResultInfo.id;
 		
 		return kSyncData;

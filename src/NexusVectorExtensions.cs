@@ -9,7 +9,7 @@ public static class NexusVectorExtensions
     public static Vector3 ToUIPosition(this Vector3 worldPosition)
     {
         var cam = Camera.main;
-        var uicam = UICamera.first.cachedCamera;
+        var uicam = UICamera.first != null ? UICamera.first.cachedCamera : null;
         if (null == cam || null == uicam)
             return Vector3.zero;
 

@@ -33,22 +33,37 @@ public class PushNotificatioinTestSceneController : NexusMonoBehaviour {
         // Shows Not Ready until the push service raises onReady.
         messageText.text = "Not Ready";
 
-        NexusSingleton<NexusPushNotification>.Instance.onReady += () =>
-            {
-                messageText.text = "Ready";
-            };
-        NexusSingleton<NexusPushNotification>.Instance.onMesssage += (message) =>
-            {
-                // A data-only Firebase message carries no Notification part; the text is cleared
-                // in that case instead of showing title and body.
-                if(message.Notification == null)
-                {
-                    messageText.text = string.Empty;
-                }
-                else
-                {
-                    messageText.text = string.Format("Title : {0}\nBody : {1}", message.Notification.Title, message.Notification.Body);
-                }
-            };
+        NexusSingleton<NexusPushNotification>.Instance.onReady += OnReady;
+        NexusSingleton<NexusPushNotification>.Instance.onMesssage += OnMessage;
+    }
+
+    // The push service outlives this scene, so the handlers leave it with the scene.
+    public override void OnDestroy()
+    {
+        if (NexusSingleton<NexusPushNotification>.HasInstance)
+        {
+            NexusSingleton<NexusPushNotification>.Instance.onReady -= OnReady;
+            NexusSingleton<NexusPushNotification>.Instance.onMesssage -= OnMessage;
+        }
+        base.OnDestroy();
+    }
+
+    void OnReady()
+    {
+        messageText.text = "Ready";
+    }
+
+    void OnMessage(FirebaseMessage message)
+    {
+        // A data-only Firebase message carries no Notification part; the text is cleared
+        // in that case instead of showing title and body.
+        if(message.Notification == null)
+        {
+            messageText.text = string.Empty;
+        }
+        else
+        {
+            messageText.text = string.Format("Title : {0}\nBody : {1}", message.Notification.Title, message.Notification.Body);
+        }
     }
 }

@@ -113,6 +113,22 @@ public class AssetBundleTests : SceneTest
     }
 
     [Fact]
+    public void RemovingAVariantUnloadsEachOfItsBundlesAndFreesTheirShortNames()
+    {
+        LoadManifest();
+        foreach (var name in new[] { "game/run/frame.lq", "game/puzzle/frame.lq" })
+            Manager.AddDownloadData(new NexusAssetBundleManager.DownloadData { rootUrl = Scenes.BundleRoot, assetBundleName = name, hash = Manager.GetAssetBundleHash(name), loadOnDownload = true });
+        DownloadAll();
+
+        Manager.RemoveAssetBunlesByVariantType(typeof(NexusQualityType));
+        Assert.Null(Manager.LoadAsset("assets/puzzle/resources/ui/frame.png"));
+
+        Manager.AddDownloadData(new NexusAssetBundleManager.DownloadData { rootUrl = Scenes.BundleRoot, assetBundleName = "game/puzzle/frame.lq", hash = Manager.GetAssetBundleHash("game/puzzle/frame.lq"), loadOnDownload = true });
+        DownloadAll();
+        Assert.NotNull(Manager.LoadAsset("UI/Frame"));
+    }
+
+    [Fact]
     public void RetryDownloadsTheSameBundleAgain()
     {
         Load<Component>("AssetBundles");

@@ -21,6 +21,12 @@ public class DataAndExtensionTests
     }
 
     [Fact]
+    public void AUIPositionWithoutAUICameraIsZero()
+    {
+        Assert.Equal(Vector3.zero, new Vector3(1f, 2f, 0f).ToUIPosition());
+    }
+
+    [Fact]
     public void CommaValuesReadTextThatIsNoNumberAsZero()
     {
         Assert.Equal("0", "abc".ToCommaValue());

@@ -139,12 +139,15 @@ public class HomeTests : SceneTest
         var hud = FxController.Instance.PlayFx("HudStars", Vector3.zero);
         var fire = FxController.Instance.PlayFx("Fire", Vector3.zero);
         Assert.Null(FxController.Instance.PlayFx("Missing", Vector3.zero));
+        Resources.Register("Prefab/FX/Plain", Scenes.Make("Plain"));
+        Assert.Null(FxController.Instance.PlayFx("Plain", Vector3.zero));
 
         Assert.Equal("GroupOfEffects", sparkle.go.transform.parent.name);
         Assert.Equal("GroupOfHuds", hud.go.transform.parent.name);
         Assert.Equal("Effect", sparkle.go.GetComponentInChildren<Renderer>().sortingLayerName);
         Seconds(1.2f);
         Assert.True(sparkle.go == null);
+        Assert.Null(Scenes.FindInactive("Plain(Clone)"));
         Assert.False(fire.go == null);
 
         FxController.Instance.StopFx(fire);

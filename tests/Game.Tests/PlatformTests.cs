@@ -156,5 +156,11 @@ public class PlatformTests : SceneTest
         controller.OnCancelAllLocalMessage();
         Seconds(11f);
         Assert.Single(EngineLoop.Records);
+
+        UnityEngine.Object.Destroy(controller.gameObject);
+        Frames(1);
+        FirebaseMessaging.Send(new FirebaseMessage { Notification = new FirebaseNotification { Title = "Gone", Body = "Scene" } });
+        Frames(1);
+        Assert.Equal("", text.text);
     }
 }

@@ -140,7 +140,7 @@ public class SinglePlayTests : SceneTest
         string pop = ReceivedBody("pop_sync_single_play");
         Assert.Equal(new[] { 1, 3, 4, 2, 5 }, System.Text.RegularExpressions.Regex.Matches(pop, "\"event_id\":(\\d)").Select(m => int.Parse(m.Groups[1].Value)));
         Assert.Contains("{\"tutorial_id\":\"t1\",\"kind\":\"start\"},{\"tutorial_id\":\"t1\",\"kind\":\"end\"}", pop);
-        Assert.Equal(new[] { 1, 3, 3 }, System.Text.RegularExpressions.Regex.Matches(ReceivedBody("run_sync_single_play"), "\"event_id\":(\\d)").Select(m => int.Parse(m.Groups[1].Value)));
+        Assert.Equal(new[] { 1, 3, 2 }, System.Text.RegularExpressions.Regex.Matches(ReceivedBody("run_sync_single_play"), "\"event_id\":(\\d)").Select(m => int.Parse(m.Groups[1].Value)));
         Assert.Equal("Guest1", GameObject.Find("nickname").GetComponent<UILabel>().text);
         Assert.Equal(0, SecurityPlayerPrefs.GetInt("PopDataCnt", -1));
         Assert.Equal(0, SecurityPlayerPrefs.GetInt("RunDataCnt", -1));
@@ -209,6 +209,15 @@ public class SinglePlayTests : SceneTest
         SinglePlay.OpenContents(NexusSinglePlay.DataKey.OpenHome);
         Assert.Equal(1, SecurityPlayerPrefs.GetInt("PlayDataCnt", 0));
         Assert.Equal("1", SinglePlay.GetData(NexusSinglePlay.DataKey.OpenHome));
+    }
+
+    [Fact]
+    public void AValueSetBackToItsFirstIsStoredAgain()
+    {
+        SinglePlay.SetData(NexusSinglePlay.DataKey.PopHeartTime, "100");
+        SinglePlay.SetData(NexusSinglePlay.DataKey.PopHeartTime, "200");
+        SinglePlay.SetData(NexusSinglePlay.DataKey.PopHeartTime, "100");
+        Assert.Equal("100", SinglePlay.GetData(NexusSinglePlay.DataKey.PopHeartTime));
     }
 
     [Fact]
