@@ -30,7 +30,7 @@ static class Dump
         { "UITexture", new[] { "mainTexture" } },
         { "SBRunMenuPanel", new[] { "selected" } },
         { "SBBaseUnitController", new[] { "transform.position", "_CurrentPathSide", "_NextPathSide", "_ElapsedPathLength", "_MoveSpeed" } },
-        { "SBPetController", new[] { "transform.position", "currentStatusType", "vecCurrentFollowPosition" } },
+        { "SBPetController", new[] { "transform.position", "transform.localEulerAngles", "currentStatusType", "vecCurrentFollowPosition" } },
         { "Rigidbody", new[] { "isKinematic", "velocity", "gameObject.layer" } },
         { "SlotSelector", new[] { "transform.position" } },
         { "GarySelector", new[] { "transform.position" } },

@@ -147,6 +147,7 @@ public class SBBaseUnitController : SBRunBehaviorBase
 		{
 			DoSetCharacterSkinnedMeshColor(0.0f);
 			bool lIsBlink = true;
+			int lFinishedLoops = 0;
 			SBRunGameTimeEventObject lTimerObject = new SBRunGameTimeEventObject();
 			animationCharacterBlinkTimerObject = lTimerObject;
 
@@ -180,6 +181,10 @@ public class SBBaseUnitController : SBRunBehaviorBase
 					DoSetCharacterSkinnedMeshColor(0.0f);
 				}
 
+				// The last loop ends the blink.
+				if(++lFinishedLoops == lTimerObject.loop && inOnFinish != null) {
+					inOnFinish();
+				}
 			};
 
 

@@ -10,7 +10,7 @@ namespace SBRunGame
 {
     /// <summary>
     /// NPC placed a set distance along the hero's center path, which then follows the hero's lane
-    /// changes without ever taking the hero's own lane when the hero is in the center.
+    /// changes one lane at a time.
     /// </summary>
     public class SBNPCUnitController : SBBaseUnitController
     {
@@ -102,8 +102,8 @@ namespace SBRunGame
                             want_path_side = SBPath.PATH_SIDE.LEFT;
                         }
                         break;
-                    // Hero in the center: the unit crosses to the other outer lane, LEFT to RIGHT
-                    // and anything else to LEFT, so it never shares the center with the hero.
+                    // Hero in the center: the side asked for is a direction, so from LEFT the unit
+                    // moves RIGHT and from RIGHT it moves LEFT, onto the center with the hero.
                     case SBPath.PATH_SIDE.CENTER:
                         {
                             if (_CurrentPathSide == SBPath.PATH_SIDE.LEFT)

@@ -549,8 +549,8 @@ namespace SBRunGame {
         }
 
         /// <summary>
-        /// Turns to 180° over 0.2 s, holds for 0.4 s, turns through a second 180° over 0.1 s, then
-        /// resets to identity. About 0.7 s of room time in all.
+        /// Turns to 180° over 0.2 s, holds for 0.4 s, turns back to 0° over 0.1 s, then resets to
+        /// identity. About 0.7 s of room time in all.
         /// </summary>
         IEnumerator StartDirection()
         {
@@ -585,7 +585,7 @@ namespace SBRunGame {
                 if (1 < ratio)
                     ratio = 1;
 
-                transform.localRotation = Quaternion.Euler(Vector3.up * -180f * ratio);
+                transform.localRotation = Quaternion.Euler(Vector3.up * (180f - 180f * ratio));
 
                 yield return 0;
             }

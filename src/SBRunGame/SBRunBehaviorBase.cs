@@ -25,6 +25,7 @@ namespace SBRunGame
 		public virtual void Release()
 		{
 			if(IsInvoking("InvokeCheck")) CancelInvoke("InvokeCheck");
+			methods.Clear();
 			
 			foreach(ISBRunSubject t in _subjects)
 			{
@@ -98,7 +99,8 @@ namespace SBRunGame
 
 		#region 메소드 지연 참조
 		/// <summary>
-		/// Pending delayed calls. InvokeCheck empties this list and rebuilds it on every pass.
+		/// Pending delayed calls, each with its delay set to the Time.time it is due. InvokeCheck
+		/// empties this list and rebuilds it on every pass.
 		/// </summary>
 		List<InvokeObjects> methods = new List<InvokeObjects>();
 		// 메소드 지연 참조
@@ -108,22 +110,22 @@ namespace SBRunGame
 		{
 			InvokeObjects inv = new InvokeObjects();
 			inv.methodName = methodName;
-			inv.delay = time;
+			inv.delay = Time.time + time;
 			inv.args = arg;
 			inv.target = this; // 기본적으로 현재 클래스를 타겟으로..
 			
 			methods.Add(inv);
 			
-			// Only one repeating InvokeCheck ever runs. If one is already running, this call only
-			// sets its own countdown, and the running poll keeps its rate.
-			if(!IsInvoking("InvokeCheck")) InvokeRepeating("InvokeCheck", time, 0.01f);
+			// Only one repeating InvokeCheck ever runs, from the next frame. If one is already
+			// running, this call only sets its own due time, and the running poll keeps its rate.
+			if(!IsInvoking("InvokeCheck")) InvokeRepeating("InvokeCheck", 0f, 0.01f);
 		}
 		// 해당 클래스에 메소드 지연 참조, 타겟이 필요시
 		public void InvokeParams(NexusMonoBehaviour target, string methodName, float time, params object[] arg)
 		{
 			InvokeObjects inv = new InvokeObjects();
 			inv.methodName = methodName;
-			inv.delay = time;
+			inv.delay = Time.time + time;
 			inv.args = arg;
 			inv.target = target;
 			
@@ -131,7 +133,7 @@ namespace SBRunGame
 			
 			// This overload starts the poll at 0.05 s instead of 0.01 s. Whichever overload starts
 			// it first fixes the rate.
-			if(!IsInvoking("InvokeCheck")) InvokeRepeating("InvokeCheck", time, 0.05f);
+			if(!IsInvoking("InvokeCheck")) InvokeRepeating("InvokeCheck", 0f, 0.05f);
 
 		}
 		public void CancelInvokeParam(string methodName)
@@ -151,10 +153,9 @@ namespace SBRunGame
 			while(invTemp.Count > 0)
 			{
 				InvokeObjects inv = invTemp.Dequeue();
-				// The countdown subtracts the frame time on each pass, not the poll interval.
-				inv.delay -= Time.deltaTime;
 				
-				if(inv.delay <= 0)
+				// A call runs on the first pass at or after its due time, whatever the poll rate.
+				if(inv.delay <= Time.time)
 				{
 					Type type = inv.target.GetType();
 					// The name lookup also finds non-public and static methods on the target's
@@ -162,7 +163,16 @@ namespace SBRunGame
 					// AmbiguousMatchException.
 					MethodInfo mi = type.GetMethod(inv.methodName, 
 					                               BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
-					mi.Invoke(inv.target, inv.args);
+					try
+					{
+						mi.Invoke(inv.target, inv.args);
+					}
+					catch
+					{
+						// A missing or failing method leaves the calls after it queued.
+						methods.AddRange(invTemp);
+						throw;
+					}
 				}
 				else
 				{

@@ -58,6 +58,8 @@ namespace SBRunGame
 		public override void Initialize (object obj)
 		{
 			base.Initialize (obj);
+			// Callbacks of an earlier Initialize are dropped, so a reused popup runs only its own.
+			callbacks.Clear();
 
 			// The popup data is read from the "popup" key. Without it, no buttons are wired.
 			popupArg = initParameters != null ? initParameters["popup"] as SBRunPopupArg : null;
@@ -86,8 +88,6 @@ namespace SBRunGame
 						
 						if(tType == typeof(SBRunPopupEventDelegate))
 						{
-							// Removing first lets a second Initialize replace an entry instead of
-							// throwing on a duplicate key.
 							callbacks.Remove(t.Key);
 							callbacks.Add(t.Key, t.Value as SBRunPopupEventDelegate);
 						}

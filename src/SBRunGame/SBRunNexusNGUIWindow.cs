@@ -111,6 +111,7 @@ namespace SBRunGame
 		public virtual void Release()
 		{
 			if(IsInvoking("InvokeCheck")) CancelInvoke("InvokeCheck");
+			methods.Clear();
 
 			isInitialized = false;
 
@@ -190,28 +191,28 @@ namespace SBRunGame
 		{
 			InvokeObjects inv = new InvokeObjects();
 			inv.methodName = methodName;
-			inv.delay = time;
+			inv.delay = Time.time + time;
 			inv.args = arg;
 			inv.target = this;
 
 			methods.Add(inv);
 
-			// Only one poll ever runs. Its rate, 0.01 s or 0.05 s, is set by whichever overload
-			// started it.
-			if(!IsInvoking("InvokeCheck")) InvokeRepeating("InvokeCheck", time, 0.01f);
+			// Only one poll ever runs, from the next frame. Its rate, 0.01 s or 0.05 s, is set by
+			// whichever overload started it.
+			if(!IsInvoking("InvokeCheck")) InvokeRepeating("InvokeCheck", 0f, 0.01f);
 		}
 
 		public void InvokeParams(NexusMonoBehaviour target, string methodName, float time, params object[] arg)
 		{
 			InvokeObjects inv = new InvokeObjects();
 			inv.methodName = methodName;
-			inv.delay = time;
+			inv.delay = Time.time + time;
 			inv.args = arg;
 			inv.target = target;
 
 			methods.Add(inv);
 
-			if(!IsInvoking("InvokeCheck")) InvokeRepeating("InvokeCheck", time, 0.05f);
+			if(!IsInvoking("InvokeCheck")) InvokeRepeating("InvokeCheck", 0f, 0.05f);
 		}
 
 		public void CancelInvokeParam(string methodName)
@@ -230,9 +231,9 @@ namespace SBRunGame
 			while(pending.Count > 0)
 			{
 				InvokeObjects inv = pending.Dequeue();
-				inv.delay -= Time.deltaTime;
 
-				if(inv.delay > 0)
+				// inv.delay is the Time.time the call is due.
+				if(inv.delay > Time.time)
 				{
 					methods.Add(inv);
 					continue;
@@ -240,7 +241,16 @@ namespace SBRunGame
 
 				MethodInfo mi = inv.target.GetType().GetMethod(inv.methodName,
 				                               BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
-				mi.Invoke(inv.target, inv.args);
+				try
+				{
+					mi.Invoke(inv.target, inv.args);
+				}
+				catch
+				{
+					// A missing or failing method leaves the calls after it queued.
+					methods.AddRange(pending);
+					throw;
+				}
 			}
 
 			if(methods.Count <= 0)

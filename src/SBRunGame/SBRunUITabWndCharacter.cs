@@ -227,8 +227,8 @@ namespace SBRunGame {
 
 					btn.onClick.Add(evt = new EventDelegate(parentPanel, "OnBuyCharacter"));
 					evt.parameters[0].value = characterData;
+					btn.gameObject.SetActive(characterData.enableBuyCount > 0);
 				}
-				btn.gameObject.SetActive(characterData.enableBuyCount > 0);
 			}
 		}
 

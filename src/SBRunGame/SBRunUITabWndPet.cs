@@ -174,8 +174,8 @@ namespace SBRunGame {
 
 					btn.onClick.Add(evt = new EventDelegate(parentPanel, "OnBuyCharacter"));
 					evt.parameters[0].value = petData;
+					btn.gameObject.SetActive(petData.enableBuyCount > 0);
 				}
-				btn.gameObject.SetActive(petData.enableBuyCount > 0);
 			}
 		}
 

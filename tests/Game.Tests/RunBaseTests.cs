@@ -64,6 +64,34 @@ public class RunBaseTests : SceneTest
         Assert.Empty(listener.received);
     }
 
+    class Counter : SBRunBehaviorBase
+    {
+        public int calls;
+        void Count() { calls++; }
+    }
+
+    [Fact]
+    public void DelayedCallsRunOnTimeAndReleaseOrAFailingCallDropsNoOther()
+    {
+        var counter = new GameObject("Counter").AddComponent<Counter>();
+        counter.InvokeParams("Count", 0.2f);
+        Seconds(0.15f);
+        Assert.Equal(0, counter.calls);
+        Seconds(0.1f);
+        Assert.Equal(1, counter.calls);
+
+        counter.InvokeParams(counter, "Count", 0.2f);
+        Seconds(0.3f);
+        Assert.Equal(2, counter.calls);
+
+        counter.InvokeParams("Count", 0.1f);
+        counter.Release();
+        counter.InvokeParams("Missing", 0.1f);
+        counter.InvokeParams("Count", 0.1f);
+        Seconds(0.3f);
+        Assert.Equal(3, counter.calls);
+    }
+
     [Fact]
     public void SystemReleasesOnceAndOnlyAfterInitialize()
     {

@@ -151,16 +151,42 @@ public class RunMenuTests : SceneTest
         int calls = 0;
         var counter = new GameObject("Counter", typeof(Counter)).GetComponent<Counter>();
         counter.onCount = () => calls++;
-        // The countdown takes off a frame's time at each 0.05 s check, so 0.2 s take about 0.45 s.
         listener.InvokeParams(counter, "Count", 0.2f);
-        Seconds(0.3f);
+        Seconds(0.15f);
         Assert.Equal(0, calls);
-        Seconds(0.3f);
+        Seconds(0.15f);
         Assert.Equal(1, calls);
         listener.InvokeParams(counter, "Count", 0.2f);
         listener.CancelInvokeParam("Count");
         Seconds(0.4f);
         Assert.Equal(1, calls);
+
+        listener.InvokeParams(counter, "Count", 0.1f);
+        listener.Release();
+        listener.InvokeParams(counter, "Missing", 0.1f);
+        listener.InvokeParams(counter, "Count", 0.1f);
+        Seconds(0.3f);
+        Assert.Equal(2, calls);
+    }
+
+    [Fact]
+    public void AReusedPopupRunsOnlyItsOwnCallbacksAndTabsNeedNoBuyButton()
+    {
+        var lobby = GameObject.Find("Lobby").GetComponent<Scenes.RunMenuLoader>();
+        lobby.ShowCustomPopup();
+        NexusSingleton<SBRunUISystem>.Instance.ShowPopupUI("CallbackPopup", false, null);
+        NexusSingleton<SBRunUISystem>.Instance.ShowPopupUI("CallbackPopup", true, new WinInitParameter("popup", new SBRunPopupArg("Title", "Message")));
+        Call(GameObject.Find("CallbackPopup/btnYes").GetComponent<UIButton>(), "OnClick");
+        Frames(2);
+        Assert.Empty(EngineLoop.Records);
+
+        foreach (var tab in new[] { "TabRunner", "TabPet" })
+        {
+            UnityEngine.Object.DestroyImmediate(GameObject.Find(tab + "/depthPanel/btnBuy"));
+            GameObject.Find(tab).GetComponent<SBRunCharacterTab>().Refresh();
+        }
+        Assert.Equal(new[] { "patrick", "spongebob", "sandy" }, Rows("TabRunner"));
+        Assert.Equal(new[] { "pet_gary", "pet_rocky", "pet_snail" }, Rows("TabPet"));
     }
 
     class Counter : NexusMonoBehaviour

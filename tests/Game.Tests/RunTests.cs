@@ -107,6 +107,21 @@ public class RunTests : SceneTest
     }
 
     [Fact]
+    public void APetsJumpTurnGoesRoundAndBackWithoutASnap()
+    {
+        var left = Find<SBPetController>("PetLeft");
+        var turns = new List<float>();
+        left.JumpDirection_2();
+        for (int i = 0; i < 30; ++i)
+        {
+            Frames(1);
+            turns.Add(left.transform.localEulerAngles.y);
+        }
+        for (int i = 1; i < turns.Count; ++i)
+            Assert.InRange(Math.Abs(((turns[i] - turns[i - 1]) % 360f + 540f) % 360f - 180f), 0f, 90f);
+    }
+
+    [Fact]
     public void AMissileRunsAheadKnocksTheBoxAndIsGone()
     {
         Scenes.Spawn("Prefab/Run/PetMissile");
@@ -225,5 +240,12 @@ public class RunTests : SceneTest
         Assert.Equal(30f, stats.currentUnitStat.fever_speed);
         stats.SubForceUnitStat("move_speed");
         Assert.Equal(10f, stats.currentUnitStat.move_speed);
+
+        bool blinked = false;
+        hero.DoAnimationCharacterBlink(0.2f, 2, () => blinked = true);
+        Seconds(0.35f);
+        Assert.False(blinked);
+        Seconds(0.1f);
+        Assert.True(blinked);
     }
 }
