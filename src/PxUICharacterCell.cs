@@ -73,8 +73,10 @@ public class PxUICharacterCell : MonoBehaviour
     {
         AddEvent();
         InitLocalization();
-        // Start always puts the cell into Open status after adding the listeners.
-        SetStatus(Const.Status.Open);
+        // Start puts the cell into Open status after adding the listeners, unless SetData already
+        // set one.
+        if (m_status == -1)
+            SetStatus(Const.Status.Open);
     }
 
     /// <summary>

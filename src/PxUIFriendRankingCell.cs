@@ -116,6 +116,15 @@ public class PxUIFriendRankingCell : MonoBehaviour
         obj.OnProfileImageLoaded -= new System.Action<FB_UserInfo>(OnProfileImageLoaded);
     }
 
+    // The user info is shared and outlives the cell, so a photo still on its way is not waited for.
+    private void OnDestroy()
+    {
+        if (null != _userInfo)
+        {
+            _userInfo.OnProfileImageLoaded -= new System.Action<FB_UserInfo>(OnProfileImageLoaded);
+        }
+    }
+
     public void SetOnPressed(OnPressed onPressed)
     {
         m_onPressed = onPressed;

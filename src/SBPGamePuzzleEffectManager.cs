@@ -220,6 +220,9 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
 
             case PuzzlePlayEffectType.BlockTileFadeEffect:
                 Instance = AddEffectObject(_Pos, new Vector3(0, 0, 0), PuzzlePlayEffectType.BlockTileFadeEffect);
+                // Without PanelBlockTileBgZone no tile is made.
+                if (Instance == null)
+                    break;
                 SBPGamePuzzleBoardBgEffectTile TileEffectCtrl = Instance.gameObject.GetComponent<SBPGamePuzzleBoardBgEffectTile>();
                 TileEffectCtrl.EffectStart();
                 break;

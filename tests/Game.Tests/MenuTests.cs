@@ -211,6 +211,12 @@ public class MenuTests : SceneTest
         var character = GameDataTableDic.GetTable<PopCharacterReferenceDataTable>().GetDataByIndex("ch_002");
         cell.SetData(new CharacterStatusData { m_status = PxUICharacterCell.Const.Status.Complete, m_index = 1, m_characterData = character }, null, 0);
         Assert.Equal("Open", Find<UILabel>("CharacterCell/Lock/Complete").text);
+
+        var copy = Object.Instantiate(cell.gameObject).GetComponent<PxUICharacterCell>();
+        copy.SetData(new CharacterStatusData { m_status = PxUICharacterCell.Const.Status.Lock, m_index = 2, m_characterData = character }, null, 0);
+        Frames(1);
+        Assert.True(Shown("CharacterCell(Clone)/Lock"));
+        Assert.False(Shown("CharacterCell(Clone)/Open"));
     }
 
     [Fact]
@@ -287,6 +293,14 @@ public class MenuTests : SceneTest
         var photo = (UITexture)typeof(PxUIFriendRankingCell).GetField("_textureThumbnail", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(first);
         FramesUntil(() => photo.mainTexture != null);
         Assert.Same(friend.GetProfileImage(FB_ProfileImageSize.square50x50), photo.mainTexture);
+
+        var closed = FriendCell();
+        closed.gameObject.SetActive(true);
+        closed.SetData(0, 1, stage, new List<PxUser.FriendData> { new PxUser.FriendData { _stage_id = "stage_003", _nickname = "Cy", _facebook_id = friend.Id } });
+        var closedPhoto = (UITexture)typeof(PxUIFriendRankingCell).GetField("_textureThumbnail", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(closed);
+        Object.DestroyImmediate(closed.gameObject);
+        Frames(2);
+        Assert.Null(closedPhoto.mainTexture);
     }
 
     [Fact]

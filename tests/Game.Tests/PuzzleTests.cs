@@ -95,6 +95,10 @@ public class PuzzleTests : SceneTest
         Assert.Empty(Shown("EffectZone"));
         Seconds(0.5f);
         Assert.Empty(Shown("TileZone"));
+        var tileZone = Zone("TileZone").gameObject;
+        NexusSingleton<SBPGamePuzzlePanelManager>.Instance.PanelBlockTileBgZone = null;
+        Effects.AddBlockBgTileEffect(Vector3.zero);
+        NexusSingleton<SBPGamePuzzlePanelManager>.Instance.PanelBlockTileBgZone = tileZone;
 
         Effects.AddBlockItemCreateEffect(Vector3.zero);
         Assert.Same(effect, Zone("EffectZone").GetChild(0));
