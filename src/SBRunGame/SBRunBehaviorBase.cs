@@ -131,8 +131,8 @@ namespace SBRunGame
 			
 			methods.Add(inv);
 			
-			// This overload starts the poll at 0.05 s instead of 0.01 s. Whichever overload starts
-			// it first fixes the rate.
+			// This overload polls every 0.05 s instead of 0.01 s. Whichever overload starts the
+			// poll first fixes the rate.
 			if(!IsInvoking("InvokeCheck")) InvokeRepeating("InvokeCheck", 0f, 0.05f);
 
 		}
