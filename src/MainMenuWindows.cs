@@ -28,7 +28,7 @@ public class MainMenuUIWindowExchangeCenter : NexusNguiWindow
         var rows = GetComponentsInChildren<MainMenuExchangeCenterItemList>(true);
         for (int i = 0; i < rows.Length && i < offers.Length; ++i)
         {
-            rows[i].SetUI(User.Instance.GetExchagne(offers[i].game_name) ?? new Exchange(offers[i].game_name));
+            rows[i].SetUI(User.Instance.GetExchange(offers[i].game_name) ?? new Exchange(offers[i].game_name));
         }
     }
 
@@ -60,7 +60,7 @@ public class MainMenuUIWindowExchangeCenter : NexusNguiWindow
     /// </summary>
     public bool CompareCoin(CommonType.GAME_NAME game)
     {
-        var exchange = User.Instance.GetExchagne(game);
+        var exchange = User.Instance.GetExchange(game);
         var offer = Offer(game);
         return exchange != null && offer != null && exchange.game_coin >= offer.game_coin;
     }

@@ -261,7 +261,7 @@ public class User {
     {
         for (int i = 0; i < infos.Length; i++)
         {
-            Exchange exchange = GetExchagne(infos[i].game_type);
+            Exchange exchange = GetExchange(infos[i].game_type);
             if (exchange == null)
             {
                 exchange = new Exchange(infos[i].game_type);
@@ -271,7 +271,7 @@ public class User {
         }
     }
 
-    public Exchange GetExchagne(CommonType.GAME_NAME game_type)
+    public Exchange GetExchange(CommonType.GAME_NAME game_type)
     {
         for (int i = 0; i < exchanges.Count; i++)
         {

@@ -76,7 +76,7 @@ public class DataTests : SceneTest
         user.SetUserExchangeInfos(new[] { new NexusInfo.UserExcahngeInfo { game_type = CommonType.GAME_NAME.pop, game_coin = 5 } });
         user.SetUserExchangeInfos(new[] { new NexusInfo.UserExcahngeInfo { game_type = CommonType.GAME_NAME.pop, game_coin = 500 } });
         Assert.Single(user.exchanges);
-        Assert.Equal(500, user.GetExchagne(CommonType.GAME_NAME.pop).game_coin);
+        Assert.Equal(500, user.GetExchange(CommonType.GAME_NAME.pop).game_coin);
     }
 
     [Fact]

@@ -48,7 +48,7 @@ public class MenuTests : SceneTest
         Click("ExchangeRun/ButtonExchange");
         Click("ExchangePop/ButtonExchange");
         FramesUntil(() => User.Instance.coin == 1100);
-        Assert.Equal(0, User.Instance.GetExchagne(CommonType.GAME_NAME.pop).game_coin);
+        Assert.Equal(0, User.Instance.GetExchange(CommonType.GAME_NAME.pop).game_coin);
         Assert.Equal("1,100", Find<UILabel>("TopBar/coin").text);
         Assert.True(Shown("ExchangePop/ButtonExchange/Disabled"));
         Assert.Single(Scenes.HomeServer.Received, request => request.StartsWith("exchange_coin"));
