@@ -74,7 +74,7 @@ public class DataClient  {
         return table.GetDataByIndex(idx);
     }
 
-    public static GaryPositionReferenceData[] GetGaryPositioReferences()
+    public static GaryPositionReferenceData[] GetGaryPositionReferences()
     {
         GaryPositionReferenceDataTable table = NexusResources.Load("Table/GaryPositionReferenceDataTable") as GaryPositionReferenceDataTable;
         return table.array;
