@@ -88,15 +88,15 @@ public class DataClient  {
     }
 
     /// <summary>
-    /// Returns the first entry whose desc occurs anywhere inside idx, ignoring case. For example,
+    /// Returns the first entry whose desc occurs anywhere inside word, ignoring case. For example,
     /// desc "bad" matches "MyBadName". Returns null when nothing matches.
     /// </summary>
-    public static BanWordReferenceData GetBanWordReferenceDataByWord(string idx)
+    public static BanWordReferenceData GetBanWordReferenceDataByWord(string word)
     {
         BanWordReferenceDataTable table = NexusResources.Load("Table/BanWordReferenceDataTable") as BanWordReferenceDataTable;
         foreach (BanWordReferenceData d in table.array)
         {
-            if (idx.ToLower().Contains(d.desc.ToLower()))
+            if (word.ToLower().Contains(d.desc.ToLower()))
             {
                 return d;
             }
