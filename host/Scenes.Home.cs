@@ -41,7 +41,7 @@ public static partial class Scenes
         Make("UICamera", uiRoot.transform, typeof(Camera), typeof(UICamera)).GetComponent<Camera>().orthographic = true;
         Make("GroupOfEffects", scene.transform);
         Make("GroupOfHuds", scene.transform);
-        var ambient = Make<AmbidentObject>("Ambient", world.ambientSoundGroup);
+        var ambient = Make<AmbientObject>("Ambient", world.ambientSoundGroup);
         Child<AudioSource>(ambient.gameObject, "Waves");
         Child<AudioSource>(ambient.gameObject, "Birds");
         var sound = Make<SoundController>("SoundController", scene.transform);

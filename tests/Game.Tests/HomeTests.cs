@@ -181,7 +181,7 @@ public class HomeTests : SceneTest
     [Fact]
     public void AmbientSoundFollowsTheFxSoundSetting()
     {
-        var ambient = GameObject.Find("Ambient").GetComponent<AmbidentObject>();
+        var ambient = GameObject.Find("Ambient").GetComponent<AmbientObject>();
         Assert.All(ambient.GetComponentsInChildren<AudioSource>(), source => Assert.Equal(0.5f, source.volume));
         ambient.SetAmbientSoundOption(false);
         Assert.All(ambient.GetComponentsInChildren<AudioSource>(), source => Assert.Equal(0f, source.volume));

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class AmbidentObject : NexusMonoBehaviour {
+public class AmbientObject : NexusMonoBehaviour {
 
 	// Use this for initialization
 	void Start () 
