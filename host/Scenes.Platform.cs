@@ -52,7 +52,7 @@ public static partial class Scenes
     public static void PushNotificationTest()
     {
         var scene = Make("Canvas");
-        var controller = Make<PushNotificatioinTestSceneController>("Controller", scene.transform);
+        var controller = Make<PushNotificationTestSceneController>("Controller", scene.transform);
         Set(controller, "messageText", Child<Text>(scene, "Message"));
         Activate(controller.gameObject, scene);
     }

@@ -132,7 +132,7 @@ public class PlatformTests : SceneTest
     [Fact]
     public void PushShowsReadinessMessagesAndDueLocalNotifications()
     {
-        Load<PushNotificatioinTestSceneController>("PushNotificationTest");
+        Load<PushNotificationTestSceneController>("PushNotificationTest");
         var text = GameObject.Find("Message").GetComponent<Text>();
         Assert.Equal("Not Ready", text.text);
         Seconds(0.6f);
@@ -145,7 +145,7 @@ public class PlatformTests : SceneTest
         Frames(1);
         Assert.Equal("", text.text);
 
-        var controller = GameObject.Find("Controller").GetComponent<PushNotificatioinTestSceneController>();
+        var controller = GameObject.Find("Controller").GetComponent<PushNotificationTestSceneController>();
         controller.OnPushLocalMessage();
         Seconds(9.5f);
         Assert.Empty(EngineLoop.Records);

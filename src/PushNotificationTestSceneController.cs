@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Firebase.Messaging;
 
-public class PushNotificatioinTestSceneController : NexusMonoBehaviour {
+public class PushNotificationTestSceneController : NexusMonoBehaviour {
     [SerializeField]
     Text messageText;
 
