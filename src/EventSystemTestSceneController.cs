@@ -12,13 +12,13 @@ public class EventSystemTestSceneController : NexusMonoBehaviour {
     public void OnFooButtonClicked()
     {
         ClearComments();
-        SendEvent(EventSystemTestType.Foo, (int)1);
+        SendEvent(EventSystemTestType.Foo, 1);
     }
 
     public void OnBarButtonClicked()
     {
         ClearComments();
-        SendEvent(EventSystemTestType.Bar, (string)"2");
+        SendEvent(EventSystemTestType.Bar, "2");
     }
 
     void ClearComments()

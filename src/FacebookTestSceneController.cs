@@ -114,7 +114,7 @@ public class FacebookTestSceneController : NexusMonoBehaviour {
         var friends = friendsType == NexusFacebook.FriendsType.GameFriends ? NexusSingleton<NexusFacebook>.Instance.Friends : NexusSingleton<NexusFacebook>.Instance.InvitableFriends;
         foreach(var friend in friends)
         {
-            var friendUIGameObject = Instantiate(friendUIPrefab) as GameObject;
+            var friendUIGameObject = Instantiate(friendUIPrefab);
             var friendUI = friendUIGameObject.GetComponent<FacebookTestFriendUI>();
             // Passing false keeps the prefab's local layout under the root instead of its world
             // position.
