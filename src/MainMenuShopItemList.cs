@@ -52,8 +52,7 @@ public class MainMenuShopItemList : NexusMonoBehaviour
 			// numeric price from the shop table.
 			if( null != product )
 			{
-				string price = product.localizedPriceString;
-				this.labelPrice1.text = price;
+				this.labelPrice1.text = product.localizedPriceString;
 			}
 			else
 			{
