@@ -359,7 +359,7 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
     /// 스타폭탄 효과 갯수 체크(부하방지)
     /// </summary>
     /// <returns></returns>
-    private bool IsAddEffecStarBoomt()
+    private bool IsAddEffectStarBoom()
     {
         if (nEffectStarBoomCount >= EFFECT_STAR_BOOM_MAX_COUNT)
         {
@@ -390,7 +390,7 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
     {
         // At most EFFECT_STAR_BOOM_MAX_COUNT (5) star-boom effects are counted at once. Further
         // requests are dropped with no effect and no error.
-        if (IsAddEffecStarBoomt())
+        if (IsAddEffectStarBoom())
         { 
             AddEffect(_Pos, PuzzlePlayEffectType.RequestBlockStartBoom, _StartDelay, 0, _BlockType);
             // The slot is released RequestBlockStartBoom's lifetime (0.9 s) after the request,
