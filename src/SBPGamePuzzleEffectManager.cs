@@ -371,7 +371,7 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
         return true;
     }
 
-    private void RemoveEffecStarBoomCount()
+    private void RemoveEffectStarBoomCount()
     {
         // The count never goes below zero, even if more releases arrive than slots were taken.
         if ((0 < nEffectStarBoomCount))
@@ -396,7 +396,7 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
             // The slot is released RequestBlockStartBoom's lifetime (0.9 s) after the request,
             // whatever _StartDelay is. Invoke looks the method up by name, so a rename leaves the
             // slot held forever.
-            Invoke("RemoveEffecStarBoomCount", Effect_LifeDuration[(int)PuzzlePlayEffectType.RequestBlockStartBoom]);
+            Invoke("RemoveEffectStarBoomCount", Effect_LifeDuration[(int)PuzzlePlayEffectType.RequestBlockStartBoom]);
         }
     }
 
