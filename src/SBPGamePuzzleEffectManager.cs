@@ -179,7 +179,7 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
     /// <param name="_EffectType">Effect type.</param>
     /// <param name="_StartDelay">Start delay.</param>
     /// <param name="_BlockType">Block type.</param>
-    private GameObject AddEffect(Vector3 _Pos, PuzzlePlayEffectType _EffectType, float _StartDelay, int _SotringOrder, SBPGamePuzzleDefine.BlockType _BlockType = SBPGamePuzzleDefine.BlockType.Empty)
+    private GameObject AddEffect(Vector3 _Pos, PuzzlePlayEffectType _EffectType, float _StartDelay, int _SortingOrder, SBPGamePuzzleDefine.BlockType _BlockType = SBPGamePuzzleDefine.BlockType.Empty)
     {
         GameObject Instance = null;
 
@@ -248,7 +248,7 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
             case PuzzlePlayEffectType.BlockSpecialMix:
                 Instance = AddEffectObject(_Pos, new Vector3(0, 0, 0), PuzzlePlayEffectType.BlockSpecialMix);
                 SBPGamePuzzleEffectBaseCtrl _BlockSpecialMixEffectCtrl = Instance.gameObject.GetComponent<SBPGamePuzzleEffectBaseCtrl>();
-                _BlockSpecialMixEffectCtrl.SetEffectSortingOrder(_SotringOrder);
+                _BlockSpecialMixEffectCtrl.SetEffectSortingOrder(_SortingOrder);
                 _BlockSpecialMixEffectCtrl.PlayEffect(_StartDelay, Effect_LifeDuration[(int)_EffectType]);
                 break;
 
