@@ -74,7 +74,7 @@ public static partial class Scenes
             var row = Child<MainMenuExchangeCenterItemList>(window.gameObject, "Exchange" + game);
             row.labelExCoin = Child<UILabel>(row.gameObject, "ExCoin");
             row.labelHomeCoin = Child<UILabel>(row.gameObject, "HomeCoin");
-            row.iconTargetCurreny = Child<UISprite>(row.gameObject, "Icon");
+            row.iconTargetCurrency = Child<UISprite>(row.gameObject, "Icon");
             row.buttonExchange = Button(row.gameObject, "ButtonExchange");
             Child<UISprite>(row.buttonExchange.gameObject, "Disabled");
         }

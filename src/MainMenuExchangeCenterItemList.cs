@@ -4,7 +4,7 @@ public class MainMenuExchangeCenterItemList : NexusMonoBehaviour
 {
     public UILabel  labelExCoin;
     public UILabel  labelHomeCoin;
-    public UISprite iconTargetCurreny;
+    public UISprite iconTargetCurrency;
     public UIButton buttonExchange;
 
     private Exchange exchange = null;
@@ -36,15 +36,15 @@ public class MainMenuExchangeCenterItemList : NexusMonoBehaviour
         switch (this.exchange.gameType)
         {
             case CommonType.GAME_NAME.run:
-                iconTargetCurreny.spriteName = "run_hamburger";
+                iconTargetCurrency.spriteName = "run_hamburger";
                 break;
             case CommonType.GAME_NAME.pop:
-                iconTargetCurreny.spriteName = "pop_coin";
+                iconTargetCurrency.spriteName = "pop_coin";
                 break;
             case CommonType.GAME_NAME.tsum:
-                iconTargetCurreny.spriteName = "icon_tsum_coin_1";
+                iconTargetCurrency.spriteName = "icon_tsum_coin_1";
                 // Only the tsum icon is scaled to 1.5x. The other cases leave localScale as it is.
-                iconTargetCurreny.gameObject.transform.localScale = new UnityEngine.Vector3(1.5f, 1.5f, 1f);
+                iconTargetCurrency.gameObject.transform.localScale = new UnityEngine.Vector3(1.5f, 1.5f, 1f);
                 break;
         }
     }
