@@ -41,16 +41,16 @@ public class PxUIFriendRankingCell : MonoBehaviour
         {
             // Takes the first friend on this stage not yet marked _isEquip. Marking it below makes
             // other cells for the same stage take different friends.
-            var findFriendId = friendData.FindIndex(e => StageReferenceData.index == e._stage_id && e._isEquip == false);
+            var findFriendIndex = friendData.FindIndex(e => StageReferenceData.index == e._stage_id && e._isEquip == false);
 
-            if( findFriendId < 0)
+            if( findFriendIndex < 0)
             {
                 // With no match the cell stays active and empty, and _isRewind stays false, so a
                 // later call tries again.
                 return;
             }
 
-            var findData = friendData[findFriendId];
+            var findData = friendData[findFriendIndex];
 
             if (NexusSingleton<NexusFacebook>.Instance.IsConnected == true)
             {
