@@ -179,7 +179,7 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
     /// <param name="_EffectType">Effect type.</param>
     /// <param name="_StartDelay">Start delay.</param>
     /// <param name="_BlockType">Block type.</param>
-    private GameObject AddEffect(Vector3 _Pos, PuzzlePlayEffectType _EffectType, float _StartDelay, int _SotringOrder, SBPGamePuzzleDefine.BlockType _BlockType = SBPGamePuzzleDefine.BlockType.Empty)
+    private GameObject AddEffect(Vector3 _Pos, PuzzlePlayEffectType _EffectType, float _StartDelay, int _SortingOrder, SBPGamePuzzleDefine.BlockType _BlockType = SBPGamePuzzleDefine.BlockType.Empty)
     {
         GameObject Instance = null;
 
@@ -248,7 +248,7 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
             case PuzzlePlayEffectType.BlockSpecialMix:
                 Instance = AddEffectObject(_Pos, new Vector3(0, 0, 0), PuzzlePlayEffectType.BlockSpecialMix);
                 SBPGamePuzzleEffectBaseCtrl _BlockSpecialMixEffectCtrl = Instance.gameObject.GetComponent<SBPGamePuzzleEffectBaseCtrl>();
-                _BlockSpecialMixEffectCtrl.SetEffectSortingOrder(_SotringOrder);
+                _BlockSpecialMixEffectCtrl.SetEffectSortingOrder(_SortingOrder);
                 _BlockSpecialMixEffectCtrl.PlayEffect(_StartDelay, Effect_LifeDuration[(int)_EffectType]);
                 break;
 
@@ -359,7 +359,7 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
     /// 스타폭탄 효과 갯수 체크(부하방지)
     /// </summary>
     /// <returns></returns>
-    private bool IsAddEffecStarBoomt()
+    private bool IsAddEffectStarBoom()
     {
         if (nEffectStarBoomCount >= EFFECT_STAR_BOOM_MAX_COUNT)
         {
@@ -371,7 +371,7 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
         return true;
     }
 
-    private void RemoveEffecStarBoomCount()
+    private void RemoveEffectStarBoomCount()
     {
         // The count never goes below zero, even if more releases arrive than slots were taken.
         if ((0 < nEffectStarBoomCount))
@@ -390,13 +390,13 @@ public class SBPGamePuzzleEffectManager : GameSingleton<SBPGamePuzzleEffectManag
     {
         // At most EFFECT_STAR_BOOM_MAX_COUNT (5) star-boom effects are counted at once. Further
         // requests are dropped with no effect and no error.
-        if (IsAddEffecStarBoomt())
+        if (IsAddEffectStarBoom())
         { 
             AddEffect(_Pos, PuzzlePlayEffectType.RequestBlockStartBoom, _StartDelay, 0, _BlockType);
             // The slot is released RequestBlockStartBoom's lifetime (0.9 s) after the request,
             // whatever _StartDelay is. Invoke looks the method up by name, so a rename leaves the
             // slot held forever.
-            Invoke("RemoveEffecStarBoomCount", Effect_LifeDuration[(int)PuzzlePlayEffectType.RequestBlockStartBoom]);
+            Invoke("RemoveEffectStarBoomCount", Effect_LifeDuration[(int)PuzzlePlayEffectType.RequestBlockStartBoom]);
         }
     }
 
