@@ -41,7 +41,7 @@ public static partial class Scenes
 
         var hero = Make<SBHeroUnitController>("Hero", scene.transform);
         hero.tag = "Player";
-        hero.Description___ = new SBRunGameUnitStatStruct { move_speed = 10f };
+        hero.Description = new SBRunGameUnitStatStruct { move_speed = 10f };
         hero._PartsManager = track;
         // The first pet follows on the hero's right, the second on its left.
         foreach (var name in new[] { "PetRight", "PetLeft" })

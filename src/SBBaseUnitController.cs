@@ -106,8 +106,8 @@ public class SBBaseUnitController : SBRunBehaviorBase
 
 
     virtual protected void Awake() {
-		// Copies the current move speed into Description___.move_speed through the setter, which
-		// does nothing while Description___ is null.
+		// Copies the current move speed into Description.move_speed through the setter, which
+		// does nothing while Description is null.
 		_InitialMoveSpeed = _MoveSpeed;
 		InitSkinnedMeshRenderer();
 	}
@@ -440,9 +440,9 @@ public class SBBaseUnitController : SBRunBehaviorBase
 
 	public float _MaxFeverSpeed {
 		get {
-            if (Description___ != null)
+            if (Description != null)
             {
-                return Description___.fever_speed;
+                return Description.fever_speed;
             }
             return 0;
 		}
@@ -487,9 +487,9 @@ public class SBBaseUnitController : SBRunBehaviorBase
             return 0;
         }
 		set {
-            if (Description___ != null)
+            if (Description != null)
             {
-                Description___.move_speed = value;
+                Description.move_speed = value;
             }
 		}
 	}
@@ -516,7 +516,7 @@ public class SBBaseUnitController : SBRunBehaviorBase
 	 
 	public SBRunGameUnitStatStruct OrgDescription;
 	
-	public SBRunGameUnitStatStruct Description___; //캐릭터 파라미터
+	public SBRunGameUnitStatStruct Description; //캐릭터 파라미터
 
 	public SBRunGameUnitStatStruct UnitStat = null;
 

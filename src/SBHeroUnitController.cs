@@ -20,7 +20,7 @@ public class SBHeroUnitController : SBBaseUnitController
 
     protected override void Awake()
     {
-        UnitStatObject.sumUnitStat = Description___;
+        UnitStatObject.sumUnitStat = Description;
         base.Awake();
         currentHeroUnitController = this;
     }
