@@ -833,15 +833,15 @@ public class SBBaseUnitController : SBRunBehaviorBase
 
                 var nextPosition = Vector3.zero;
 
-                int lPathType12 = 0;
+                int lPathSideSign = 0;
 
                 if (_NextPathSide == SBPath.PATH_SIDE.LEFT)
                 {
-                    lPathType12 = -1;
+                    lPathSideSign = -1;
                 }
                 else if (_NextPathSide == SBPath.PATH_SIDE.RIGHT)
                 {
-                    lPathType12 = 1;
+                    lPathSideSign = 1;
                 }
                 else if (_NextPathSide == SBPath.PATH_SIDE.CENTER)
                 {
@@ -853,9 +853,9 @@ public class SBBaseUnitController : SBRunBehaviorBase
                 // Every switch goes through CENTER. So when the target is LEFT or RIGHT, the start
                 // lane is CENTER and the unshifted center point is the correct start. Only a
                 // return to CENTER needs the start moved out to the side lane.
-                if (lPathType12 != 0)
+                if (lPathSideSign != 0)
                 {
-                    nextPosition = lCenterPathPosition + transform.right * lPathType12 * SBPath.pathSideDistance;
+                    nextPosition = lCenterPathPosition + transform.right * lPathSideSign * SBPath.pathSideDistance;
                 }
                 else
                 {
@@ -917,15 +917,15 @@ public class SBBaseUnitController : SBRunBehaviorBase
                     
 				}
 
-                int lPathType12 = 0;
+                int lPathSideSign = 0;
 
                 if (_CurrentPathSide == SBPath.PATH_SIDE.LEFT)
                 {
-                    lPathType12 = -1;
+                    lPathSideSign = -1;
                 }
                 else if(_CurrentPathSide == SBPath.PATH_SIDE.RIGHT)
                 {
-                    lPathType12 = 1;
+                    lPathSideSign = 1;
                 }else if(_CurrentPathSide == SBPath.PATH_SIDE.CENTER)
                 {
 
@@ -933,9 +933,9 @@ public class SBBaseUnitController : SBRunBehaviorBase
                 
                 
 
-                if(lPathType12 != 0)
+                if(lPathSideSign != 0)
                 {
-                    lCenterPathPosition += transform.right * lPathType12 * SBPath.pathSideDistance;
+                    lCenterPathPosition += transform.right * lPathSideSign * SBPath.pathSideDistance;
                 }else
                 {
 
