@@ -135,7 +135,7 @@ public class SBBaseUnitController : SBRunBehaviorBase
 		}
 	}
 
-	public void DoSetCharacterSkinnedMeshColor(float inPerecnt) {
+	public void DoSetCharacterSkinnedMeshColor(float inPercent) {
 	}
 
     public void DoAnimationCharacterBlink(float inTime, int inCount = 1, System.Action inOnFinish = null) {
