@@ -100,7 +100,7 @@ namespace SBRunGame
 		}
 		float init_fieldOfView = 0;
 		
-		public Transform camaraTransform { get { return _camera.transform; } }
+		public Transform cameraTransform { get { return _camera.transform; } }
 
 		public override void Awake ()
 		{
