@@ -145,13 +145,13 @@ namespace SBRunGame
 
 		}
 		
-		public void SetRenderTexture( RenderTexture renderTexure )
+		public void SetRenderTexture( RenderTexture renderTexture )
 		{
 			// The previous render texture's resources are released before the swap.
 			if(_camera.targetTexture != null)
 				_camera.targetTexture.Release();
 			
-			_camera.targetTexture = renderTexure;
+			_camera.targetTexture = renderTexture;
 		}
 
 		/// <summary>
