@@ -131,7 +131,7 @@ namespace SBRunGame
         unique,
     }
 
-    public enum randomBoxGade
+    public enum randomBoxGrade
     {
         none = 0,
         normal,
