@@ -17,7 +17,7 @@ namespace SBRunGame
         public float DistFromHero;
         public bool _IsVanish;
         public SBHeroUnitController targetUnitController;
-        public float distanceFormTarget;
+        public float distanceFromTarget;
 
         protected override void Awake()
         {
