@@ -72,7 +72,7 @@ namespace SBRunGame
             }
         }
 
-        public virtual void Vanish(System.Action inOnFninish=null)
+        public virtual void Vanish(System.Action inOnFinish=null)
         {
             _IsVanish = true;
         }
