@@ -218,9 +218,7 @@ namespace SBRunGame
             Vector3 pos = transform.position + player.center + Vector3.up * -player.height * 0.5f;
             Vector3 center_pos = pos + Vector3.up * player.height;
             // Looks only one diameter ahead, for example 1 unit for radius 0.5.
-            var hitInfos = Physics.CapsuleCastAll(pos, center_pos, player.radius, transform.forward, player.radius * 2f);
-
-            return hitInfos;
+            return Physics.CapsuleCastAll(pos, center_pos, player.radius, transform.forward, player.radius * 2f);
         }
 
         private void ThrowPhysics(RaycastHit hitInfo)
