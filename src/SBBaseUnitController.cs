@@ -106,8 +106,8 @@ public class SBBaseUnitController : SBRunBehaviorBase
 
 
     virtual protected void Awake() {
-		// Copies the current move speed into Description___.move_speed through the setter, which
-		// does nothing while Description___ is null.
+		// Copies the current move speed into Description.move_speed through the setter, which
+		// does nothing while Description is null.
 		_InitialMoveSpeed = _MoveSpeed;
 		InitSkinnedMeshRenderer();
 	}
@@ -135,7 +135,7 @@ public class SBBaseUnitController : SBRunBehaviorBase
 		}
 	}
 
-	public void DoSetCharacterSkinnedMeshColor(float inPerecnt) {
+	public void DoSetCharacterSkinnedMeshColor(float inPercent) {
 	}
 
     public void DoAnimationCharacterBlink(float inTime, int inCount = 1, System.Action inOnFinish = null) {
@@ -440,9 +440,9 @@ public class SBBaseUnitController : SBRunBehaviorBase
 
 	public float _MaxFeverSpeed {
 		get {
-            if (Description___ != null)
+            if (Description != null)
             {
-                return Description___.fever_speed;
+                return Description.fever_speed;
             }
             return 0;
 		}
@@ -487,9 +487,9 @@ public class SBBaseUnitController : SBRunBehaviorBase
             return 0;
         }
 		set {
-            if (Description___ != null)
+            if (Description != null)
             {
-                Description___.move_speed = value;
+                Description.move_speed = value;
             }
 		}
 	}
@@ -516,7 +516,7 @@ public class SBBaseUnitController : SBRunBehaviorBase
 	 
 	public SBRunGameUnitStatStruct OrgDescription;
 	
-	public SBRunGameUnitStatStruct Description___; //캐릭터 파라미터
+	public SBRunGameUnitStatStruct Description; //캐릭터 파라미터
 
 	public SBRunGameUnitStatStruct UnitStat = null;
 
@@ -833,15 +833,15 @@ public class SBBaseUnitController : SBRunBehaviorBase
 
                 var nextPosition = Vector3.zero;
 
-                int lPathType12 = 0;
+                int lPathSideSign = 0;
 
                 if (_NextPathSide == SBPath.PATH_SIDE.LEFT)
                 {
-                    lPathType12 = -1;
+                    lPathSideSign = -1;
                 }
                 else if (_NextPathSide == SBPath.PATH_SIDE.RIGHT)
                 {
-                    lPathType12 = 1;
+                    lPathSideSign = 1;
                 }
                 else if (_NextPathSide == SBPath.PATH_SIDE.CENTER)
                 {
@@ -853,9 +853,9 @@ public class SBBaseUnitController : SBRunBehaviorBase
                 // Every switch goes through CENTER. So when the target is LEFT or RIGHT, the start
                 // lane is CENTER and the unshifted center point is the correct start. Only a
                 // return to CENTER needs the start moved out to the side lane.
-                if (lPathType12 != 0)
+                if (lPathSideSign != 0)
                 {
-                    nextPosition = lCenterPathPosition + transform.right * lPathType12 * SBPath.pathSideDistance;
+                    nextPosition = lCenterPathPosition + transform.right * lPathSideSign * SBPath.pathSideDistance;
                 }
                 else
                 {
@@ -917,15 +917,15 @@ public class SBBaseUnitController : SBRunBehaviorBase
                     
 				}
 
-                int lPathType12 = 0;
+                int lPathSideSign = 0;
 
                 if (_CurrentPathSide == SBPath.PATH_SIDE.LEFT)
                 {
-                    lPathType12 = -1;
+                    lPathSideSign = -1;
                 }
                 else if(_CurrentPathSide == SBPath.PATH_SIDE.RIGHT)
                 {
-                    lPathType12 = 1;
+                    lPathSideSign = 1;
                 }else if(_CurrentPathSide == SBPath.PATH_SIDE.CENTER)
                 {
 
@@ -933,9 +933,9 @@ public class SBBaseUnitController : SBRunBehaviorBase
                 
                 
 
-                if(lPathType12 != 0)
+                if(lPathSideSign != 0)
                 {
-                    lCenterPathPosition += transform.right * lPathType12 * SBPath.pathSideDistance;
+                    lCenterPathPosition += transform.right * lPathSideSign * SBPath.pathSideDistance;
                 }else
                 {
 
