@@ -48,7 +48,7 @@ namespace SBRunGame
 	}
 
 	/// <summary>
-	/// One pending delayed call. delay holds the seconds left.
+	/// One pending delayed call. delay holds the Time.time it is due.
 	/// </summary>
 	public class InvokeObjects
 	{
