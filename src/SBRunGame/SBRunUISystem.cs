@@ -6,7 +6,7 @@ namespace SBRunGame
 	/// <summary>
 	/// A character preview: the model of a runner or pet, shown in a UITexture.
 	/// </summary>
-	public class SBRunPreviewTexureInfo
+	public class SBRunPreviewTextureInfo
 	{
 		internal GameObject root;
 		GameObject previewObject;
@@ -46,7 +46,7 @@ namespace SBRunGame
 
 		List<SBRunNexusNGUIWindow> shownWindows = new List<SBRunNexusNGUIWindow>();
 
-		Dictionary<string, SBRunPreviewTexureInfo> previews = new Dictionary<string, SBRunPreviewTexureInfo>();
+		Dictionary<string, SBRunPreviewTextureInfo> previews = new Dictionary<string, SBRunPreviewTextureInfo>();
 
 		SBRunNexusNGUIWindow FindWindow(string name)
 		{
@@ -96,7 +96,7 @@ namespace SBRunGame
 		/// <summary>
 		/// A preview camera renders the key's models into a texture shown on the UITexture.
 		/// </summary>
-		public SBRunPreviewTexureInfo SetTextureToPreviewCamera(string key, UITexture texture, int width, int height, float scale)
+		public SBRunPreviewTextureInfo SetTextureToPreviewCamera(string key, UITexture texture, int width, int height, float scale)
 		{
 			ReleasePreview(key);
 			var root = new GameObject("Preview_" + key, typeof(Camera));
@@ -104,26 +104,26 @@ namespace SBRunGame
 			var camera = root.GetComponent<Camera>();
 			camera.targetTexture = new RenderTexture { name = key };
 			texture.mainTexture = camera.targetTexture;
-			var preview = new SBRunPreviewTexureInfo { root = root };
+			var preview = new SBRunPreviewTextureInfo { root = root };
 			previews[key] = preview;
 			return preview;
 		}
 
 		public void OnBackPreview(string key)
 		{
-			SBRunPreviewTexureInfo preview;
+			SBRunPreviewTextureInfo preview;
 			if (previews.TryGetValue(key, out preview)) preview.root.SetActive(false);
 		}
 
 		public void OnFrontPreview(string key, bool isReset)
 		{
-			SBRunPreviewTexureInfo preview;
+			SBRunPreviewTextureInfo preview;
 			if (previews.TryGetValue(key, out preview)) preview.root.SetActive(true);
 		}
 
 		public void ReleasePreview(string key)
 		{
-			SBRunPreviewTexureInfo preview;
+			SBRunPreviewTextureInfo preview;
 			if (!previews.TryGetValue(key, out preview)) return;
 			previews.Remove(key);
 			preview.root.GetComponent<Camera>().targetTexture.Release();

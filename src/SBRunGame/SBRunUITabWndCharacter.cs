@@ -27,7 +27,7 @@ namespace SBRunGame {
 
 		private SBRunPanelWindowCharacter		parentPanel;
 
-		private SBRunGame.SBRunPreviewTexureInfo previewInfo = null;
+		private SBRunGame.SBRunPreviewTextureInfo previewInfo = null;
 
 		public override void Initialize(System.Object obj)
 		{

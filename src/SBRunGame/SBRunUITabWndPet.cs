@@ -29,7 +29,7 @@ namespace SBRunGame {
 
 		List<SBRunDataPet> pets = new List<SBRunDataPet>();
 
-		private SBRunGame.SBRunPreviewTexureInfo previewInfo = null;
+		private SBRunGame.SBRunPreviewTextureInfo previewInfo = null;
 
 		public override void Initialize(System.Object obj)
 		{
