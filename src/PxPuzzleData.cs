@@ -75,7 +75,7 @@ public class PxBounsStageLockData
 /// <summary>
 /// Faces of the puzzle characters.
 /// </summary>
-public class SBPGameCharecterFace : MonoBehaviour
+public class SBPGameCharacterFace : MonoBehaviour
 {
     public enum FaceType
     {

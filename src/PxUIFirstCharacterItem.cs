@@ -17,7 +17,7 @@ public class PxUIFirstCharacterItem : NexusMonoBehaviour
 
     protected PxAnimationRenderer m_render = null;
 
-    protected SBPGameCharecterFace m_faceCtrl = null;
+    protected SBPGameCharacterFace m_faceCtrl = null;
 
     protected Coroutine m_selected = null;
     protected Coroutine m_play = null;
@@ -58,7 +58,7 @@ public class PxUIFirstCharacterItem : NexusMonoBehaviour
         // The IDLE trigger is reset and the renderer rebound before GOOD is played.
         m_render.AnimationResetTrigger("IDLE");
         m_render.Rebind();
-        m_render.Play("GOOD", SBPGameCharecterFace.FaceType.Happy);
+        m_render.Play("GOOD", SBPGameCharacterFace.FaceType.Happy);
 
         m_animator.gameObject.SetActive(true);
         m_animator.enabled = true;
@@ -75,7 +75,7 @@ public class PxUIFirstCharacterItem : NexusMonoBehaviour
         m_effect.SetActive(false);
         m_render.AnimationResetTrigger("GOOD");
         m_render.Rebind();
-        m_render.Play("IDLE", SBPGameCharecterFace.FaceType.Base);
+        m_render.Play("IDLE", SBPGameCharacterFace.FaceType.Base);
 
         m_animator.StopPlayback();
         m_animator.enabled = false;
@@ -96,7 +96,7 @@ public class PxUIFirstCharacterItem : NexusMonoBehaviour
         m_render.AnimationResetTrigger("IDLE");
         m_render.AnimationResetTrigger("GOOD");
         m_render.Rebind();
-        m_render.Play("HAPPY", SBPGameCharecterFace.FaceType.Happy);
+        m_render.Play("HAPPY", SBPGameCharacterFace.FaceType.Happy);
 
         m_animator.gameObject.SetActive(false);
         if (null != m_selected)
@@ -116,7 +116,7 @@ public class PxUIFirstCharacterItem : NexusMonoBehaviour
         yield return new WaitForSeconds(time);
         m_render.AnimationResetTrigger("GOOD");
         m_render.Rebind();
-        m_render.Play("IDLE", SBPGameCharecterFace.FaceType.Base);
+        m_render.Play("IDLE", SBPGameCharacterFace.FaceType.Base);
     }
 
     public IEnumerator PlayCoroutine(float time)

@@ -72,7 +72,7 @@ public class PxAnimationRenderer
 
     public string currentTrigger { get; private set; }
 
-    public SBPGameCharecterFace.FaceType currentFace { get; private set; }
+    public SBPGameCharacterFace.FaceType currentFace { get; private set; }
 
     /// <summary>
     /// The length of the state playing.
@@ -92,7 +92,7 @@ public class PxAnimationRenderer
         animator.Update(0);
     }
 
-    public void Play(string trigger, SBPGameCharecterFace.FaceType face)
+    public void Play(string trigger, SBPGameCharacterFace.FaceType face)
     {
         currentTrigger = trigger;
         currentFace = face;
@@ -130,7 +130,7 @@ public class PxRTT : NexusSingleton<PxRTT>
         var camera = root.GetComponent<Camera>();
         camera.targetTexture = new RenderTexture { name = id };
         var render = new PxAnimationRenderer { animator = animator, root = root, targetTexture = camera.targetTexture };
-        render.Play(trigger, SBPGameCharecterFace.FaceType.Base);
+        render.Play(trigger, SBPGameCharacterFace.FaceType.Base);
         return render;
     }
 }

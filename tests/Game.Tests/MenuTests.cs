@@ -229,9 +229,9 @@ public class MenuTests : SceneTest
 
         item.OnCenter();
         Assert.Equal(Vector3.one, item.transform.localScale);
-        Assert.Equal(("GOOD", SBPGameCharecterFace.FaceType.Happy), (render.currentTrigger, render.currentFace));
+        Assert.Equal(("GOOD", SBPGameCharacterFace.FaceType.Happy), (render.currentTrigger, render.currentFace));
         Seconds(1.3f);
-        Assert.Equal(("IDLE", SBPGameCharecterFace.FaceType.Base), (render.currentTrigger, render.currentFace));
+        Assert.Equal(("IDLE", SBPGameCharacterFace.FaceType.Base), (render.currentTrigger, render.currentFace));
 
         item.UnCenter();
         Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), item.transform.localScale);
