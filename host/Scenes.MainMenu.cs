@@ -17,7 +17,7 @@ public static partial class Scenes
         IEnumerator Start()
         {
             var stage = GameDataTableDic.GetTable<PopStageReferenceDataTable>().GetDataByIndex("stage_003");
-            FindInactive("BonusStage").GetComponent<PxUIBonusStageLockCell>().SetData(new PxBounsStageLockData { m_stageId = "bonus_001", m_stage = 6, m_star = 2 }, 0);
+            FindInactive("BonusStage").GetComponent<PxUIBonusStageLockCell>().SetData(new PxBonusStageLockData { m_stageId = "bonus_001", m_stage = 6, m_star = 2 }, 0);
             FindInactive("FriendCell").GetComponent<PxUIFriendRankingCell>().SetData(0, 1, stage, new List<PxUser.FriendData>
             {
                 new PxUser.FriendData { _stage_id = "stage_003", _nickname = "Jun#2041", _profile_icon = "icon_02" },

@@ -65,7 +65,7 @@ public class CharacterStatusData
 /// <summary>
 /// A bonus stage cell's data.
 /// </summary>
-public class PxBounsStageLockData
+public class PxBonusStageLockData
 {
     public string m_stageId;
     public int m_stage;

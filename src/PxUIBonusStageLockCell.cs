@@ -27,7 +27,7 @@ public class PxUIBonusStageLockCell : PxUIStageButtonBase
         m_btnCell.onClick.Add(new EventDelegate(OnClickCell));
     }
 
-    public void SetData(PxBounsStageLockData data, int index)
+    public void SetData(PxBonusStageLockData data, int index)
     {
         m_index = index;
 
