@@ -83,7 +83,7 @@ public class SBPGamePatronCtrl : MonoBehaviour
 
     public UISprite SprBlockBox;
 
-    public void CreateTutorialPartron(GameObject characterPrefab, Vector3 localPosition, SBPGamePuzzleDefine.BlockType orderBlock, int orderCount)
+    public void CreateTutorialPatron(GameObject characterPrefab, Vector3 localPosition, SBPGamePuzzleDefine.BlockType orderBlock, int orderCount)
     {
         var character = characterPrefab != null ? NGUITools.AddChild(gameObject, characterPrefab) : null;
         if (character != null) character.transform.localPosition = localPosition;

@@ -25,7 +25,7 @@ public class SBPGamePuzzleTutorialAnimation_01 : SBPGamePuzzleTutorialAnimationB
 	{
 		GameObject patronObj = NGUITools.AddChild(gameObject, NexusResources.Load("Pop/Prefabs/PuzzlePlay/Charecter/Puzzle_PatronForm") as GameObject);
 		PatronCtrl = patronObj.gameObject.GetComponent<SBPGamePatronCtrl>();
-		PatronCtrl.CreateTutorialPartron(NexusResources.Load("Pop/Prefabs/Charecter/CH_sponge_001") as GameObject, new Vector3(-87f, -85f, 0f), SBPGamePuzzleDefine.BlockType.Food1, 3);
+		PatronCtrl.CreateTutorialPatron(NexusResources.Load("Pop/Prefabs/Charecter/CH_sponge_001") as GameObject, new Vector3(-87f, -85f, 0f), SBPGamePuzzleDefine.BlockType.Food1, 3);
 	}
 
 	// 배경 애니메이션 (3번째 타일 다른 타일들 좌우 이동 끝난 후 튕겨져 나옴)
