@@ -10,7 +10,7 @@ public class NexusPushNotification : NexusSingleton<NexusPushNotification>
 {
     public Action onReady;
 
-    public Action<FirebaseMessage> onMesssage;
+    public Action<FirebaseMessage> onMessage;
 
     public bool IsReady { get; private set; }
 
@@ -39,7 +39,7 @@ public class NexusPushNotification : NexusSingleton<NexusPushNotification>
 
     void OnMessageReceived(object sender, MessageReceivedEventArgs e)
     {
-        if (onMesssage != null) onMesssage(e.Message);
+        if (onMessage != null) onMessage(e.Message);
     }
 
     public void ScheduleLocalNotification(string title, string body, int delaySeconds)

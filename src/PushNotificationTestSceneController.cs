@@ -34,7 +34,7 @@ public class PushNotificationTestSceneController : NexusMonoBehaviour {
         messageText.text = "Not Ready";
 
         NexusSingleton<NexusPushNotification>.Instance.onReady += OnReady;
-        NexusSingleton<NexusPushNotification>.Instance.onMesssage += OnMessage;
+        NexusSingleton<NexusPushNotification>.Instance.onMessage += OnMessage;
     }
 
     // The push service outlives this scene, so the handlers leave it with the scene.
@@ -43,7 +43,7 @@ public class PushNotificationTestSceneController : NexusMonoBehaviour {
         if (NexusSingleton<NexusPushNotification>.HasInstance)
         {
             NexusSingleton<NexusPushNotification>.Instance.onReady -= OnReady;
-            NexusSingleton<NexusPushNotification>.Instance.onMesssage -= OnMessage;
+            NexusSingleton<NexusPushNotification>.Instance.onMessage -= OnMessage;
         }
         base.OnDestroy();
     }
