@@ -1,8 +1,0 @@
-/// <summary>
-/// The interface is spelled NxIConetns, and every reference must use that spelling.
-/// </summary>
-public interface NxIConetns
-{
-    void OnEnterContents();
-    void OnExitContents();
-}

@@ -1,0 +1,5 @@
+public interface NxIContents
+{
+    void OnEnterContents();
+    void OnExitContents();
+}
