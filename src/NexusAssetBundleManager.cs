@@ -379,7 +379,7 @@ public class NexusAssetBundleManager : NexusSingleton<NexusAssetBundleManager>
         }
     }
 
-    public void RemoveAssetBunlesByVariantType(Type type)
+    public void RemoveAssetBundlesByVariantType(Type type)
     {
         foreach (var enumValue in Enum.GetValues(type))
         {

@@ -120,7 +120,7 @@ public class AssetBundleTests : SceneTest
             Manager.AddDownloadData(new NexusAssetBundleManager.DownloadData { rootUrl = Scenes.BundleRoot, assetBundleName = name, hash = Manager.GetAssetBundleHash(name), loadOnDownload = true });
         DownloadAll();
 
-        Manager.RemoveAssetBunlesByVariantType(typeof(NexusQualityType));
+        Manager.RemoveAssetBundlesByVariantType(typeof(NexusQualityType));
         Assert.Null(Manager.LoadAsset("assets/puzzle/resources/ui/frame.png"));
 
         Manager.AddDownloadData(new NexusAssetBundleManager.DownloadData { rootUrl = Scenes.BundleRoot, assetBundleName = "game/puzzle/frame.lq", hash = Manager.GetAssetBundleHash("game/puzzle/frame.lq"), loadOnDownload = true });
