@@ -14,9 +14,7 @@ public class PoolController : NexusSingleton<PoolController>
 
     public GameObject InstantiateAtPool(GameObject sourceGameObject)
 {
-GameObject gameObject = pool.InstantiateAtPool(sourceGameObject);
-
-return gameObject;
+return pool.InstantiateAtPool(sourceGameObject);
 }
 	public void Unload()
 	{
