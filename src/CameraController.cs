@@ -151,7 +151,7 @@ public class CameraController: NexusSingleton<CameraController>
 			{
 				// The picked object only gates the tap. All 2D hits along the ray are collected,
 				// so an overlapping object with a higher priority wins.
-				Ray ray = current.pickedCamera.ScreenPointToRay((Vector3)current.position);
+				Ray ray = current.pickedCamera.ScreenPointToRay(current.position);
 				List<RaycastHit2D> hitsList = Physics2D.RaycastAll(ray.origin, ray.direction).ToList();
 
 				// NPC > MapObject > Item > Character > Building
@@ -215,8 +215,8 @@ public class CameraController: NexusSingleton<CameraController>
 
 		float hitPrev;
 		float hitCurrent;
-		Ray ray1 = mainCamera.ScreenPointToRay((Vector3)(current.position - current.deltaPosition));
-		Ray ray2 = mainCamera.ScreenPointToRay((Vector3)(current.position));
+		Ray ray1 = mainCamera.ScreenPointToRay(current.position - current.deltaPosition);
+		Ray ray2 = mainCamera.ScreenPointToRay(current.position);
 		Plane hPlane = new Plane(Vector3.back, 0);
 
 		if (hPlane.Raycast(ray1, out hitPrev) && hPlane.Raycast(ray2, out hitCurrent))

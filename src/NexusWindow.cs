@@ -125,7 +125,7 @@ public class NexusWindow : NexusMonoBehaviour
 		camera = NexusSingleton<NexusWindowManager>.Instance.AllocateCamera();
 		layer = NexusSingleton<NexusWindowManager>.Instance.AllocateLayer();
 
-		if (camera != null) camera.cullingMask = (int)NexusUtility.LayerToLayerMask(layer);
+		if (camera != null) camera.cullingMask = NexusUtility.LayerToLayerMask(layer);
 	}
 
 	public virtual void OnDisable()
