@@ -1062,11 +1062,11 @@ public class NexusSinglePlay : NexusSingleton<NexusSinglePlay>
 	
 	private RunInfo.SyncList RunReqContinueGame( string kPacket )
 	{
-		RunReqPacket.RelayScenarioMode kEndResultInfo = kPacket.XMLDeserialize_ToObject<RunReqPacket.RelayScenarioMode>();
+		RunReqPacket.RelayScenarioMode kReqContinueGame = kPacket.XMLDeserialize_ToObject<RunReqPacket.RelayScenarioMode>();
 
 		RunInfo.SyncList kSyncData = new RunInfo.SyncList();
 		kSyncData.event_id = 2;
-		kSyncData.id = kEndResultInfo.id;
+		kSyncData.id = kReqContinueGame.id;
 		
 		return kSyncData;
 	}
