@@ -21,10 +21,10 @@ public static class NexusVectorExtensions
     {
         // Intersects the y = 0 ground plane and returns zero when the ray misses it.
         var ray = Camera.main.ScreenPointToRay(uiPosition);
-        var plan = new Plane(Vector3.up, 0);
+        var plane = new Plane(Vector3.up, 0);
         float dist;
 
-        if(plan.Raycast(ray, out dist))
+        if(plane.Raycast(ray, out dist))
             return ray.GetPoint(dist);
 
         return Vector3.zero;
