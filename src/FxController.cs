@@ -72,7 +72,7 @@ public class FxController : NexusSingleton<FxController>
 
 			if (null != targetWindow) {
 				fx.go.transform.position = fx.go.transform.position.ToUIPosition();
-				NexusUtility.SetLayerRecusively(fx.go, targetWindow.Layer);
+				NexusUtility.SetLayerRecursively(fx.go, targetWindow.Layer);
 			}
 
 			return fx;

@@ -13,7 +13,7 @@ public static class NexusUtility
             (uint)Random.Range(int.MinValue, int.MaxValue), (uint)Random.Range(int.MinValue, int.MaxValue));
     }
 
-    public static void SetLayerRecusively(GameObject go, int layer)
+    public static void SetLayerRecursively(GameObject go, int layer)
     {
         foreach (var child in go.GetComponentsInChildren<Transform>(true))
         {

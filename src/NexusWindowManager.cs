@@ -147,7 +147,7 @@ public class NexusWindowManager : NexusSingleton<NexusWindowManager>
 		group.windows.Add(window);
 		window.GroupType = groupType;
 		window.gameObject.SetActive(true);
-		if (window.Layer != 0) NexusUtility.SetLayerRecusively(window.gameObject, window.Layer);
+		if (window.Layer != 0) NexusUtility.SetLayerRecursively(window.gameObject, window.Layer);
 
 		window.Depth = group.additiveDepth + group.windows.Count * depthPerWindow;
 		window.CameraDepth = initialCameraDepth + (float)window.Depth / depthPerWindow;
