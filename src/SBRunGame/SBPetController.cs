@@ -264,7 +264,7 @@ namespace SBRunGame {
 
             if (fx_name != null)
             {
-                GameObject fx_object = Utilty.instance.InstantiateForCacheByEffect(fx_name, parent_transform);
+                GameObject fx_object = Utility.instance.InstantiateForCacheByEffect(fx_name, parent_transform);
                 if (fx_object != null)
                 {
                     fxGradeObject = fx_object;

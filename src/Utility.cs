@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Helpers of the running game: effects come from Resources/Prefab/FX through the global pool.
 /// </summary>
-public class Utilty : MonoSingleton<Utilty>
+public class Utility : MonoSingleton<Utility>
 {
     public GameObject InstantiateForCacheByEffect(string effectName, Transform parent)
     {
