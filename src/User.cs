@@ -257,7 +257,7 @@ public class User {
     /// Updates existing entries by game type and appends new ones. Game types absent from infos
     /// keep their old coin value. infos must be non-null.
     /// </summary>
-    public void SetUserExchangeInfos(NexusInfo.UserExcahngeInfo[] infos)
+    public void SetUserExchangeInfos(NexusInfo.UserExchangeInfo[] infos)
     {
         for (int i = 0; i < infos.Length; i++)
         {
@@ -282,7 +282,7 @@ public class User {
         return null;
     }
 
-    Exchange SetExchange(NexusInfo.UserExcahngeInfo info, Exchange exchange)
+    Exchange SetExchange(NexusInfo.UserExchangeInfo info, Exchange exchange)
     {
         exchange.game_coin = info.game_coin;
         return exchange;

@@ -216,13 +216,13 @@ namespace NexusResPacket
     public class GetExchange : CommonInfo.ResCommonInfo
     {
         public NexusInfo.ExchangeInfo[] exchange_info;
-        public NexusInfo.UserExcahngeInfo[] user_exchange_info;
+        public NexusInfo.UserExchangeInfo[] user_exchange_info;
     }
 
     [Serializable]
     public class ExchangeCoin : CommonInfo.ResCommonInfo
     {
-        public NexusInfo.UserExcahngeInfo[] user_exchange_info;
+        public NexusInfo.UserExchangeInfo[] user_exchange_info;
         public NexusInfo.UserGamePropertyInfo user_game_property;
     }
 }

@@ -223,7 +223,7 @@ namespace NexusInfo
 		public string id;		/**< 아이디 */
 		/// <summary>
 		/// The listed numbers are the serialized values of GAME_NAME, so its members must keep
-		/// them. UserExcahngeInfo repeats the same list.
+		/// them. UserExchangeInfo repeats the same list.
 		/// </summary>
 		public CommonType.GAME_NAME game_name;		/**< ALL=0, POP=1, RUN=2, HOME=3, LITE_HOME=4, LITE_RUN=5, SEARCH=6*/
 		public long cooldown_expire_time;		/**< 쿨다운 값 */
@@ -250,7 +250,7 @@ namespace NexusInfo
 	}
 
 	[Serializable]
-	public class UserExcahngeInfo {
+	public class UserExchangeInfo {
 		/// <summary>
 		/// This is the same enum as ExchangeInfo.game_name but under the key game_type, so the two
 		/// records do not share a serialized shape.

@@ -73,8 +73,8 @@ public class DataTests : SceneTest
         Assert.True(user.questInfo.remainTime < TimeSpan.Zero);
         ServerTime.Instance.SetUTCTime((int)now);
 
-        user.SetUserExchangeInfos(new[] { new NexusInfo.UserExcahngeInfo { game_type = CommonType.GAME_NAME.pop, game_coin = 5 } });
-        user.SetUserExchangeInfos(new[] { new NexusInfo.UserExcahngeInfo { game_type = CommonType.GAME_NAME.pop, game_coin = 500 } });
+        user.SetUserExchangeInfos(new[] { new NexusInfo.UserExchangeInfo { game_type = CommonType.GAME_NAME.pop, game_coin = 5 } });
+        user.SetUserExchangeInfos(new[] { new NexusInfo.UserExchangeInfo { game_type = CommonType.GAME_NAME.pop, game_coin = 500 } });
         Assert.Single(user.exchanges);
         Assert.Equal(500, user.GetExchange(CommonType.GAME_NAME.pop).game_coin);
     }
